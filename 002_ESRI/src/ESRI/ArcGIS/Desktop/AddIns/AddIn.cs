@@ -1,0 +1,12 @@
+namespace ESRI.ArcGIS.Desktop.AddIns
+{
+  public class AddIn
+  {
+    /// <summary>
+    /// No state; construction does nothing.
+    /// </summary>
+    public AddIn()
+    {
+    }
+  }
+}

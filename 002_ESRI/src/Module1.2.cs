@@ -1,0 +1,1175 @@
+using System;
+using System.Diagnostics;
+using System.Runtime.InteropServices;
+using ESRI.ArcGIS.Desktop.AddIns;
+
+internal unsafe partial class Module1
+{
+    [DebuggerStepThrough]
+    internal static void FreeHandleSlot(DispatchHandle* slot)
+    {
+        // The slot holds the GCHandle as a 32-bit value. A zero slot makes FromIntPtr throw, so
+        // this must not run twice on one slot. Zeroing after Free marks the slot empty.
+        GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)slot));
+        handle.Free();
+        *(int*)slot = 0;
+    }
+
+    /// <summary>
+    /// A handle with no target gives null. A target of another type throws InvalidCastException.
+    /// </summary>
+    internal static AddInDispatch GetAddInDispatch(DispatchHandle* slot)
+    {
+        GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)slot));
+        return (AddInDispatch)handle.Target;
+    }
+
+    internal static AddInDispatch ReadAddInDispatch(DispatchHandle* slot)
+    {
+        GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)slot));
+        return (AddInDispatch)handle.Target;
+    }
+
+    internal static ComInterfacePointer* ClearStreamSlot(ComInterfacePointer* slot)
+    {
+        *(int*)slot = 0;
+        // Returning the slot lets the caller clear it and use it in one expression.
+        return slot;
+    }
+
+    internal static IStream* GetStreamPointer(ComInterfacePointer* slot)
+    {
+        // The stored pointer is returned as it is, null included, and no reference is added.
+        return (IStream*)*(int*)slot;
+    }
+
+    internal static XmlNodeSlot* ClearXmlNodeSlot(XmlNodeSlot* slot)
+    {
+        *(int*)slot = 0;
+        return slot;
+    }
+
+    internal static IXMLNode* GetXmlNodePointer(XmlNodeSlot* slot)
+    {
+        int node = *(int*)slot;
+        if (node == 0)
+        {
+            // An empty slot raises a COM error with E_POINTER instead of returning null.
+            // GetStreamPointer differs and returns whatever the slot holds.
+            _com_issue_error(unchecked((int)0x80004003));
+        }
+        return (IXMLNode*)node;
+    }
+
+    [DebuggerStepThrough]
+    internal static ExtensionHandle* AllocHandleHolder(ExtensionHandle* slot)
+    {
+        // This makes a normal handle with no target. The object is attached later through the
+        // handle's Target, as SetMultiItemTarget does for MultiItemHandle.
+        IntPtr handle = GCHandle.ToIntPtr(GCHandle.Alloc(null));
+        *(int*)slot = handle.ToInt32();
+        return slot;
+    }
+
+    internal static std.GuidVector* ResetGuidVector(std.GuidVector* vector)
+    {
+        *(int*)((byte*)vector + 4) = 0;
+        *(int*)((byte*)vector + 8) = 0;
+        *(int*)((byte*)vector + 12) = 0;
+        return vector;
+    }
+
+    /// <summary>
+    /// The storage is deleted only when first is set, and then all three fields are nulled. A
+    /// second call therefore finds first null and does nothing.
+    /// </summary>
+    internal static void DisposeGuidVector(std.GuidVector* vector)
+    {
+        int first = *(int*)((byte*)vector + 4);
+        if (first != 0)
+        {
+            delete((void*)first);
+        }
+        *(int*)((byte*)vector + 4) = 0;
+        *(int*)((byte*)vector + 8) = 0;
+        *(int*)((byte*)vector + 12) = 0;
+    }
+
+    internal static uint GetGuidVectorCount(std.GuidVector* vector)
+    {
+        // The fields sit at +4 (first), +8 (last used) and +12 (end of storage). The count is the
+        // byte distance from first to last divided by 16. Example: first 0x1000 and last 0x1030
+        // give 48 bytes, which is 3 GUIDs. A vector with both fields null gives 0.
+        return (uint)((*(int*)((byte*)vector + 8) - *(int*)((byte*)vector + 4)) >> 4);
+    }
+
+    internal static _GUID* GetGuidVectorItem(std.GuidVector* vector, uint position)
+    {
+        // There is no bounds check. position must be below the count and the vector must have
+        // storage, or the result points outside the block.
+        return (_GUID*)(*(int*)((byte*)vector + 4) + (int)(position * 16u));
+    }
+
+    internal static EnumNodeSlot* ClearEnumNodeSlot(EnumNodeSlot* slot)
+    {
+        *(int*)slot = 0;
+        return slot;
+    }
+
+    internal static IEnumNode* GetEnumNodePointer(EnumNodeSlot* slot)
+    {
+        int node = *(int*)slot;
+        if (node == 0)
+        {
+            _com_issue_error(unchecked((int)0x80004003));
+        }
+        return (IEnumNode*)node;
+    }
+
+    internal static int GetCheckedState(ComboBoxData* data, short* checkedState)
+    {
+        if (checkedState == null)
+        {
+            // 0x80004003 is E_POINTER. A null out-pointer is rejected before anything is read or
+            // written.
+            return unchecked((int)0x80004003);
+        }
+        // The target is read and discarded, which throws if offset 256 holds no handle. The
+        // reported state is always 0 whatever the target is.
+        _ = GCHandle.FromIntPtr(new IntPtr(*(int*)((byte*)data + 256))).Target;
+        *checkedState = 0;
+        return 0;
+    }
+
+    internal static int GetNameBstr(ComboBoxData* data, char** name)
+    {
+        if (name == null)
+        {
+            return unchecked((int)0x80004003);
+        }
+        *name = SysAllocString(GetWideText((std.FwText*)((byte*)data + 8)));
+        return 0;
+    }
+
+    internal static int GetCaptionBstr(ComboBoxData* data, char** caption)
+    {
+        if (caption == null)
+        {
+            return unchecked((int)0x80004003);
+        }
+        *caption = SysAllocString(GetWideText((std.FwText*)((byte*)data + 36)));
+        return 0;
+    }
+
+    internal static int GetTooltipBstr(ComboBoxData* data, char** tooltip)
+    {
+        if (tooltip == null)
+        {
+            return unchecked((int)0x80004003);
+        }
+        *tooltip = SysAllocString(GetWideText((std.FwText*)((byte*)data + 120)));
+        return 0;
+    }
+
+    internal static int GetMessageBstr(ComboBoxData* data, char** message)
+    {
+        if (message == null)
+        {
+            return unchecked((int)0x80004003);
+        }
+        *message = SysAllocString(GetWideText((std.FwText*)((byte*)data + 92)));
+        return 0;
+    }
+
+    internal static int GetHelpFile(ComboBoxData* data, char** helpFile)
+    {
+        // 0x80004001 is E_NOTIMPL. No help file is reported and helpFile is never written.
+        return unchecked((int)0x80004001);
+    }
+
+    internal static int GetHelpId(ComboBoxData* data, int* helpId)
+    {
+        // E_NOTIMPL again, and helpId is left untouched.
+        return unchecked((int)0x80004001);
+    }
+
+    internal static int GetBitmapHandle(ComboBoxData* data, uint* bitmap)
+    {
+        if (bitmap == null)
+        {
+            return unchecked((int)0x80004003);
+        }
+        *bitmap = *(uint*)((byte*)data + 176);
+        return 0;
+    }
+
+    internal static int GetCategoryNameBstr(ComboBoxData* data, char** categoryName)
+    {
+        if (categoryName == null)
+        {
+            return unchecked((int)0x80004003);
+        }
+        *categoryName = SysAllocString(GetWideText((std.FwText*)((byte*)data + 64)));
+        return 0;
+    }
+
+    internal static int GetHeadingBstr(ComboBoxData* data, char** heading)
+    {
+        if (heading == null)
+        {
+            return unchecked((int)0x80004003);
+        }
+        *heading = SysAllocString(GetWideText((std.FwText*)((byte*)data + 188)));
+        return 0;
+    }
+
+    internal static int GetTipBstr(ComboBoxData* data, char** tip)
+    {
+        if (tip == null)
+        {
+            return unchecked((int)0x80004003);
+        }
+        *tip = SysAllocString(GetWideText((std.FwText*)((byte*)data + 216)));
+        return 0;
+    }
+
+    internal static int GetLargeBitmapHandle(ComboBoxData* data, uint* bitmap)
+    {
+        if (bitmap == null)
+        {
+            return unchecked((int)0x80004003);
+        }
+        *bitmap = *(uint*)((byte*)data + 184);
+        return 0;
+    }
+
+    [DebuggerStepThrough]
+    internal static MultiItemHandle* AllocMultiItemHolder(MultiItemHandle* slot)
+    {
+        IntPtr handle = GCHandle.ToIntPtr(GCHandle.Alloc(null));
+        *(int*)slot = handle.ToInt32();
+        return slot;
+    }
+
+    [DebuggerStepThrough]
+    internal static void FreeMultiItemHolder(MultiItemHandle* slot)
+    {
+        GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)slot));
+        handle.Free();
+        *(int*)slot = 0;
+    }
+
+    [DebuggerStepThrough]
+    internal static MultiItemHandle* SetMultiItemTarget(MultiItemHandle* slot, MultiItem target)
+    {
+        GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)slot));
+        // Whatever target the handle had is replaced. The handle itself stays in the slot, so
+        // FreeMultiItemHolder is still needed to release it.
+        handle.Target = target;
+        return slot;
+    }
+
+    internal static IToolBarDef** AsToolBarDef(ToolBarDefSlot* slot)
+    {
+        // The slot is reinterpreted as the location of an interface pointer. No reference is added
+        // or released.
+        return (IToolBarDef**)slot;
+    }
+
+    internal static IMenuDef** AsMenuDef(MenuDefSlot* slot)
+    {
+        return (IMenuDef**)slot;
+    }
+
+    internal static IToolPalette** AsToolPalette(ToolPaletteSlot* slot)
+    {
+        return (IToolPalette**)slot;
+    }
+
+    internal static void ReleaseAllocatorK(std.AllocatorK* allocator)
+    {
+    }
+
+    internal static DispatchSlot* ClearDispatchSlot(DispatchSlot* slot)
+    {
+        *(int*)slot = 0;
+        return slot;
+    }
+
+    internal static bool IsToggleHandleAllocated(ButtonData* data)
+    {
+        GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)((byte*)data + 256)));
+        // A handle allocated with a null target counts as not allocated here. Only a handle whose
+        // Target has been set returns true.
+        return handle.Target != null;
+    }
+
+    [DebuggerStepThrough]
+    internal static ButtonHandle* AllocButtonHolder(ButtonHandle* slot)
+    {
+        IntPtr handle = GCHandle.ToIntPtr(GCHandle.Alloc(null));
+        *(int*)slot = handle.ToInt32();
+        return slot;
+    }
+
+    internal static Button GetButton(ButtonHandle* slot)
+    {
+        GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)slot));
+        return (Button)handle.Target;
+    }
+
+    internal static bool IsComboHandleAllocated(ToolData* data)
+    {
+        GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)((byte*)data + 256)));
+        return handle.Target != null;
+    }
+
+    internal static Tool GetTool(NullHandle* slot)
+    {
+        GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)slot));
+        return (Tool)handle.Target;
+    }
+
+    internal static void DisposeVector24(std.Vector24* vector)
+    {
+        int first = *(int*)((byte*)vector + 4);
+        if (first != 0)
+        {
+            delete((void*)first);
+        }
+        *(int*)((byte*)vector + 4) = 0;
+        *(int*)((byte*)vector + 8) = 0;
+        *(int*)((byte*)vector + 12) = 0;
+    }
+
+    internal static uint GetVector24Count(std.Vector24* vector)
+    {
+        // This uses the same layout as the GUID vector but with 24-byte entries. A 72-byte span
+        // from first to last holds 3 entries.
+        return (uint)((*(int*)((byte*)vector + 8) - *(int*)((byte*)vector + 4)) / 24);
+    }
+
+    internal static ItemList.GuidEntry* GetVector24Item(std.Vector24* vector, uint position)
+    {
+        return (ItemList.GuidEntry*)(*(int*)((byte*)vector + 4) + (int)(position * 24u));
+    }
+
+    internal static void DisposeVector24Alt(std.Vector24Alt* vector)
+    {
+        int first = *(int*)((byte*)vector + 4);
+        if (first != 0)
+        {
+            delete((void*)first);
+        }
+        *(int*)((byte*)vector + 4) = 0;
+        *(int*)((byte*)vector + 8) = 0;
+        *(int*)((byte*)vector + 12) = 0;
+    }
+
+    internal static uint GetVector24AltCount(std.Vector24Alt* vector)
+    {
+        return (uint)((*(int*)((byte*)vector + 8) - *(int*)((byte*)vector + 4)) / 24);
+    }
+
+    internal static SubItemList.GuidEntry* GetVector24AltItem(std.Vector24Alt* vector, uint position)
+    {
+        return (SubItemList.GuidEntry*)(*(int*)((byte*)vector + 4) + (int)(position * 24u));
+    }
+
+    internal static uint GetGuidVectorCapacity(std.GuidVector* vector)
+    {
+        int first = *(int*)((byte*)vector + 4);
+        if (first == 0)
+        {
+            return 0u;
+        }
+        // Capacity measures from first to end rather than to last. It returns 0 for a vector with
+        // no storage.
+        return (uint)((*(int*)((byte*)vector + 12) - first) >> 4);
+    }
+
+    internal static std.PointerIterator* GetGuidVectorLast(std.GuidVector* vector, std.PointerIterator* iterator)
+    {
+        *(int*)iterator = *(int*)((byte*)vector + 8);
+        return iterator;
+    }
+
+    /// <summary>
+    /// The vector is emptied before the capacity is checked. A zero request returns false with all
+    /// three pointers null, and a too-long request throws with no storage held. On success last
+    /// equals first, so the count starts at 0 and the capacity is the requested one.
+    /// </summary>
+    internal static bool ReserveGuidVector(std.GuidVector* vector, uint capacity)
+    {
+        *(int*)((byte*)vector + 4) = 0;
+        *(int*)((byte*)vector + 8) = 0;
+        *(int*)((byte*)vector + 12) = 0;
+        if (capacity == 0u)
+        {
+            return false;
+        }
+        // 268435455 is 4294967295 divided by the 16-byte GUID size, rounded down, so the byte size
+        // of a full block still fits a 32-bit range. GetGuidVectorMaxSize and GetAllocatorIMaxSize
+        // return this same limit.
+        if (capacity > 268435455u)
+        {
+            ThrowGuidVectorTooLong();
+        }
+        // The vector's own address is passed as the allocator argument.
+        _GUID* block = AllocateGuidBlock((std.CppValueOne*)vector, capacity);
+        *(int*)((byte*)vector + 4) = (int)block;
+        *(int*)((byte*)vector + 8) = (int)block;
+        *(int*)((byte*)vector + 12) = (int)block + (int)capacity * 16;
+        return true;
+    }
+
+    internal static void FreeGuidVectorStorage(std.GuidVector* vector)
+    {
+        int first = *(int*)((byte*)vector + 4);
+        if (first != 0)
+        {
+            delete((void*)first);
+        }
+        *(int*)((byte*)vector + 4) = 0;
+        *(int*)((byte*)vector + 8) = 0;
+        *(int*)((byte*)vector + 12) = 0;
+    }
+
+    internal static std.AllocatorK* ConstructAllocatorK(std.AllocatorK* allocator, std.CppValueOne* source)
+    {
+        return allocator;
+    }
+
+    internal static void DisposeAllocatorO(std.AllocatorO* allocator)
+    {
+    }
+
+    internal static std.CppValueOne* GetAllocatorI(std.CppValueOne* allocator)
+    {
+        return allocator;
+    }
+
+    internal static std.CppValueOne* AssignAllocatorI(std.CppValueOne* allocator, std.CppValueOne* source)
+    {
+        return allocator;
+    }
+
+    internal static bool IsCommandHandleAllocated(ComboBoxData* data)
+    {
+        GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)((byte*)data + 256)));
+        return handle.Target != null;
+    }
+
+    internal static ComboBox GetComboBox(ComboBoxHandle* slot)
+    {
+        GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)slot));
+        return (ComboBox)handle.Target;
+    }
+
+    internal static void DisposeAllocatorQ(std.AllocatorQ* allocator)
+    {
+    }
+
+    internal static void DisposeAllocatorR(std.AllocatorR* allocator)
+    {
+    }
+
+    internal static uint GetVector24SizeChecked(std.Vector24* vector)
+    {
+        int first = *(int*)((byte*)vector + 4);
+        if (first == 0)
+        {
+            return 0u;
+        }
+        // This is the capacity in 24-byte entries from first to end, and it is 0 when there is no
+        // storage.
+        return (uint)((*(int*)((byte*)vector + 12) - first) / 24);
+    }
+
+    internal static std.IteratorS* GetVector24LastIterator(std.Vector24* vector, std.IteratorS* iterator)
+    {
+        *(int*)iterator = *(int*)((byte*)vector + 8);
+        return iterator;
+    }
+
+    internal static void FreeVector24Storage(std.Vector24* vector)
+    {
+        int first = *(int*)((byte*)vector + 4);
+        if (first != 0)
+        {
+            delete((void*)first);
+        }
+        *(int*)((byte*)vector + 4) = 0;
+        *(int*)((byte*)vector + 8) = 0;
+        *(int*)((byte*)vector + 12) = 0;
+    }
+
+    internal static void DisposeAllocatorT(std.AllocatorT* allocator)
+    {
+    }
+
+    internal static uint GetVector24AltSizeChecked(std.Vector24Alt* vector)
+    {
+        int first = *(int*)((byte*)vector + 4);
+        if (first == 0)
+        {
+            return 0u;
+        }
+        return (uint)((*(int*)((byte*)vector + 12) - first) / 24);
+    }
+
+    internal static std.IteratorU* GetVector24AltLastIterator(std.Vector24Alt* vector, std.IteratorU* iterator)
+    {
+        *(int*)iterator = *(int*)((byte*)vector + 8);
+        return iterator;
+    }
+
+    internal static void FreeVector24AltStorage(std.Vector24Alt* vector)
+    {
+        int first = *(int*)((byte*)vector + 4);
+        if (first != 0)
+        {
+            delete((void*)first);
+        }
+        *(int*)((byte*)vector + 4) = 0;
+        *(int*)((byte*)vector + 8) = 0;
+        *(int*)((byte*)vector + 12) = 0;
+    }
+
+    internal static void DisposeAllocatorW(std.AllocatorW* allocator)
+    {
+    }
+
+    /// <summary>
+    /// The iterator starts at first. Paired with GetGuidVectorLast it spans only the used entries,
+    /// not the spare capacity.
+    /// </summary>
+    internal static std.PointerIterator* GetGuidVectorFirst(std.GuidVector* vector, std.PointerIterator* iterator)
+    {
+        *(int*)iterator = *(int*)((byte*)vector + 4);
+        return iterator;
+    }
+
+    internal static uint GetGuidVectorMaxSize(std.GuidVector* vector)
+    {
+        return 268435455u;
+    }
+
+    internal static void RangeFillGuidVector(std.GuidVector* vector, _GUID* first, _GUID* last)
+    {
+    }
+
+    internal static std.AllocatorO* ConstructAllocatorO(std.AllocatorO* allocator, std.CppValueOne* source)
+    {
+        return allocator;
+    }
+
+    internal static void DeallocateGuidBlock(std.CppValueOne* allocator, _GUID* block, uint count)
+    {
+        // count is not used, and the whole block is deleted by its start address.
+        delete((void*)block);
+    }
+
+    internal static std.PointerIterator* ConstructPointerIterator(std.PointerIterator* iterator, _GUID* pointer)
+    {
+        *(int*)iterator = (int)pointer;
+        return iterator;
+    }
+
+    internal static int DifferenceIteratorOp(std.IteratorOp* iterator, std.IteratorOp* other)
+    {
+        // This is the element distance between two GUID positions, and it is negative when
+        // iterator lies before other. Example: 0x1040 minus 0x1000 is 64 bytes, which is 4 GUIDs.
+        return (*(int*)iterator - *(int*)other) >> 4;
+    }
+
+    internal static std.IteratorS* GetVector24FirstIterator(std.Vector24* vector, std.IteratorS* iterator)
+    {
+        *(int*)iterator = *(int*)((byte*)vector + 4);
+        return iterator;
+    }
+
+    internal static void RangeFillVector24(std.Vector24* vector, ItemList.GuidEntry* first, ItemList.GuidEntry* last)
+    {
+    }
+
+    internal static void DeallocateGuidEntryBlockA(std.CppValueTwo* allocator, ItemList.GuidEntry* block, uint count)
+    {
+        delete((void*)block);
+    }
+
+    internal static std.IteratorU* GetVector24AltFirstIterator(std.Vector24Alt* vector, std.IteratorU* iterator)
+    {
+        *(int*)iterator = *(int*)((byte*)vector + 4);
+        return iterator;
+    }
+
+    internal static void RangeFillVector24Alt(std.Vector24Alt* vector, SubItemList.GuidEntry* first, SubItemList.GuidEntry* last)
+    {
+    }
+
+    internal static void DeallocateGuidEntryBlockB(std.CppValueThree* allocator, SubItemList.GuidEntry* block, uint count)
+    {
+        delete((void*)block);
+    }
+
+    internal static uint GetAllocatorIMaxSize(std.CppValueOne* allocator)
+    {
+        return 268435455u;
+    }
+
+    internal static std.PointerIterator* OffsetPointerIterator(std.PointerIterator* iterator, int offset)
+    {
+        *(int*)iterator += offset * 16;
+        return iterator;
+    }
+
+    internal static std.IteratorOp* ConstructIteratorOp(std.IteratorOp* iterator, _GUID* pointer)
+    {
+        *(int*)iterator = (int)pointer;
+        return iterator;
+    }
+
+    internal static std.IteratorS* ConstructIteratorS(std.IteratorS* iterator, ItemList.GuidEntry* pointer)
+    {
+        *(int*)iterator = (int)pointer;
+        return iterator;
+    }
+
+    internal static int DifferenceIteratorOq(std.IteratorOq* iterator, std.IteratorOq* other)
+    {
+        return (*(int*)iterator - *(int*)other) / 24;
+    }
+
+    internal static std.IteratorU* ConstructIteratorU(std.IteratorU* iterator, SubItemList.GuidEntry* pointer)
+    {
+        *(int*)iterator = (int)pointer;
+        return iterator;
+    }
+
+    internal static int DifferenceIteratorOs(std.IteratorOs* iterator, std.IteratorOs* other)
+    {
+        return (*(int*)iterator - *(int*)other) / 24;
+    }
+
+    internal static uint GetVector24MaxSize(std.Vector24* vector)
+    {
+        return 178956970u;
+    }
+
+    internal static uint GetVector24AltMaxSize(std.Vector24Alt* vector)
+    {
+        return 178956970u;
+    }
+
+    internal static std.IteratorOp* OffsetIteratorOp(std.IteratorOp* iterator, int offset)
+    {
+        *(int*)iterator += offset * 16;
+        return iterator;
+    }
+
+    internal static std.IteratorS* OffsetIteratorS(std.IteratorS* iterator, int offset)
+    {
+        *(int*)iterator += offset * 24;
+        return iterator;
+    }
+
+    internal static std.IteratorOq* ConstructIteratorOq(std.IteratorOq* iterator, ItemList.GuidEntry* pointer)
+    {
+        *(int*)iterator = (int)pointer;
+        return iterator;
+    }
+
+    internal static std.IteratorU* OffsetIteratorU(std.IteratorU* iterator, int offset)
+    {
+        *(int*)iterator += offset * 24;
+        return iterator;
+    }
+
+    internal static std.IteratorOs* ConstructIteratorOs(std.IteratorOs* iterator, SubItemList.GuidEntry* pointer)
+    {
+        *(int*)iterator = (int)pointer;
+        return iterator;
+    }
+
+    internal static uint GetAllocatorXMaxSize(std.CppValueTwo* allocator)
+    {
+        return 178956970u;
+    }
+
+    internal static uint GetAllocatorZMaxSize(std.CppValueThree* allocator)
+    {
+        return 178956970u;
+    }
+
+    internal static std.IteratorOq* OffsetIteratorOq(std.IteratorOq* iterator, int offset)
+    {
+        *(int*)iterator += offset * 24;
+        return iterator;
+    }
+
+    internal static std.IteratorOs* OffsetIteratorOs(std.IteratorOs* iterator, int offset)
+    {
+        *(int*)iterator += offset * 24;
+        return iterator;
+    }
+
+    internal static void DestroyGuidRange(_GUID* first, _GUID* last, std.CppValueOne* allocator)
+    {
+    }
+
+    internal static void DestroyGuidEntryRangeA(ItemList.GuidEntry* first, ItemList.GuidEntry* last, std.CppValueTwo* allocator)
+    {
+    }
+
+    internal static void DestroyGuidEntryRangeB(SubItemList.GuidEntry* first, SubItemList.GuidEntry* last, std.CppValueThree* allocator)
+    {
+    }
+
+    internal static IDockableWindowDef** AsDockableWindowDef(DockableWindowSlot* slot)
+    {
+        return (IDockableWindowDef**)slot;
+    }
+
+    internal static IMultiItem** AsMultiItem(MultiItemSlot* slot)
+    {
+        return (IMultiItem**)slot;
+    }
+
+    internal static uint IncrementRefA(ATL.RefCountedA* instance)
+    {
+        // The reference count is the 32-bit field at offset 4, and the new count is returned.
+        return (uint)InterlockedIncrement((int*)((byte*)instance + 4));
+    }
+
+    internal static uint IncrementRefB(ATL.RefCountedB* instance)
+    {
+        return (uint)InterlockedIncrement((int*)((byte*)instance + 4));
+    }
+
+    internal static uint IncrementRefC(ATL.RefCountedC* instance)
+    {
+        return (uint)InterlockedIncrement((int*)((byte*)instance + 4));
+    }
+
+    internal static void DisposeToolbarWrapper(ATL.ToolbarWrapperSlot* wrapper)
+    {
+        // The slot is reinterpreted as the wrapper itself, so it must point at the start of a
+        // CCWToolbar object.
+        DestroyToolbarCcw((CCWToolbar*)wrapper);
+    }
+
+    internal static void DisposeMenuWrapper(ATL.MenuWrapperSlot* wrapper)
+    {
+        DestroyMenuCcw((CCWMenu*)wrapper);
+    }
+
+    internal static void DisposeToolPaletteWrapper(ATL.ToolPaletteWrapperSlot* wrapper)
+    {
+        DestroyToolPaletteCcw((CCWToolPalette*)wrapper);
+    }
+
+    internal static int InitCriticalSectionA(ATL.RefCountedA* instance)
+    {
+        byte* section = (byte*)instance + 96;
+        int hr = InitCriticalSectionSafe((ATL.CComCriticalSection*)section);
+        // The byte 24 past the start of the section is set to 1 only on success, so it records
+        // which sections were initialized. Any success code is reduced to 0.
+        if (hr >= 0)
+        {
+            *(sbyte*)(section + 24) = 1;
+            hr = 0;
+        }
+        return hr;
+    }
+
+    internal static int ProbeRefA(ATL.RefCountedA* instance)
+    {
+        int* refCount = (int*)((byte*)instance + 4);
+        // The increment followed by the decrement leaves the count where it started. The method
+        // always returns 0.
+        InterlockedIncrement(refCount);
+        InterlockedDecrement(refCount);
+        return 0;
+    }
+
+    internal static void FinalReleaseA(ATL.RefCountedA* instance)
+    {
+    }
+
+    internal static void FinalReleaseHolder(ATL.RefCountHolder* holder)
+    {
+    }
+
+    internal static uint IncrementHolder(ATL.RefCountHolder* holder)
+    {
+        // In the holder the count is the first field, not the one at offset 4.
+        return (uint)InterlockedIncrement((int*)holder);
+    }
+
+    internal static uint DecrementHolder(ATL.RefCountHolder* holder)
+    {
+        return (uint)InterlockedDecrement((int*)holder);
+    }
+
+    internal static int InitCriticalSectionB(ATL.RefCountedB* instance)
+    {
+        byte* section = (byte*)instance + 104;
+        int hr = InitCriticalSectionSafe((ATL.CComCriticalSection*)section);
+        if (hr >= 0)
+        {
+            *(sbyte*)(section + 24) = 1;
+            hr = 0;
+        }
+        return hr;
+    }
+
+    internal static int ProbeRefB(ATL.RefCountedB* instance)
+    {
+        int* refCount = (int*)((byte*)instance + 4);
+        InterlockedIncrement(refCount);
+        InterlockedDecrement(refCount);
+        return 0;
+    }
+
+    internal static void FinalReleaseB(ATL.RefCountedB* instance)
+    {
+    }
+
+    internal static int InitCriticalSectionC(ATL.RefCountedC* instance)
+    {
+        byte* section = (byte*)instance + 288;
+        int hr = InitCriticalSectionSafe((ATL.CComCriticalSection*)section);
+        if (hr >= 0)
+        {
+            *(sbyte*)(section + 24) = 1;
+            hr = 0;
+        }
+        return hr;
+    }
+
+    internal static int ProbeRefC(ATL.RefCountedC* instance)
+    {
+        int* refCount = (int*)((byte*)instance + 4);
+        InterlockedIncrement(refCount);
+        InterlockedDecrement(refCount);
+        return 0;
+    }
+
+    internal static void FinalReleaseC(ATL.RefCountedC* instance)
+    {
+    }
+
+    internal static ATL.RefCountHolder* ClearRefCountHolder(ATL.RefCountHolder* holder)
+    {
+        *(int*)holder = 0;
+        return holder;
+    }
+
+    internal static int InitCriticalSectionHolder(ATL.ComRefCountedEn* instance)
+    {
+        byte* section = (byte*)instance + 4;
+        int hr = InitCriticalSectionSafe((ATL.CComCriticalSection*)section);
+        // Here the section starts at offset 4, and a success code is returned as it came rather
+        // than reduced to 0.
+        if (hr >= 0)
+        {
+            *(sbyte*)(section + 24) = 1;
+        }
+        return hr;
+    }
+
+    internal static int GetHolderResult(ATL.RefCountHolder* holder)
+    {
+        return 0;
+    }
+
+    internal static std.Vector24* ResetVector24(std.Vector24* vector)
+    {
+        *(int*)((byte*)vector + 4) = 0;
+        *(int*)((byte*)vector + 8) = 0;
+        *(int*)((byte*)vector + 12) = 0;
+        return vector;
+    }
+
+    internal static std.Vector24Alt* ResetVector24Alt(std.Vector24Alt* vector)
+    {
+        *(int*)((byte*)vector + 4) = 0;
+        *(int*)((byte*)vector + 8) = 0;
+        *(int*)((byte*)vector + 12) = 0;
+        return vector;
+    }
+
+    internal static bool ReserveVector24(std.Vector24* vector, uint capacity)
+    {
+        *(int*)((byte*)vector + 4) = 0;
+        *(int*)((byte*)vector + 8) = 0;
+        *(int*)((byte*)vector + 12) = 0;
+        if (capacity == 0u)
+        {
+            return false;
+        }
+        // 178956970 is 4294967295 divided by 24, rounded down. It is the most 24-byte entries a
+        // 32-bit byte range can hold, and it matches the max-size helpers for both 24-byte
+        // vectors.
+        if (capacity > 178956970u)
+        {
+            ThrowVector24TooLong();
+        }
+        ItemList.GuidEntry* block = AllocateGuidEntryBlockA((std.CppValueTwo*)vector, capacity);
+        *(int*)((byte*)vector + 4) = (int)block;
+        *(int*)((byte*)vector + 8) = (int)block;
+        *(int*)((byte*)vector + 12) = (int)block + (int)capacity * 24;
+        return true;
+    }
+
+    internal static std.AllocatorQ* ConstructAllocatorQ(std.AllocatorQ* allocator, std.CppValueTwo* source)
+    {
+        return allocator;
+    }
+
+    internal static std.CppValueTwo* GetAllocatorX(std.CppValueTwo* allocator)
+    {
+        return allocator;
+    }
+
+    internal static std.CppValueTwo* AssignAllocatorX(std.CppValueTwo* allocator, std.CppValueTwo* source)
+    {
+        return allocator;
+    }
+
+    internal static bool ReserveVector24Alt(std.Vector24Alt* vector, uint capacity)
+    {
+        *(int*)((byte*)vector + 4) = 0;
+        *(int*)((byte*)vector + 8) = 0;
+        *(int*)((byte*)vector + 12) = 0;
+        if (capacity == 0u)
+        {
+            return false;
+        }
+        if (capacity > 178956970u)
+        {
+            ThrowVector24AltTooLong();
+        }
+        SubItemList.GuidEntry* block = AllocateGuidEntryBlockB((std.CppValueThree*)vector, capacity);
+        *(int*)((byte*)vector + 4) = (int)block;
+        *(int*)((byte*)vector + 8) = (int)block;
+        *(int*)((byte*)vector + 12) = (int)block + (int)capacity * 24;
+        return true;
+    }
+
+    internal static std.AllocatorR* ConstructAllocatorR(std.AllocatorR* allocator, std.CppValueThree* source)
+    {
+        return allocator;
+    }
+
+    internal static std.CppValueThree* GetAllocatorZ(std.CppValueThree* allocator)
+    {
+        return allocator;
+    }
+
+    internal static std.CppValueThree* AssignAllocatorZ(std.CppValueThree* allocator, std.CppValueThree* source)
+    {
+        return allocator;
+    }
+
+    internal static std.AllocatorT* ConstructAllocatorT(std.AllocatorT* allocator, std.CppValueTwo* source)
+    {
+        return allocator;
+    }
+
+    internal static std.AllocatorW* ConstructAllocatorW(std.AllocatorW* allocator, std.CppValueThree* source)
+    {
+        return allocator;
+    }
+
+    internal static std._Nonscalar_ptr_iterator_tag MakeGuidIteratorTag(_GUID** first, _GUID** last)
+    {
+        return default(std._Nonscalar_ptr_iterator_tag);
+    }
+
+    internal static std._Nonscalar_ptr_iterator_tag MakeGuidEntryIteratorTagA(ItemList.GuidEntry** first, ItemList.GuidEntry** last)
+    {
+        return default(std._Nonscalar_ptr_iterator_tag);
+    }
+
+    internal static std._Nonscalar_ptr_iterator_tag MakeGuidEntryIteratorTagB(SubItemList.GuidEntry** first, SubItemList.GuidEntry** last)
+    {
+        return default(std._Nonscalar_ptr_iterator_tag);
+    }
+
+    internal static void DestroyGuidRangeTagged(_GUID* first, _GUID* last, std.CppValueOne* allocator, std._Nonscalar_ptr_iterator_tag tag)
+    {
+    }
+
+    internal static std.random_access_iterator_tag* GetRandomAccessTagA(std.random_access_iterator_tag* tag, _GUID** first, _GUID** last)
+    {
+        return tag;
+    }
+
+    internal static std._Undefined_move_tag MakeUndefinedMoveTagA(_GUID** pointer)
+    {
+        return default(std._Undefined_move_tag);
+    }
+
+    internal static void DestroyGuidEntryRangeTaggedA(ItemList.GuidEntry* first, ItemList.GuidEntry* last, std.CppValueTwo* allocator, std._Nonscalar_ptr_iterator_tag tag)
+    {
+    }
+
+    internal static std.random_access_iterator_tag* GetRandomAccessTagB(std.random_access_iterator_tag* tag, ItemList.GuidEntry** first, ItemList.GuidEntry** last)
+    {
+        return tag;
+    }
+
+    internal static std._Undefined_move_tag MakeUndefinedMoveTagB(ItemList.GuidEntry** pointer)
+    {
+        return default(std._Undefined_move_tag);
+    }
+
+    internal static void DestroyGuidEntryRangeTaggedB(SubItemList.GuidEntry* first, SubItemList.GuidEntry* last, std.CppValueThree* allocator, std._Nonscalar_ptr_iterator_tag tag)
+    {
+    }
+
+    internal static std.random_access_iterator_tag* GetRandomAccessTagC(std.random_access_iterator_tag* tag, SubItemList.GuidEntry** first, SubItemList.GuidEntry** last)
+    {
+        return tag;
+    }
+
+    internal static std._Undefined_move_tag MakeUndefinedMoveTagC(SubItemList.GuidEntry** pointer)
+    {
+        return default(std._Undefined_move_tag);
+    }
+
+    internal static void ConstructGuidEntryA(std.CppValueTwo* allocator, ItemList.GuidEntry* pointer)
+    {
+    }
+
+    internal static void ConstructGuidEntryB(std.CppValueThree* allocator, SubItemList.GuidEntry* pointer)
+    {
+    }
+
+    internal static void ConstructGuidSlot(std.CppValueOne* allocator, _GUID* pointer)
+    {
+    }
+
+    internal static uint IncrementRefD(ATL.RefCountedD* instance)
+    {
+        return (uint)InterlockedIncrement((int*)((byte*)instance + 4));
+    }
+
+    internal static uint IncrementRefE(ATL.RefCountedE* instance)
+    {
+        return (uint)InterlockedIncrement((int*)((byte*)instance + 4));
+    }
+
+    internal static uint IncrementRefF(ATL.ComRefHeader* instance)
+    {
+        return (uint)InterlockedIncrement((int*)((byte*)instance + 4));
+    }
+
+    internal static uint IncrementRefG(ATL.ComRefHeaderQq* instance)
+    {
+        return (uint)InterlockedIncrement((int*)((byte*)instance + 4));
+    }
+
+    internal static uint IncrementRefH(ATL.ComRefHeaderQs* instance)
+    {
+        return (uint)InterlockedIncrement((int*)((byte*)instance + 4));
+    }
+
+    internal static uint IncrementRefI(ATL.ComRefHeaderQu* instance)
+    {
+        return (uint)InterlockedIncrement((int*)((byte*)instance + 4));
+    }
+
+    internal static void DisposeButtonWrapper(ATL.ButtonWrapperSlot* wrapper)
+    {
+        // As with the other wrappers, the slot address must be the start of a CCWButton object.
+        DestroyButtonCcw((CCWButton*)wrapper);
+    }
+
+    internal static void DisposeComboWrapper(ATL.ComboWrapperSlot* wrapper)
+    {
+        DestroyComboBoxCcw((CCWComboBox*)wrapper);
+    }
+
+    internal static void DisposeToolWrapper(ATL.ToolWrapperSlot* wrapper)
+    {
+        DestroyToolCcw((CCWTool*)wrapper);
+    }
+
+    internal static void DisposeDockableWrapper(ATL.DockableWrapperSlot* wrapper)
+    {
+        DestroyDockableWindowCcw((CCWDockableWindow*)wrapper);
+    }
+
+    internal static void DisposeExtensionWrapper(ATL.ExtensionWrapperSlot* wrapper)
+    {
+        DestroyExtensionCcw((CCWExtension*)wrapper);
+    }
+
+    internal static void DisposeMultiItemWrapper(ATL.MultiItemWrapperSlot* wrapper)
+    {
+        DestroyMultiItemCcw((CCWMultiItem*)wrapper);
+    }
+
+    internal static int InitCriticalSectionD(ATL.RefCountedD* instance)
+    {
+        byte* section = (byte*)instance + 284;
+        int hr = InitCriticalSectionSafe((ATL.CComCriticalSection*)section);
+        if (hr >= 0)
+        {
+            *(sbyte*)(section + 24) = 1;
+            hr = 0;
+        }
+        return hr;
+    }
+
+    internal static int ProbeRefD(ATL.RefCountedD* instance)
+    {
+        int* refCount = (int*)((byte*)instance + 4);
+        InterlockedIncrement(refCount);
+        InterlockedDecrement(refCount);
+        return 0;
+    }
+
+    internal static void FinalReleaseD(ATL.RefCountedD* instance)
+    {
+    }
+
+    internal static int InitCriticalSectionE(ATL.RefCountedE* instance)
+    {
+        byte* section = (byte*)instance + 288;
+        int hr = InitCriticalSectionSafe((ATL.CComCriticalSection*)section);
+        if (hr >= 0)
+        {
+            *(sbyte*)(section + 24) = 1;
+            hr = 0;
+        }
+        return hr;
+    }
+
+    internal static int ProbeRefE(ATL.RefCountedE* instance)
+    {
+        int* refCount = (int*)((byte*)instance + 4);
+        InterlockedIncrement(refCount);
+        InterlockedDecrement(refCount);
+        return 0;
+    }
+
+    internal static void FinalReleaseE(ATL.RefCountedE* instance)
+    {
+    }
+
+    internal static int InitCriticalSectionF(ATL.ComRefHeader* instance)
+    {
+        byte* section = (byte*)instance + 288;
+        int hr = InitCriticalSectionSafe((ATL.CComCriticalSection*)section);
+        if (hr >= 0)
+        {
+            *(sbyte*)(section + 24) = 1;
+            hr = 0;
+        }
+        return hr;
+    }
+}

@@ -1,0 +1,11 @@
+namespace std
+{
+  internal unsafe struct NativeBuffer
+  {
+    public static void CopyAssign(NativeBuffer* pThis, NativeBuffer* other)
+    {
+      // Copying is handed to a native helper instead of a field-by-field copy.
+      Module1.bvx(pThis, other);
+    }
+  }
+}
