@@ -1,4 +1,3 @@
-using ATL = global::ATL;
 using ESRI.ArcGIS.Desktop.AddIns;
 
 #pragma warning disable 1591

@@ -1,0 +1,69 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.InteropServices;
+
+namespace Tests.Framework
+{
+    /// <summary>
+    /// A zeroed native block below 2 GiB, as the host's native side hands one to the framework, which
+    /// keeps pointers and GCHandle values in 32-bit ints. Mapped with libc mmap and a low address hint.
+    /// </summary>
+    internal sealed unsafe class NativeBlock : IDisposable
+    {
+        private const int PROT_READ_WRITE = 3;
+        private const int MAP_PRIVATE_ANONYMOUS = 0x22;
+        private const int SIZE = 0x10000;
+        private static long s_lHint = 0x10000000;
+        private readonly List<GCHandle> m_aHandles = new List<GCHandle>();
+        public readonly byte* P;
+
+        [DllImport("libc")]
+        private static extern IntPtr mmap(IntPtr pAddr, UIntPtr nLength, int iProt, int iFlags, int iFd, IntPtr iOffset);
+
+        [DllImport("libc")]
+        private static extern int munmap(IntPtr pAddr, UIntPtr nLength);
+
+        public NativeBlock()
+        {
+            for (; s_lHint < 0x7FFF0000L; s_lHint += SIZE)
+            {
+                IntPtr p = mmap(new IntPtr(s_lHint), (UIntPtr)SIZE, PROT_READ_WRITE, MAP_PRIVATE_ANONYMOUS, -1, IntPtr.Zero);
+                if (p.ToInt64() > 0 && p.ToInt64() + SIZE <= 0x80000000L)
+                {
+                    P = (byte*)p;
+                    s_lHint += SIZE;
+                    return;
+                }
+                if (p.ToInt64() != -1)
+                {
+                    munmap(p, (UIntPtr)SIZE);
+                }
+            }
+            throw new OutOfMemoryException("no native block below 2 GiB");
+        }
+
+        /// <summary>
+        /// Puts a new GCHandle to target (null for an empty one) into the slot at iOffset.
+        /// </summary>
+        public void Slot(int iOffset, object pTarget)
+        {
+            GCHandle h = GCHandle.Alloc(pTarget);
+            m_aHandles.Add(h);
+            *(int*)(P + iOffset) = checked((int)GCHandle.ToIntPtr(h).ToInt64());
+        }
+
+        public object Target(int iOffset)
+        {
+            return GCHandle.FromIntPtr(new IntPtr(*(int*)(P + iOffset))).Target;
+        }
+
+        public void Dispose()
+        {
+            foreach (GCHandle h in m_aHandles)
+            {
+                h.Free();
+            }
+            munmap((IntPtr)P, (UIntPtr)SIZE);
+        }
+    }
+}
