@@ -410,7 +410,7 @@ namespace AISDataHandler
                 //get handle to the table in the map
                 pTable = (ITable)clsStatic.GetTableFromMap(pWorkspace, sTableName);
 
-                if (m_iOutputType == AnalyzeType.Numeric)
+                if (m_iOutputType == AnalyzeType.Tabular)
                 {
                     //add a new column
                     int index = grdValues.Columns.Add(Path.GetFileName(sDatasource) + "\\" + sTableName, Path.GetFileName(sDatasource) + "\\" + sTableName);
@@ -1576,7 +1576,7 @@ namespace AISDataHandler
                     pGrdRow.Cells[sFilename + "\\" + sLayername].Value = iCount.ToString();
                 }
                 //if we are doing a numeric summary of the data
-                if (m_iOutputType == AnalyzeType.Numeric)
+                if (m_iOutputType == AnalyzeType.Tabular)
                 {
                     //average the speed
                     if (pStatistics.AverageSpeed)

@@ -70,7 +70,7 @@ namespace AISDataHandler
         {
             try
             {
-                Type factoryType = Type.GetTypeFromProgID("esriDataSourcesGDB.FileGDBWorkspaceFactory");
+                Type factoryType = typeof(ESRI.ArcGIS.DataSourcesGDB.FileGDBWorkspaceFactoryClass);
                 IWorkspaceFactory2 workspaceFactory = (IWorkspaceFactory2)Activator.CreateInstance(factoryType);
                 IFeatureWorkspace featureWorkspace = (IFeatureWorkspace)workspaceFactory.OpenFromFile(sPath, 0);
                 IFeatureClass pFeatureClass = featureWorkspace.OpenFeatureClass(sLayerName);
@@ -132,7 +132,7 @@ namespace AISDataHandler
         {
             try
             {
-                Type factoryType = Type.GetTypeFromProgID("esriDataSourcesGDB.FileGDBWorkspaceFactory");
+                Type factoryType = typeof(ESRI.ArcGIS.DataSourcesGDB.FileGDBWorkspaceFactoryClass);
                 IWorkspaceFactory2 workspaceFactory = (IWorkspaceFactory2)Activator.CreateInstance(factoryType);
                 IFeatureWorkspace featureWorkspace = (IFeatureWorkspace)workspaceFactory.OpenFromFile(sWorkspace, 0);
 
@@ -187,7 +187,7 @@ namespace AISDataHandler
             IWorkspace pWorkspaceReturn = null;
             try
             {
-                Type factoryType = Type.GetTypeFromProgID("esriDataSourcesGDB.FileGDBWorkspaceFactory");
+                Type factoryType = typeof(ESRI.ArcGIS.DataSourcesGDB.FileGDBWorkspaceFactoryClass);
                 IWorkspaceFactory workspaceFactory = (IWorkspaceFactory)Activator.CreateInstance(factoryType);
                 // Any failure to open is swallowed and gives null.
                 pWorkspaceReturn = workspaceFactory.OpenFromFile(sWorkspace , 0);
@@ -225,7 +225,7 @@ namespace AISDataHandler
 
         static public void CreateGDB(string sPath, string sName)
         {
-            Type factoryType = Type.GetTypeFromProgID("esriDataSourcesGDB.FileGDBWorkspaceFactory");
+            Type factoryType = typeof(ESRI.ArcGIS.DataSourcesGDB.FileGDBWorkspaceFactoryClass);
             IWorkspaceFactory2 workspaceFactory = (IWorkspaceFactory2)Activator.CreateInstance(factoryType);
             IPropertySet pPropSet = new PropertySetClass();
 
@@ -240,7 +240,7 @@ namespace AISDataHandler
 
                 // The factory is released only on the success path. The forced collection then
                 // frees any COM wrappers that are still pending.
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(workspaceFactory);
+                if (System.Runtime.InteropServices.Marshal.IsComObject(workspaceFactory)) System.Runtime.InteropServices.Marshal.ReleaseComObject(workspaceFactory);
                 workspaceFactory = null;
                 pPropSet = null;
                 GC.Collect();
@@ -851,7 +851,7 @@ namespace AISDataHandler
 
         static public IRasterDataset OpenRasterDataset(string sPath, string sFile)
         {
-            Type factoryType = Type.GetTypeFromProgID("esriDataSourcesGDB.FileGDBWorkspaceFactory");
+            Type factoryType = typeof(ESRI.ArcGIS.DataSourcesGDB.FileGDBWorkspaceFactoryClass);
             object obj = Activator.CreateInstance(factoryType);
             IWorkspaceFactory2 workspaceFactory2 = (IWorkspaceFactory2)obj;
             // Opening the workspace happens outside the try block, so a bad path throws to the

@@ -402,7 +402,7 @@ namespace AISDataHandler
 
             string sName = txtName.Text;
 
-            System.Type factoryType = System.Type.GetTypeFromProgID("esriDataSourcesGDB.FileGDBWorkspaceFactory");
+            System.Type factoryType = typeof(ESRI.ArcGIS.DataSourcesGDB.FileGDBWorkspaceFactoryClass);
             IWorkspaceFactory2 wsFactory = (IWorkspaceFactory2)System.Activator.CreateInstance(factoryType);
 
             Geoprocessor gp = new Geoprocessor();

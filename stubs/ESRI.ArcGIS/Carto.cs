@@ -201,11 +201,21 @@ namespace ESRI.ArcGIS.Carto
     #endregion
 
     #region Map
+    public delegate void IActiveViewEvents_ItemAddedEventHandler(object Item);
+    public delegate void IActiveViewEvents_ItemDeletedEventHandler(object Item);
+    public interface IActiveViewEvents_Event
+    {
+        event IActiveViewEvents_ItemAddedEventHandler ItemAdded;
+        event IActiveViewEvents_ItemDeletedEventHandler ItemDeleted;
+    }
+
     /// <summary>
     /// The map: its layers (index 0 on top), standalone tables, graphics and the extent the host shows.
     /// </summary>
-    public class MapClass : IMap, IActiveView, IGraphicsContainer, IStandaloneTableCollection, ITableCollection, ISelectionEvents
+    public class MapClass : IMap, IActiveView, IGraphicsContainer, IStandaloneTableCollection, ITableCollection, ISelectionEvents, IActiveViewEvents_Event
     {
+        public event IActiveViewEvents_ItemAddedEventHandler ItemAdded;
+        public event IActiveViewEvents_ItemDeletedEventHandler ItemDeleted;
         #region Fields
         private readonly List<ILayer> m_aLayers = new List<ILayer>();
         private readonly List<IStandaloneTable> m_aTables = new List<IStandaloneTable>();
@@ -228,8 +238,8 @@ namespace ESRI.ArcGIS.Carto
             }
             return new EnumLayer(a);
         }
-        public void AddLayer(ILayer pLayer) { m_aLayers.Insert(0, pLayer); }
-        public void DeleteLayer(ILayer pLayer) { m_aLayers.Remove(pLayer); }
+        public void AddLayer(ILayer pLayer) { m_aLayers.Insert(0, pLayer); ItemAdded?.Invoke(pLayer); }
+        public void DeleteLayer(ILayer pLayer) { m_aLayers.Remove(pLayer); ItemDeleted?.Invoke(pLayer); }
         public void MoveLayer(ILayer pLayer, int iToIndex)
         {
             m_aLayers.Remove(pLayer);
@@ -268,11 +278,11 @@ namespace ESRI.ArcGIS.Carto
         #region Tables
         public int StandaloneTableCount { get { return m_aTables.Count; } }
         public IStandaloneTable get_StandaloneTable(int iIndex) { return m_aTables[iIndex]; }
-        public void AddStandaloneTable(IStandaloneTable pTable) { m_aTables.Add(pTable); }
-        public void RemoveStandaloneTable(IStandaloneTable pTable) { m_aTables.Remove(pTable); }
+        public void AddStandaloneTable(IStandaloneTable pTable) { m_aTables.Add(pTable); ItemAdded?.Invoke(pTable); }
+        public void RemoveStandaloneTable(IStandaloneTable pTable) { m_aTables.Remove(pTable); ItemDeleted?.Invoke(pTable); }
         public int TableCount { get { return m_aTables.Count; } }
         public ITable get_Table(int iIndex) { return (ITable)m_aTables[iIndex]; }
-        public void AddTable(ITable pTable) { m_aTables.Add(new StandaloneTableClass { Table = pTable }); }
+        public void AddTable(ITable pTable) { AddStandaloneTable(new StandaloneTableClass { Table = pTable }); }
         #endregion
 
         private class EnumLayer : IEnumLayer

@@ -467,7 +467,8 @@ namespace ESRI.ArcGIS.Geodatabase
         public int Count { get { return m_aRecords.Count; } }
         public void Search(IQueryFilter pQueryFilter, bool bRecycling, out ICursor pCursor)
         {
-            pCursor = new CursorClass(m_pTable, m_pTable.Query(pQueryFilter, null).Where(m_aRecords.Contains).ToList());
+            HashSet<object[]> aIn = new HashSet<object[]>(m_aRecords);
+            pCursor = new CursorClass(m_pTable, m_pTable.Query(pQueryFilter, null).Where(aIn.Contains).ToList());
         }
     }
     public class DataStatisticsClass : IDataStatistics

@@ -92,7 +92,7 @@ namespace ESRI.ArcGIS.Geoprocessor
             string sName = System.IO.Path.GetFileName(sPath);
             if (w.Find(sName, false) != null)
             {
-                if (!pGP.OverwriteOutput) throw new COMException("ERROR 000725: Output " + sName + " already exists.");
+                if (!pGP.OverwriteOutput) throw new COMException("Output " + sName + " already exists.");
                 w.Delete(sName);
             }
             TableClass pTo = w.AddTable(sName, pFrom.m_pFields, pFrom is FeatureClassClass ? ((FeatureClassClass)pFrom).ShapeFieldName : null);
@@ -189,7 +189,7 @@ namespace ESRI.ArcGIS.CartographyTools
         public object error_option { get; set; }
         internal override object Run(Geoprocessor pGP)
         {
-            throw new COMException("ERROR 000824: The tool is not licensed.");
+            throw new COMException("The tool is not licensed.");
         }
     }
 }

@@ -68,9 +68,9 @@ namespace ESRI.ArcGIS.esriSystem
     #region Licensing
     public enum esriLicenseProductCode
     {
-        esriLicenseProductCodeArcView = 40,
-        esriLicenseProductCodeArcEditor = 50,
-        esriLicenseProductCodeArcInfo = 60
+        esriLicenseProductCodeBasic = 40,
+        esriLicenseProductCodeStandard = 50,
+        esriLicenseProductCodeAdvanced = 60
     }
     public interface IAoInitialize
     {
@@ -85,7 +85,7 @@ namespace ESRI.ArcGIS.esriSystem
     /// </summary>
     public class AoInitializeClass : IAoInitialize, ILicenseInformation
     {
-        public esriLicenseProductCode InitializedProduct() { return esriLicenseProductCode.esriLicenseProductCodeArcEditor; }
+        public esriLicenseProductCode InitializedProduct() { return esriLicenseProductCode.esriLicenseProductCodeStandard; }
         public string GetLicenseProductName(esriLicenseProductCode eProduct) { return eProduct.ToString().Substring("esriLicenseProductCode".Length); }
     }
     #endregion

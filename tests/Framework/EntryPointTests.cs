@@ -5,6 +5,7 @@ using System.Diagnostics;
 using System.Windows.Forms;
 using ESRI.ArcGIS.Desktop.AddIns;
 using ESRI.ArcGIS.esriSystem;
+using ArcMap;
 using Xunit;
 using AddInButton = ESRI.ArcGIS.Desktop.AddIns.Button;
 using AddInComboBox = ESRI.ArcGIS.Desktop.AddIns.ComboBox;

@@ -1,14 +1,15 @@
+// Stand-in for the host application's native memory: the blocks its native side hands the add-in framework.
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 
-namespace Tests.Framework
+namespace ArcMap
 {
     /// <summary>
     /// A zeroed native block below 2 GiB, as the host's native side hands one to the framework, which
     /// keeps pointers and GCHandle values in 32-bit ints. Mapped with libc mmap and a low address hint.
     /// </summary>
-    internal sealed unsafe class NativeBlock : IDisposable
+    public sealed unsafe class NativeBlock : IDisposable
     {
         private const int PROT_READ_WRITE = 3;
         private const int MAP_PRIVATE_ANONYMOUS = 0x22;

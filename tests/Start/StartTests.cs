@@ -1,0 +1,128 @@
+namespace Tests.Start
+{
+    using System;
+    using System.IO;
+    using System.Linq;
+    using System.Reflection;
+    using System.Threading;
+    using System.Windows.Forms;
+    using AISDataHandler;
+    using ArcMap;
+    using ESRI.ArcGIS.ArcMapUI;
+    using ESRI.ArcGIS.Carto;
+    using ESRI.ArcGIS.Geometry;
+    using UIToolbox35;
+    using Xunit;
+
+    /// <summary>
+    /// The start (job A1) and the area tool (A9) through the host stand-in on tests/data/sample.gdb: the host loads
+    /// the built add-in package through the framework's entry points and passes clicks and map panel events.
+    /// </summary>
+    public class StartTests
+    {
+        #region Helpers
+        private static readonly string s_sRoot = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../.."));
+
+        private static MxApplication OpenHost()
+        {
+            MxApplication pHost = new MxApplication(new[] { Path.Combine(s_sRoot, "tests/data/sample.gdb") }, Path.Combine(s_sRoot, "build/AddIns"));
+            pHost.Show();
+            return pHost;
+        }
+
+        private static frmAISTools OpenTools(MxApplication pHost)
+        {
+            pHost.Toolbar.Items[0].PerformClick();
+            return Application.OpenForms.OfType<frmAISTools>().Single();
+        }
+
+        private static T Field<T>(object p, string sName)
+        {
+            return (T)p.GetType().GetField(sName, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(p);
+        }
+
+        /// <summary>
+        /// Raises a control's event the way WinForms does, through its protected On... method.
+        /// </summary>
+        private static void Raise(Control p, string sMethod, EventArgs e)
+        {
+            typeof(Control).GetMethod(sMethod, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(p, new object[] { e });
+        }
+
+        private static string[] Items(frmAISTools pTools, string sCombo)
+        {
+            return Field<ImageComboBox>(pTools, sCombo).Items.Cast<ImageComboBoxItem>().Select(p => p.Text + " " + p.ImageIndex).ToArray();
+        }
+        #endregion
+
+        [Fact]
+        public void A1_HostLoadsTheButtonWhoseClickOpensTheToolsWindowWithTheMapsDatasetsByKind()
+        {
+            using (MxApplication pHost = OpenHost())
+            {
+                Assert.Equal(new[] { "AIS Data Handler", "Create Area" }, pHost.Toolbar.Items.Cast<ToolStripItem>().Select(p => p.Text));
+                frmAISTools pTools = OpenTools(pHost);
+                Assert.True(pTools.Visible);
+                Assert.Same(pHost, pTools.Owner);
+                Assert.Same(pTools, OpenTools(pHost));
+                // imgTools keys: 0 geodatabase, 1 point, 2 line, 3 polygon, 4 empty, 5 table.
+                string[] aAll = { "sample.gdb\\Broadcast_Tracks 2", "sample.gdb\\Broadcast 1", "sample.gdb\\AttributeUnits 5", "sample.gdb\\Vessel 5", "sample.gdb\\Voyage 5" };
+                Assert.Equal(aAll, Items(pTools, "cmbCleanLayers"));
+                Assert.Equal(aAll, Items(pTools, "cmbQueryLayers"));
+                Assert.Equal(aAll, Items(pTools, "cmbStatistics"));
+                Assert.Equal(aAll.Take(2), Items(pTools, "cmbFilterLayer"));
+                Assert.Equal(aAll.Take(2), Items(pTools, "cmbDensityInput"));
+                Assert.Equal(aAll.Take(2), Items(pTools, "cmbAOILayers"));
+                Assert.Equal(new[] { "sample.gdb\\Broadcast 1" }, Items(pTools, "cmbVoyageTrack"));
+                Assert.Equal(new[] { "sample.gdb 0" }, Items(pTools, "cmbAgg1"));
+                Assert.Equal(new[] { "sample.gdb 0" }, Items(pTools, "cmbAgg2"));
+                // SetWindowLongA (user32) returns under Mono through the add-in's dllmap.
+                typeof(frmAISTools).GetMethod("SetWindowLongA", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { 0, -8, 0 });
+                pTools.Close();
+            }
+        }
+
+        [Fact]
+        public void A9_AreaToolDrawsTheAreaTheTimerEnablesRemoveAndRemoveClearsIt()
+        {
+            using (MxApplication pHost = OpenHost())
+            {
+                frmAISTools pTools = OpenTools(pHost);
+                Raise(Field<RadioButton>(pTools, "optUserAOI"), "OnClick", EventArgs.Empty);
+                Raise(Field<Button>(pTools, "cmdDraw"), "OnClick", EventArgs.Empty);
+                Assert.Equal("GarveTec_AISDataHandler_CreateArea", ((CommandItem)pHost.CurrentTool).Id);
+                Assert.True(((ToolStripButton)pHost.Toolbar.Items[1]).Checked);
+
+                // The panel shows the map's extent, x 1000..3000 and y 1000..4000: clicks at three corners, then a double-click.
+                Panel pMap = pHost.MapPanel;
+                int w = pMap.ClientSize.Width, h = pMap.ClientSize.Height;
+                foreach (int[] a in new[] { new[] { 0, 0, 1 }, new[] { w, 0, 1 }, new[] { w, h, 1 }, new[] { w, h, 2 } })
+                {
+                    Raise(pMap, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, a[2], a[0], a[1], 0));
+                    if (a[2] == 2) Raise(pMap, "OnMouseDoubleClick", new MouseEventArgs(MouseButtons.Left, 2, a[0], a[1], 0));
+                    Raise(pMap, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, a[2], a[0], a[1], 0));
+                }
+                IPolygon pPolygon = (IPolygon)clsStatic.g_pAnalyzePolygon;
+                IEnvelope e = pPolygon.Envelope;
+                Assert.Equal(new double[] { 1000, 1000, 3000, 4000 }, new[] { e.XMin, e.YMin, e.XMax, e.YMax });
+                IGraphicsContainer pGraphics = (IGraphicsContainer)((IMxDocument)pHost.Document).FocusMap;
+                pGraphics.Reset();
+                Assert.Same(pPolygon, pGraphics.Next().Geometry);
+
+                Button btnRemoveAOI = Field<Button>(pTools, "btnRemoveAOI");
+                for (int i = 0; i < 50 && !btnRemoveAOI.Enabled; i++)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(100);
+                }
+                Assert.True(btnRemoveAOI.Enabled);
+                Raise(btnRemoveAOI, "OnClick", EventArgs.Empty);
+                Assert.Null(clsStatic.g_pAnalyzePolygon);
+                Assert.False(btnRemoveAOI.Enabled);
+                pGraphics.Reset();
+                Assert.Null(pGraphics.Next());
+                pTools.Close();
+            }
+        }
+    }
+}
