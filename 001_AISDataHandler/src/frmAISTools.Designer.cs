@@ -36,8 +36,8 @@ namespace AISDataHandler
         private NumericTextBox txtLowerThresh, txtUpperThresh, txtMinReports, txtMaxDistance, txtLongitude, txtLatitude, txtEarlyThreshold, txtLateThreshold;
         private NumericTextBox txtMinWidth, txtMaxWidth, txtMinLength, txtMaxLength, txtCellSize, txtRadius;
         private NumericTextBox txtMaxTime, txtUserTime, txtInitSOG, txtEndSOG, txtEndTime, txtEndGap, txtMinPos, txtFilterDist, txtTolerance;
-        private TextBox txtUserChar, txtSR, txtUnits, txtBaseName, txtDestination, txtName;
-        private Button btnCleanCountry, btnQuery, btnClearQuery, cmdDraw, btnRemoveAOI, btnAnalyze, btnDensityTool, cmdAggregate;
+        private TextBox txtUserChar, txtSR, txtUnits, txtBaseName, txtDestination, txtName, txtCleanSuffix, txtFilterSuffix;
+        private Button btnClean, btnFilter, btnCreateTracks, btnCleanCountry, btnQuery, btnClearQuery, cmdDraw, btnRemoveAOI, btnAnalyze, btnDensityTool, cmdAggregate;
         private Label lblQueryCountry, lblQueryStatus, lblQueryCargo, lblQueryVessel;
         #endregion
 
@@ -89,7 +89,10 @@ namespace AISDataHandler
             Caption(pnlClean, 0, 2, "Dataset to clean:");
             cmbCleanLayers = Datasets(pnlClean, 0, 18, m_cFullPanel, cmbCleanLayers_SelectedIndexChanged);
             Caption(pnlClean, 0, 48, "Cleaning options:");
-            pnlCleanContainer = Place(pnlClean, new Panel(), 0, 64, m_cFullPanel, 440, "");
+            pnlCleanContainer = Place(pnlClean, new Panel(), 0, 64, m_cFullPanel, 360, "");
+            Caption(pnlClean, 0, 435, "Output suffix:");
+            txtCleanSuffix = Place(pnlClean, new TextBox(), 90, 432, 100, 20, "Clean");
+            btnClean = Command(pnlClean, 196, 430, 100, "Clean", btnClean_Click);
             pnlCleanContainer.AutoScroll = true;
             pnlCleanContainer.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left;
 
@@ -255,6 +258,7 @@ namespace AISDataHandler
             txtEndGap = Number(pnlCreateVoyageTracks, 188, "End gap:");
             txtMinPos = Number(pnlCreateVoyageTracks, 208, "Minimum positions:");
             txtInitSOG.Enabled = txtEndSOG.Enabled = txtEndTime.Enabled = txtEndGap.Enabled = txtMinPos.Enabled = false;
+            btnCreateTracks = Command(pTracks, 8, 316, 110, "Create Tracks", btnCreateTracks_Click);
             #endregion
 
             #region Filter
@@ -270,6 +274,9 @@ namespace AISDataHandler
             optBezier = Option(pnlSmooth, 22, 62, "Bezier interpolation", false, null);
             chkEndpoint = Check(pnlSmooth, 22, 82, "Fixed closed endpoints", null);
             chkFlagErrors = Check(pnlSmooth, 22, 100, "Flag errors", null);
+            Caption(pnlFilter, 0, 435, "Output suffix:");
+            txtFilterSuffix = Place(pnlFilter, new TextBox(), 90, 432, 100, 20, "Filter");
+            btnFilter = Command(pnlFilter, 196, 430, 100, "Filter", btnFilter_Click);
             #endregion
 
             #region Aggregate

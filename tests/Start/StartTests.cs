@@ -13,6 +13,7 @@ namespace Tests.Start
     using ESRI.ArcGIS.Geometry;
     using UIToolbox35;
     using Xunit;
+    using static Tests.AddInHost;
 
     /// <summary>
     /// The start (job A1) and the area tool (A9) through the host stand-in on tests/data/sample.gdb: the host loads
@@ -20,40 +21,15 @@ namespace Tests.Start
     /// </summary>
     public class StartTests
     {
-        #region Helpers
-        private static readonly string s_sRoot = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../.."));
-
-        private static MxApplication OpenHost()
-        {
-            MxApplication pHost = new MxApplication(new[] { Path.Combine(s_sRoot, "tests/data/sample.gdb") }, Path.Combine(s_sRoot, "build/AddIns"));
-            pHost.Show();
-            return pHost;
-        }
-
-        private static frmAISTools OpenTools(MxApplication pHost)
-        {
-            pHost.Toolbar.Items[0].PerformClick();
-            return Application.OpenForms.OfType<frmAISTools>().Single();
-        }
-
-        private static T Field<T>(object p, string sName)
-        {
-            return (T)p.GetType().GetField(sName, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(p);
-        }
-
-        /// <summary>
-        /// Raises a control's event the way WinForms does, through its protected On... method.
-        /// </summary>
-        private static void Raise(Control p, string sMethod, EventArgs e)
-        {
-            typeof(Control).GetMethod(sMethod, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(p, new object[] { e });
-        }
-
         private static string[] Items(frmAISTools pTools, string sCombo)
         {
             return Field<ImageComboBox>(pTools, sCombo).Items.Cast<ImageComboBoxItem>().Select(p => p.Text + " " + p.ImageIndex).ToArray();
         }
-        #endregion
+
+        private static MxApplication OpenHost()
+        {
+            return AddInHost.OpenHost(Path.Combine(Root, "tests/data/sample.gdb"));
+        }
 
         [Fact]
         public void A1_HostLoadsTheButtonWhoseClickOpensTheToolsWindowWithTheMapsDatasetsByKind()

@@ -1,0 +1,85 @@
+namespace Tests
+{
+    using System;
+    using System.IO;
+    using System.Linq;
+    using System.Reflection;
+    using System.Windows.Forms;
+    using AISDataHandler;
+    using ArcMap;
+
+    /// <summary>
+    /// Opens the host stand-in on copies of tests/data geodatabases with the built add-in, opens the tools window
+    /// through the add-in's button and reaches the window's controls and handlers as a user's clicks would.
+    /// </summary>
+    public static class AddInHost
+    {
+        public static readonly string Root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../.."));
+
+        /// <summary>
+        /// A fresh copy of tests/data/&lt;sName&gt; in a new temporary folder; returns its path.
+        /// </summary>
+        public static string CopyData(string sName = "sample.gdb")
+        {
+            string sTarget = Path.Combine(Path.GetTempPath(), "ais" + Guid.NewGuid().ToString("N").Substring(0, 8), sName);
+            Directory.CreateDirectory(sTarget);
+            foreach (string s in Directory.GetFiles(Path.Combine(Root, "tests/data", sName))) File.Copy(s, Path.Combine(sTarget, Path.GetFileName(s)));
+            return sTarget;
+        }
+
+        public static MxApplication OpenHost(params string[] aGeodatabases)
+        {
+            MxApplication pHost = new MxApplication(aGeodatabases, Path.Combine(Root, "build/AddIns"));
+            pHost.Show();
+            return pHost;
+        }
+
+        public static frmAISTools OpenTools(MxApplication pHost)
+        {
+            pHost.Toolbar.Items[0].PerformClick();
+            return Application.OpenForms.OfType<frmAISTools>().Single();
+        }
+
+        public static T Field<T>(object p, string sName)
+        {
+            return (T)p.GetType().GetField(sName, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(p);
+        }
+
+        /// <summary>
+        /// Raises a control's event the way WinForms does, through its protected On... method.
+        /// </summary>
+        public static void Raise(Control p, string sMethod, EventArgs e)
+        {
+            typeof(Control).GetMethod(sMethod, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(p, new object[] { e });
+        }
+
+        public static void Click(object pForm, string sControl)
+        {
+            Raise(Field<Control>(pForm, sControl), "OnClick", EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// Runs pAction; each modal dialog it opens (a message box) is closed and its text collected, one per line.
+        /// </summary>
+        public static string Dialogs(Action pAction)
+        {
+            string sText = "";
+            Form[] aBefore = Application.OpenForms.Cast<Form>().ToArray();
+            Timer pTimer = new Timer { Interval = 100 };
+            pTimer.Tick += (o, e) =>
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().Except(aBefore).Where(f => f.Modal).ToArray())
+                {
+                    // Mono's message box paints its text, held in the field msgbox_text, instead of a label.
+                    FieldInfo pMessage = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                    sText += f.Text + " " + (pMessage != null ? pMessage.GetValue(f) : string.Join(" ", f.Controls.Cast<Control>().Select(c => c.Text))) + "\n";
+                    f.Close();
+                }
+            };
+            pTimer.Start();
+            try { pAction(); }
+            finally { pTimer.Dispose(); }
+            return sText;
+        }
+    }
+}
