@@ -1,0 +1,163 @@
+namespace Tests.Clean
+{
+    using System;
+    using System.IO;
+    using System.Linq;
+    using System.Windows.Forms;
+    using AISDataHandler;
+    using ArcMap;
+    using UIToolbox35;
+    using Xunit;
+    using static Tests.AddInHost;
+
+    /// <summary>
+    /// The clean panel (A2-A5) through the tools window on copies of tests/data/clean.gdb: Broadcast points 1-9 of
+    /// vessels 366000001 (1 kept, 2 kept, 3 duplicate of 2, 4 at 60 kn), 366000002 (5 status 12, 6 kept),
+    /// 366000003 (7, 8) and 999000004 (9, no country); Vessel rows 1 kept, 2 kept after "@WBBB" and "BRAVO  ONE"
+    /// are corrected, 3 (366000003) wrong IMO check digit, 4 ship type 0; Voyage rows 1-4 with VoyageID = OID.
+    /// </summary>
+    public class CleanTests
+    {
+        private static string[] Column(string sGdb, string sName, int iColumn)
+        {
+            return File.ReadAllLines(Path.Combine(sGdb, sName + ".txt")).Skip(2).Select(s => s.Split('\t')[iColumn]).ToArray();
+        }
+
+        private static string Oids(string sGdb, string sName)
+        {
+            return string.Join(",", Column(sGdb, sName, 0));
+        }
+
+        /// <summary>
+        /// Selects the dataset in the clean panel and ticks the named check boxes, as a user does.
+        /// </summary>
+        private static void Options(frmAISTools pTools, string sDataset, params string[] aChecks)
+        {
+            ImageComboBox cmb = Field<ImageComboBox>(pTools, "cmbCleanLayers");
+            cmb.SelectedIndex = cmb.Items.Cast<ImageComboBoxItem>().ToList().FindIndex(p => p.Text == "clean.gdb\\" + sDataset);
+            foreach (string s in aChecks) Field<CheckBox>(pTools, s).Checked = true;
+        }
+
+        private static string Clean(frmAISTools pTools, string sSuffix)
+        {
+            Field<TextBox>(pTools, "txtCleanSuffix").Text = sSuffix;
+            return Dialogs(() => Click(pTools, "btnClean"));
+        }
+
+        [Fact]
+        public void A2_BroadcastLayerIsCleanedIntoItsOutputAndDeletedAndTheOutputIsAddedToTheMap()
+        {
+            string sGdb = CopyData("clean.gdb");
+            using (MxApplication pHost = OpenHost(sGdb))
+            {
+                frmAISTools pTools = OpenTools(pHost);
+                Options(pTools, "Broadcast", "chkCleanCountry", "chkCleanStatus", "chkCleanSOG", "chkRemoveDup");
+                Field<NumericTextBox>(pTools, "txtUpperThresh").Text = "50";
+                Assert.Equal("", Clean(pTools, "Clean"));
+
+                Assert.Equal("1,2,6,7,8", Oids(sGdb, "Broadcast_Clean"));
+                Assert.Equal("3,4,5,9", Oids(sGdb, "Broadcast_Clean_Deleted"));
+                Assert.NotNull(clsStatic.GetLayerFromMap(sGdb, "Broadcast_Clean"));
+                pTools.Close();
+            }
+        }
+
+        [Fact]
+        public void A3_VesselTableIsCleanedWithCorrectionsIntoItsOutputAndDeletedAndTheOutputIsAddedToTheMap()
+        {
+            string sGdb = CopyData("clean.gdb");
+            using (MxApplication pHost = OpenHost(sGdb))
+            {
+                frmAISTools pTools = OpenTools(pHost);
+                Options(pTools, "Vessel", "chkCleanVesselIMO", "chkCleanVesselCallsign", "chkCleanVesselNames", "chkCleanVesselShipType");
+                Assert.Equal("", Clean(pTools, "V"));
+
+                Assert.Equal("1,2", Oids(sGdb, "Vessel_V"));
+                Assert.Equal(new[] { "WAAA", "WBBB" }, Column(sGdb, "Vessel_V", 3));
+                Assert.Equal(new[] { "ALPHA", "BRAVO ONE" }, Column(sGdb, "Vessel_V", 4));
+                Assert.Equal("3,4", Oids(sGdb, "Vessel_V_Deleted"));
+                Assert.NotNull(clsStatic.GetTableFromMap(sGdb, "Vessel_V"));
+                pTools.Close();
+            }
+        }
+
+        [Fact]
+        public void A4_RelatedDatasetsAreCopiedUnderTheSuffixWithTheRecordsOfRemovedVesselsMovedAndNoRelationshipsWithoutTheTopLicence()
+        {
+            string sGdb = CopyData("clean.gdb");
+            using (MxApplication pHost = OpenHost(sGdb))
+            {
+                frmAISTools pTools = OpenTools(pHost);
+                Options(pTools, "Broadcast", "chkCleanStatus");
+                Options(pTools, "Vessel", "chkCleanVesselIMO");
+                Assert.Equal("", Clean(pTools, "S"));
+
+                // Point 5 by its status, then 7 and 8 and voyage 3 of the removed vessel 366000003.
+                Assert.Equal("1,2,3,4,6,9", Oids(sGdb, "Broadcast_S"));
+                Assert.Equal(new[] { "366000002", "366000003", "366000003" }, Column(sGdb, "Broadcast_S_Deleted", 2));
+                Assert.Equal("1,2,4", Oids(sGdb, "Vessel_S"));
+                Assert.Equal("1,2,4", Oids(sGdb, "Voyage_S"));
+                Assert.Equal(new[] { "3" }, Column(sGdb, "Voyage_S_Deleted", 1));
+                Assert.False(clsStatic.GetArcLicense());
+                Assert.False(File.Exists(Path.Combine(sGdb, "_relationships.txt")));
+                pTools.Close();
+            }
+        }
+
+        [Fact]
+        public void A5_CountryCodeDialogListsTheShippedCodesAndItsChoiceDrivesTheClean()
+        {
+            string sGdb = CopyData("clean.gdb");
+            string[] aShipped = File.ReadAllLines(Path.Combine(Root, "001_AISDataHandler/AISDataHandler/AISDataHandler.mdb"))
+                .SkipWhile(s => s != "[CountryCodes]").Skip(2).TakeWhile(s => s != "").ToArray();
+            using (MxApplication pHost = OpenHost(sGdb))
+            {
+                frmAISTools pTools = OpenTools(pHost);
+                Options(pTools, "Broadcast", "chkCleanCountry");
+                int iListed = 0, iChecked = 0;
+                Timer pTimer = new Timer { Interval = 100 };
+                pTimer.Tick += (o, e) =>
+                {
+                    frmQueryStatus pDialog = Application.OpenForms.OfType<frmQueryStatus>().FirstOrDefault();
+                    if (pDialog == null) return;
+                    pTimer.Stop();
+                    CheckedListBox clbStatus = Field<CheckedListBox>(pDialog, "clbStatus");
+                    iListed = clbStatus.Items.Count;
+                    iChecked = clbStatus.CheckedItems.Count;
+                    clbStatus.SetItemChecked(clbStatus.Items.IndexOf("366 - United States of America"), false);
+                    ((Button)pDialog.AcceptButton).PerformClick();
+                };
+                pTimer.Start();
+                Click(pTools, "btnCleanCountry");
+                pTimer.Dispose();
+
+                Assert.Equal(new[] { aShipped.Length, aShipped.Length }, new[] { iListed, iChecked });
+                Assert.Equal("", Clean(pTools, "Clean"));
+                Assert.Equal("", Oids(sGdb, "Broadcast_Clean"));
+                Assert.Equal("1,2,3,4,5,6,7,8,9", Oids(sGdb, "Broadcast_Clean_Deleted"));
+                pTools.Close();
+            }
+        }
+
+        [Fact]
+        public void NothingCheckedRunsNothingAndExistingOutputsAreRefusedWithTheCodesMessages()
+        {
+            string sGdb = CopyData("clean.gdb");
+            using (MxApplication pHost = OpenHost(sGdb))
+            {
+                frmAISTools pTools = OpenTools(pHost);
+                Assert.Equal("", Clean(pTools, "Clean"));
+                Assert.Equal(3, Directory.GetFiles(sGdb).Length);
+
+                File.Copy(Path.Combine(sGdb, "Broadcast.txt"), Path.Combine(sGdb, "Broadcast_Clean.txt"));
+                File.Copy(Path.Combine(sGdb, "Vessel.txt"), Path.Combine(sGdb, "Vessel_Clean.txt"));
+                Options(pTools, "Broadcast", "chkCleanStatus");
+                Options(pTools, "Vessel", "chkCleanVesselIMO");
+                Assert.Equal("AIS Data Handler 1.0 The output featureclass already exists. Choose another output suffix\n" +
+                    "AIS Data Handler 1.0 The output table already exists. Choose another output suffix.\n", Clean(pTools, "Clean"));
+                Assert.Equal(5, Directory.GetFiles(sGdb).Length);
+                pTools.Close();
+            }
+        }
+    }
+}
