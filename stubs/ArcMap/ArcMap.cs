@@ -85,8 +85,8 @@ namespace ArcMap
         public MxApplication(IEnumerable<string> aGeodatabases, string sAddInFolder)
         {
             Text = "Map";
-            // The host's Python finds its arcpy beside the host program.
-            Environment.SetEnvironmentVariable("PYTHONPATH", Path.Combine(Path.GetDirectoryName(typeof(MxApplication).Assembly.Location), "arcpy"));
+            // The host's Python finds its arcpy beside the host program (its original place, also when shadow-copied).
+            Environment.SetEnvironmentVariable("PYTHONPATH", Path.Combine(Path.GetDirectoryName(new Uri(typeof(MxApplication).Assembly.CodeBase).LocalPath), "arcpy"));
             ClientSize = new Size(800, 600);
             m_pDocument.CommandBars = this;
             Controls.Add(MapPanel);

@@ -22,12 +22,13 @@ namespace ESRI.ArcGIS.DataSourcesGDB
         {
             if (!sName.EndsWith(".gdb", StringComparison.OrdinalIgnoreCase)) sName += ".gdb";
             string sPath = WorkspaceClass.Normalize(Path.Combine(WorkspaceClass.Normalize(sParentDirectory), sName));
+            if (Directory.Exists(sPath)) throw new COMException("The geodatabase " + sName + " already exists.");
             Directory.CreateDirectory(sPath);
             return new WorkspaceNameClass { PathName = sPath };
         }
     }
     /// <summary>
-    /// Workspaces held in memory only, known by name.
+    /// Workspaces held in memory only; each Create makes a new, empty one, also under a name used before.
     /// </summary>
     [ProgId("esriDataSourcesGDB.InMemoryWorkspaceFactory")]
     public class InMemoryWorkspaceFactoryClass : IWorkspaceFactory2
@@ -35,7 +36,7 @@ namespace ESRI.ArcGIS.DataSourcesGDB
         public IWorkspace OpenFromFile(string sFileName, int hWnd) { return WorkspaceClass.Open(sFileName, true); }
         public IWorkspaceName Create(string sParentDirectory, string sName, IPropertySet pConnectionProperties, int hWnd)
         {
-            return new WorkspaceNameClass { PathName = sName, m_bInMemory = true };
+            return new WorkspaceNameClass { PathName = sName + "#" + Guid.NewGuid().ToString("N"), m_bInMemory = true };
         }
     }
 }
