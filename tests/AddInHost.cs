@@ -7,6 +7,8 @@ namespace Tests
     using System.Windows.Forms;
     using AISDataHandler;
     using ArcMap;
+    using ESRI.ArcGIS.ArcMapUI;
+    using ESRI.ArcGIS.Geometry;
 
     /// <summary>
     /// Opens the host stand-in on copies of tests/data geodatabases with the built add-in, opens the tools window
@@ -56,6 +58,24 @@ namespace Tests
         public static void Click(object pForm, string sControl)
         {
             Raise(Field<Control>(pForm, sControl), "OnClick", EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// Clicks the map panel at each point (map units: x, y, x, y, ...) as a user would, double-clicking the last.
+        /// </summary>
+        public static void Draw(MxApplication pHost, params int[] aXY)
+        {
+            Panel pMap = pHost.MapPanel;
+            IEnvelope e = ((IMxDocument)pHost.Document).ActiveView.Extent;
+            for (int i = 0; i < aXY.Length; i += 2)
+                for (int n = 1; n <= (i + 2 < aXY.Length ? 1 : 2); n++)
+                {
+                    MouseEventArgs a = new MouseEventArgs(MouseButtons.Left, n, (int)((aXY[i] - e.XMin) * pMap.ClientSize.Width / e.Width),
+                        (int)((e.YMax - aXY[i + 1]) * pMap.ClientSize.Height / e.Height), 0);
+                    Raise(pMap, "OnMouseDown", a);
+                    if (n == 2) Raise(pMap, "OnMouseDoubleClick", a);
+                    Raise(pMap, "OnMouseUp", a);
+                }
         }
 
         /// <summary>

@@ -108,6 +108,8 @@ namespace AISDataHandler
                 m_aFilters.Clear();
                 cmbDensityInput.Items.Clear();
                 m_aDensityLayers.Clear();
+                cmbAOILayers.Items.Clear();
+                m_aAOILayers.Clear();
                 cmbVoyageTrack.Items.Clear();
                 m_aVoyageTracks.Clear();
 

@@ -69,15 +69,8 @@ namespace Tests.Start
                 Assert.Equal("GarveTec_AISDataHandler_CreateArea", ((CommandItem)pHost.CurrentTool).Id);
                 Assert.True(((ToolStripButton)pHost.Toolbar.Items[1]).Checked);
 
-                // The panel shows the map's extent, x 1000..3000 and y 1000..4000: clicks at three corners, then a double-click.
-                Panel pMap = pHost.MapPanel;
-                int w = pMap.ClientSize.Width, h = pMap.ClientSize.Height;
-                foreach (int[] a in new[] { new[] { 0, 0, 1 }, new[] { w, 0, 1 }, new[] { w, h, 1 }, new[] { w, h, 2 } })
-                {
-                    Raise(pMap, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, a[2], a[0], a[1], 0));
-                    if (a[2] == 2) Raise(pMap, "OnMouseDoubleClick", new MouseEventArgs(MouseButtons.Left, 2, a[0], a[1], 0));
-                    Raise(pMap, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, a[2], a[0], a[1], 0));
-                }
+                // The panel shows the map's extent, x 1000..3000 and y 1000..4000: clicks at three corners, the last a double-click.
+                Draw(pHost, 1000, 4000, 3000, 4000, 3000, 1000);
                 IPolygon pPolygon = (IPolygon)clsStatic.g_pAnalyzePolygon;
                 IEnvelope e = pPolygon.Envelope;
                 Assert.Equal(new double[] { 1000, 1000, 3000, 4000 }, new[] { e.XMin, e.YMin, e.XMax, e.YMax });
