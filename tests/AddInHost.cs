@@ -31,6 +31,8 @@ namespace Tests
 
         public static MxApplication OpenHost(params string[] aGeodatabases)
         {
+            // A tools window left open by an earlier failed test would be reused by the button.
+            foreach (frmAISTools f in Application.OpenForms.OfType<frmAISTools>().ToArray()) f.Close();
             MxApplication pHost = new MxApplication(aGeodatabases, Path.Combine(Root, "build/AddIns"));
             pHost.Show();
             return pHost;

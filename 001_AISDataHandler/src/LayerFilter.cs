@@ -92,6 +92,7 @@ namespace AISDataHandler
         public IFeatureLayer FilterLayer(string sSuffix)
         {
             IFeatureLayer pFilterLayer = null;
+            IFeatureLayer pFeatureLayer = null;
 
             string sWorkspace = m_sWorkspace;
             string sLayername = m_sLayername;
@@ -148,7 +149,7 @@ namespace AISDataHandler
                 else if (m_bSmoothLines)
                 {
                     IMxDocument pMxDocument = (IMxDocument)ArcMap.Document;
-                    IFeatureLayer pFeatureLayer = clsStatic.GetLayerFromMap(sWorkspace, sLayername);
+                    pFeatureLayer = clsStatic.GetLayerFromMap(sWorkspace, sLayername);
                     // first, remove the existing feature layer
                     if (pFeatureLayer != null)
                     {
@@ -207,6 +208,8 @@ namespace AISDataHandler
             }
             finally
             {
+                // A failed tool leaves the input layer out of the map; it is put back here.
+                if (pFeatureLayer != null) { ArcMap.Document.FocusMap.AddLayer(pFeatureLayer); }
                 // reset parameters
                 pFilterLayer = clsStatic.GetFeatureLayer(sWorkspace, sLayername + "_" + sSuffix);
             }

@@ -75,7 +75,11 @@ namespace ESRI.ArcGIS.Geoprocessor
             if (v != null) { sDefinition = v.DefinitionExpression; return v.Source; }
             return pInput as TableClass ?? WorkspaceClass.OpenPath((string)pInput);
         }
-        internal static TableClass Target(object pOutput) { return pOutput as TableClass ?? WorkspaceClass.OpenPath((string)pOutput); }
+        internal static TableClass Target(object pOutput)
+        {
+            if (pOutput == null) throw new COMException("Target dataset: a value is required.");
+            return pOutput as TableClass ?? WorkspaceClass.OpenPath((string)pOutput);
+        }
         internal static void AppendRows(TableClass pFrom, string sDefinition, TableClass pTo)
         {
             foreach (object[] r in pFrom.Query(null, sDefinition)) pTo.InsertFrom(pFrom.MakeRow(r));

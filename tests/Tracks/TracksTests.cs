@@ -163,6 +163,8 @@ namespace Tests.Tracks
 
                 // Along each vessel's line every other point is 1000 m from the last one kept; the next, at 2000 m, is kept.
                 Assert.Equal("Broadcast_Filter", Layers(pHost)[0]);
+                // The refused smoothing puts its input layer back into the map.
+                Assert.Contains("Broadcast2011_Tracks", Layers(pHost));
                 Func<string, string> OIDs = s => string.Join(" ", File.ReadAllLines(Path.Combine(sGdb, s + ".txt")).Skip(2).Select(l => int.Parse(l.Split('\t')[0])).OrderBy(i => i));
                 Assert.Equal("1 3 5 6 8 10 12", OIDs("Broadcast_Filter"));
                 Assert.Equal("2 4 7 9 11 13", OIDs("Broadcast_Filter_Deleted"));
