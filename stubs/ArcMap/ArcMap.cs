@@ -92,7 +92,7 @@ namespace ArcMap
             Controls.Add(MapPanel);
             Controls.Add(Toolbar);
             foreach (string s in aGeodatabases) AddGeodatabase(s);
-            foreach (string s in Directory.GetFiles(sAddInFolder, "*.esriAddIn")) LoadAddIn(s);
+            foreach (string s in Directory.GetFiles(sAddInFolder, "*.addin")) LoadAddIn(s);
             MapPanel.MouseDown += (o, e) => MapMouse(Module1.InvokeToolMouseDown, e);
             MapPanel.MouseMove += (o, e) => MapMouse(Module1.InvokeToolMouseMove, e);
             MapPanel.MouseUp += (o, e) => MapMouse(Module1.InvokeToolMouseUp, e);
@@ -133,7 +133,7 @@ namespace ArcMap
             string sCache = Path.Combine(Path.GetTempPath(), "AddInCache", pItem.GetID());
             if (Directory.Exists(sCache)) Directory.Delete(sCache, true);
             ZipFile.ExtractToDirectory(sPackage, sCache);
-            XElement pAddIn = XElement.Load(Path.Combine(sCache, "config.esriaddinx")).Descendants().First(p => p.Name.LocalName == "AddIn");
+            XElement pAddIn = XElement.Load(Path.Combine(sCache, "config.xml")).Descendants().First(p => p.Name.LocalName == "AddIn");
             string sAssembly = Path.Combine(sCache, "Install", (string)pAddIn.Attribute("library"));
             List<string> aCaptions = pItem.GetCommands();
             int i = 0;

@@ -46,7 +46,7 @@ namespace Tests.Framework
             }
         }
 
-        private const string CONFIG = "<ESRI.Configuration xmlns=\"http://schemas.esri.com/Desktop/AddIns\">"
+        private const string CONFIG = "<Configuration>"
             + "<Name>AIS Tools</Name><AddInID>{6A1D3C52-3B6C-4F2B-9C1E-7E0B1F8A2D11}</AddInID><Description>Cleans AIS data</Description>"
             + "<Version>1.2</Version><Image>Images\\AddIn.png</Image><Author>Analyst</Author><Company>Agency</Company><Date>3/1/2011</Date>"
             + "<AddIn language=\"CLR\" library=\"AIS.dll\" namespace=\"AIS\"><ArcMap>"
@@ -55,7 +55,7 @@ namespace Tests.Framework
             + "<Toolbars><Toolbar id=\"tb\" caption=\"AIS Toolbar\" /></Toolbars>"
             + "<Menus><Menu id=\"m\" caption=\"AIS Menu\" /></Menus>"
             + "<DockableWindows><DockableWindow id=\"d\" caption=\"AIS Window\" /></DockableWindows>"
-            + "</ArcMap></AddIn></ESRI.Configuration>";
+            + "</ArcMap></AddIn></Configuration>";
 
         /// <summary>
         /// Writes a package with the config, its image and, when pKey is given, a signature over the
@@ -63,11 +63,11 @@ namespace Tests.Framework
         /// </summary>
         private static string MakePackage(string sName, RSA pKey, string sConfig)
         {
-            string sPath = Path.Combine(Path.GetTempPath(), sName + ".esriAddIn");
+            string sPath = Path.Combine(Path.GetTempPath(), sName + ".addin");
             File.Delete(sPath);
             using (ZipArchive pZip = ZipFile.Open(sPath, ZipArchiveMode.Create))
             {
-                using (StreamWriter pWriter = new StreamWriter(pZip.CreateEntry("config.esriaddinx").Open()))
+                using (StreamWriter pWriter = new StreamWriter(pZip.CreateEntry("config.xml").Open()))
                 {
                     pWriter.Write(sConfig);
                 }
@@ -80,7 +80,7 @@ namespace Tests.Framework
                 {
                     XmlDocument pManifest = new XmlDocument();
                     pManifest.PreserveWhitespace = true;
-                    pManifest.LoadXml("<Manifest><Entry Name=\"config.esriaddinx\" Digest=\"" + Convert.ToBase64String(SHA256.Create().ComputeHash(Encoding.UTF8.GetBytes(CONFIG))) + "\" /></Manifest>");
+                    pManifest.LoadXml("<Manifest><Entry Name=\"config.xml\" Digest=\"" + Convert.ToBase64String(SHA256.Create().ComputeHash(Encoding.UTF8.GetBytes(CONFIG))) + "\" /></Manifest>");
                     SignedXml pSigned = new SignedXml(pManifest);
                     pSigned.SigningKey = pKey;
                     Reference pReference = new Reference("");

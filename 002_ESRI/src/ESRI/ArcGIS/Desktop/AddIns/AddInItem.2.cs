@@ -21,7 +21,7 @@ namespace ESRI.ArcGIS.Desktop.AddIns
     public partial class AddInItem
     {
         /// <summary>
-        /// Reads the package at m_path: a zip holding config.esriaddinx (root element with Name,
+        /// Reads the package at m_path: a zip holding config.xml (root element with Name,
         /// AddInID, Description, Version, Image, Author, Company, Date and AddIn, whose language
         /// attribute is the language and whose Commands, Toolbars, Extensions, Menus and
         /// DockableWindows, directly or under a product element, list the items) and the image the
@@ -32,7 +32,7 @@ namespace ESRI.ArcGIS.Desktop.AddIns
             using (ZipArchive pZip = ZipFile.OpenRead(m_path))
             {
                 XElement pRoot;
-                using (Stream pStream = pZip.GetEntry("config.esriaddinx").Open())
+                using (Stream pStream = pZip.GetEntry("config.xml").Open())
                 {
                     pRoot = XElement.Load(pStream);
                 }
