@@ -57,6 +57,8 @@ namespace AISDataHandler
                 for (int i = 5; i >= 0; i--)
                 {
                     if (!aAnalyzed[i % 3] || (i < 3) != bTabular) { tabResults.TabPages.RemoveAt(i); }
+                    // A kept page is selected before the pages before it go, so it shows as the first page.
+                    else { tabResults.SelectedIndex = i; }
                 }
             }
             catch (Exception ex) { clsStatic.ShowErrorMessage(ex.ToString()); }

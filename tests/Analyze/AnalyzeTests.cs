@@ -64,12 +64,18 @@ namespace Tests.Analyze
                 foreach (CheckBox c in cmbStatistics.Parent.Controls.OfType<CheckBox>()) c.Checked = c.Enabled;
             }
             frmAnalyzeResults pResults = null;
+            bool bPageShown = false;
             using (Timer pTimer = new Timer { Interval = 10 })
             {
-                pTimer.Tick += (o, e) => pResults = pResults ?? Application.OpenForms.OfType<frmAnalyzeResults>().FirstOrDefault();
+                pTimer.Tick += (o, e) =>
+                {
+                    pResults = pResults ?? Application.OpenForms.OfType<frmAnalyzeResults>().FirstOrDefault();
+                    bPageShown |= pResults != null && pResults.Visible && Field<TD.SandDock.TabControl>(pResults, "tabResults").SelectedTab.Visible;
+                };
                 pTimer.Start();
                 Assert.Equal("Analysis Results \n", Dialogs(() => Click(pTools, "btnAnalyze")));
             }
+            Assert.True(bPageShown);
             return Field<TD.SandDock.TabControl>(pResults, "tabResults").TabPages.Cast<TabPage>().ToArray();
         }
 
