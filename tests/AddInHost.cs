@@ -29,6 +29,19 @@ namespace Tests
             return sTarget;
         }
 
+        /// <summary>
+        /// The rows of a dataset in its .gdb text file, each split into its fields, the OID first.
+        /// </summary>
+        public static string[][] Rows(string sGdb, string sName)
+        {
+            return File.ReadAllLines(Path.Combine(sGdb, sName + ".txt")).Skip(2).Select(s => s.Split('\t')).ToArray();
+        }
+
+        public static string Oids(string sGdb, string sName)
+        {
+            return string.Join(",", Rows(sGdb, sName).Select(r => r[0]));
+        }
+
         public static MxApplication OpenHost(params string[] aGeodatabases)
         {
             // A tools window left open by an earlier failed test would be reused by the button.
@@ -47,6 +60,14 @@ namespace Tests
         public static T Field<T>(object p, string sName)
         {
             return (T)p.GetType().GetField(sName, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(p);
+        }
+
+        /// <summary>
+        /// Selects the combo's item whose text is sText or ends in "\" + sText (a dataset by its name).
+        /// </summary>
+        public static void Select(ComboBox p, string sText)
+        {
+            p.SelectedIndex = p.Items.Cast<object>().ToList().FindIndex(o => ("\\" + o).EndsWith("\\" + sText));
         }
 
         /// <summary>
@@ -78,6 +99,26 @@ namespace Tests
                     if (n == 2) Raise(pMap, "OnMouseDoubleClick", a);
                     Raise(pMap, "OnMouseUp", a);
                 }
+        }
+
+        /// <summary>
+        /// Runs pAction; the code list of the status dialog it opens is handed to pChoose, then the dialog is closed with OK.
+        /// </summary>
+        public static void Choose(Action pAction, Action<CheckedListBox> pChoose)
+        {
+            using (Timer pTimer = new Timer { Interval = 50 })
+            {
+                pTimer.Tick += (o, e) =>
+                {
+                    frmQueryStatus f = Application.OpenForms.OfType<frmQueryStatus>().FirstOrDefault();
+                    if (f == null) return;
+                    pTimer.Stop();
+                    pChoose(Field<CheckedListBox>(f, "clbStatus"));
+                    f.DialogResult = DialogResult.OK;
+                };
+                pTimer.Start();
+                pAction();
+            }
         }
 
         /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Windows.Forms;
 
 namespace AISDataHandler
 {
@@ -13,10 +12,7 @@ namespace AISDataHandler
         /// </summary>
         private void btnClean_Click(object sender, EventArgs e)
         {
-            this.Cursor = Cursors.WaitCursor;
-            btnClean.Enabled = false;
-
-            try
+            Run(btnClean, () =>
             {
                 if (m_iPreviousClean > -1) { SavePreviousClean(); }
 
@@ -41,13 +37,7 @@ namespace AISDataHandler
                     CreateArcInfoItems(pClean.Workspace, Related("Broadcast"), Related("Voyage"), "VoyageID");
                     CreateArcInfoItems(pClean.Workspace, Related("Broadcast"), Related("Vessel"), "MMSI");
                 }
-            }
-            catch (Exception ex) { clsStatic.ShowErrorMessage(ex.ToString()); }
-            finally
-            {
-                this.Cursor = Cursors.Default;
-                btnClean.Enabled = true;
-            }
+            });
         }
     }
 }

@@ -13,10 +13,7 @@ namespace AISDataHandler
         /// </summary>
         private void btnFilter_Click(object sender, EventArgs e)
         {
-            this.Cursor = Cursors.WaitCursor;
-            btnFilter.Enabled = false;
-
-            try
+            Run(btnFilter, () =>
             {
                 if (m_iPreviousFilter > -1) { SavePreviousFilter(); }
 
@@ -25,13 +22,7 @@ namespace AISDataHandler
                 {
                     if (pFilter.FilterDistance || pFilter.SmoothLines) { AddToMap(pFilter.FilterLayer(txtFilterSuffix.Text)); }
                 }
-            }
-            catch (Exception ex) { clsStatic.ShowErrorMessage(ex.ToString()); }
-            finally
-            {
-                this.Cursor = Cursors.Default;
-                btnFilter.Enabled = true;
-            }
+            });
         }
 
         /// <summary>
@@ -39,10 +30,7 @@ namespace AISDataHandler
         /// </summary>
         private void btnCreateTracks_Click(object sender, EventArgs e)
         {
-            this.Cursor = Cursors.WaitCursor;
-            btnCreateTracks.Enabled = false;
-
-            try
+            Run(btnCreateTracks, () =>
             {
                 if (m_iPreviousTracks > -1) { SavePreviousTracks(); }
 
@@ -50,18 +38,29 @@ namespace AISDataHandler
                 {
                     if (pTrack.CreateTracks) { AddToMap(new clsTracks().CreateTracks(pTrack)); }
                 }
-            }
-            catch (Exception ex) { clsStatic.ShowErrorMessage(ex.ToString()); }
-            finally
-            {
-                this.Cursor = Cursors.Default;
-                btnCreateTracks.Enabled = true;
-            }
+            });
         }
 
         private void AddToMap(IFeatureLayer pLayer)
         {
             if (pLayer != null) { ArcMap.Document.AddLayer(pLayer); }
+        }
+
+        /// <summary>
+        /// Runs a button's work with the wait cursor and the button disabled, reporting any error.
+        /// </summary>
+        private void Run(Button pButton, Action pWork)
+        {
+            this.Cursor = Cursors.WaitCursor;
+            pButton.Enabled = false;
+
+            try { pWork(); }
+            catch (Exception ex) { clsStatic.ShowErrorMessage(ex.ToString()); }
+            finally
+            {
+                this.Cursor = Cursors.Default;
+                pButton.Enabled = true;
+            }
         }
         #endregion
     }

@@ -70,13 +70,10 @@ namespace AISDataHandler
 
             outlookBar1 = Place(this, new OutlookBar(), 0, 0, 84, 520, "");
             outlookBar1.Dock = DockStyle.Left;
-            outlookBar1.Buttons.Add(new OutlookBarButton("Clean", Properties.Resources.clean));
-            outlookBar1.Buttons.Add(new OutlookBarButton("Query", Properties.Resources.Query));
-            outlookBar1.Buttons.Add(new OutlookBarButton("Analyze", Properties.Resources.analyze));
-            outlookBar1.Buttons.Add(new OutlookBarButton("Filter", Properties.Resources.filter));
-            outlookBar1.Buttons.Add(new OutlookBarButton("Aggregate", Properties.Resources.Aggregate));
-            outlookBar1.Buttons.Add(new OutlookBarButton("Help", Properties.Resources.Help));
-            outlookBar1.Buttons.Add(new OutlookBarButton("About", Properties.Resources.About));
+            foreach (string sName in new string[] { "clean", "Query", "analyze", "filter", "Aggregate", "Help", "About" })
+            {
+                outlookBar1.Buttons.Add(new OutlookBarButton(char.ToUpperInvariant(sName[0]) + sName.Substring(1), (Image)Properties.Resources.ResourceManager.GetObject(sName)));
+            }
             outlookBar1.SelectedButton = outlookBar1.Buttons[0];
             outlookBar1.Click += outlookBar1_Click;
             pnlClean = Page(true);
@@ -86,8 +83,7 @@ namespace AISDataHandler
             pnlAggregate = Page(false);
 
             #region Clean
-            Caption(pnlClean, 0, 2, "Dataset to clean:");
-            cmbCleanLayers = Datasets(pnlClean, 0, 18, m_cFullPanel, cmbCleanLayers_SelectedIndexChanged);
+            cmbCleanLayers = Datasets(pnlClean, 0, 18, m_cFullPanel, cmbCleanLayers_SelectedIndexChanged, "Dataset to clean:");
             Caption(pnlClean, 0, 48, "Cleaning options:");
             pnlCleanContainer = Place(pnlClean, new Panel(), 0, 64, m_cFullPanel, 360, "");
             Caption(pnlClean, 0, 435, "Output suffix:");
@@ -96,88 +92,68 @@ namespace AISDataHandler
             pnlCleanContainer.AutoScroll = true;
             pnlCleanContainer.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left;
 
-            pnlCleanCountry = Box(pnlCleanContainer, 0, true);
-            chkCleanCountry = Check(pnlCleanCountry, 4, 2, "Remove invalid country codes (MMSI)", chkCountryCodes_CheckedChanged);
+            pnlCleanCountry = Box(pnlCleanContainer, 0, true, "Remove invalid country codes (MMSI)", chkCountryCodes_CheckedChanged, out chkCleanCountry);
             btnCleanCountry = Command(pnlCleanCountry, 22, 22, 120, "Country Codes...", btnMMSIOptions_Click);
             btnCleanCountry.Enabled = false;
-            pnlCleanStatus = Box(pnlCleanContainer, 22, false);
-            chkCleanStatus = Check(pnlCleanStatus, 4, 2, "Remove invalid navigation status", null);
-            pnlCleanSOG = Box(pnlCleanContainer, 44, false);
-            chkCleanSOG = Check(pnlCleanSOG, 4, 2, "Remove speeds outside thresholds", chkSOG_CheckedChanged);
+            pnlCleanStatus = Box(pnlCleanContainer, 22, false, "Remove invalid navigation status", null, out chkCleanStatus);
+            pnlCleanSOG = Box(pnlCleanContainer, 44, false, "Remove speeds outside thresholds", chkSOG_CheckedChanged, out chkCleanSOG);
             txtLowerThresh = Number(pnlCleanSOG, 22, "Lower threshold (knots):");
             txtUpperThresh = Number(pnlCleanSOG, 44, "Upper threshold (knots):");
-            pnlCleanNumReports = Box(pnlCleanContainer, 66, false);
-            chkCleanNumberReports = Check(pnlCleanNumReports, 4, 2, "Remove vessels with few reports", chkNumberReports_CheckedChanged);
+            pnlCleanNumReports = Box(pnlCleanContainer, 66, false, "Remove vessels with few reports", chkNumberReports_CheckedChanged, out chkCleanNumberReports);
             txtMinReports = Number(pnlCleanNumReports, 22, "Minimum number of reports:");
-            pnlBaseDist = Box(pnlCleanContainer, 88, false);
-            chkCleanBaseStationDistance = Check(pnlBaseDist, 4, 2, "Remove reports far from the base station", chkBaseStationDistance_CheckedChanged);
+            pnlBaseDist = Box(pnlCleanContainer, 88, false, "Remove reports far from the base station", chkBaseStationDistance_CheckedChanged, out chkCleanBaseStationDistance);
             txtMaxDistance = Number(pnlBaseDist, 21, "Maximum distance:");
             txtLongitude = Number(pnlBaseDist, 42, "Base station longitude:");
             txtLatitude = Number(pnlBaseDist, 63, "Base station latitude:");
-            pnlRemoveDup = Box(pnlCleanContainer, 88, false);
-            chkRemoveDup = Check(pnlRemoveDup, 4, 2, "Remove duplicate reports", null);
-            pnlCleanNoStatic = Box(pnlCleanContainer, 110, false);
-            chkCleanNoStatic = Check(pnlCleanNoStatic, 4, 2, "Remove vessels without static data", chkCleanNoStatic_CheckedChanged);
+            pnlRemoveDup = Box(pnlCleanContainer, 88, false, "Remove duplicate reports", null, out chkRemoveDup);
+            pnlCleanNoStatic = Box(pnlCleanContainer, 110, false, "Remove vessels without static data", chkCleanNoStatic_CheckedChanged, out chkCleanNoStatic);
 
-            pnlCleanVoyageTimes = Box(pnlCleanContainer, 22, false);
-            chkCleanVoyageTimes = Check(pnlCleanVoyageTimes, 4, 2, "Remove invalid ETA and end times", chkETAEndTime_CheckedChanged);
+            pnlCleanVoyageTimes = Box(pnlCleanContainer, 22, false, "Remove invalid ETA and end times", chkETAEndTime_CheckedChanged, out chkCleanVoyageTimes);
             txtEarlyThreshold = Number(pnlCleanVoyageTimes, 22, "Early threshold:");
             txtLateThreshold = Number(pnlCleanVoyageTimes, 44, "Late threshold:");
-            pnlCleanCargo = Box(pnlCleanContainer, 44, false);
-            chkCleanCargo = Check(pnlCleanCargo, 4, 2, "Remove cargo codes", chkVoyageCargo_CheckedChanged);
-            chkCargoNotAvailable = Check(pnlCleanCargo, 22, 22, "Not available", null);
-            chkCargoFutureUse = Check(pnlCleanCargo, 22, 41, "Reserved for future use", null);
-            chkCargoRegional = Check(pnlCleanCargo, 22, 60, "Regional use", null);
-            chkCargoNoAddInfo = Check(pnlCleanCargo, 22, 79, "No additional information", null);
+            pnlCleanCargo = Box(pnlCleanContainer, 44, false, "Remove cargo codes", chkVoyageCargo_CheckedChanged, out chkCleanCargo);
+            chkCargoNotAvailable = Check(pnlCleanCargo, 22, 22, "Not available");
+            chkCargoFutureUse = Check(pnlCleanCargo, 22, 41, "Reserved for future use");
+            chkCargoRegional = Check(pnlCleanCargo, 22, 60, "Regional use");
+            chkCargoNoAddInfo = Check(pnlCleanCargo, 22, 79, "No additional information");
 
-            pnlCleanVesselName = Box(pnlCleanContainer, 22, false);
-            chkCleanVesselNames = Check(pnlCleanVesselName, 4, 2, "Clean vessel names", chkVesselNames_CheckedChanged);
-            chkNameCleanEmpty = Check(pnlCleanVesselName, 22, 22, "Remove empty names", null);
-            chkNameManySpaces = Check(pnlCleanVesselName, 22, 41, "Remove repeated spaces", null);
-            chkNameSpecialChar = Check(pnlCleanVesselName, 22, 60, "Remove special characters", null);
+            pnlCleanVesselName = Box(pnlCleanContainer, 22, false, "Clean vessel names", chkVesselNames_CheckedChanged, out chkCleanVesselNames);
+            chkNameCleanEmpty = Check(pnlCleanVesselName, 22, 22, "Remove empty names");
+            chkNameManySpaces = Check(pnlCleanVesselName, 22, 41, "Remove repeated spaces");
+            chkNameSpecialChar = Check(pnlCleanVesselName, 22, 60, "Remove special characters");
             chkNameUserChar = Check(pnlCleanVesselName, 22, 79, "Remove these characters:", chkNameUserChar_CheckedChanged);
             txtUserChar = Place(pnlCleanVesselName, new TextBox(), 220, 77, 60, 20, "");
             txtUserChar.Enabled = false;
-            pnlCleanVesselIMO = Box(pnlCleanContainer, 44, false);
-            chkCleanVesselIMO = Check(pnlCleanVesselIMO, 4, 2, "Remove invalid IMO numbers", null);
-            pnlCleanVesselCallsign = Box(pnlCleanContainer, 66, false);
-            chkCleanVesselCallsign = Check(pnlCleanVesselCallsign, 4, 2, "Clean call signs", chkVesselCallsign_CheckedChanged);
-            chkCallsignFirstChar = Check(pnlCleanVesselCallsign, 22, 22, "Remove a leading special character", null);
-            chkCallsignAnyChar = Check(pnlCleanVesselCallsign, 22, 41, "Remove any special character", null);
-            chkCallsignSpace = Check(pnlCleanVesselCallsign, 22, 60, "Remove spaces", null);
-            chkCallsignBlanks = Check(pnlCleanVesselCallsign, 22, 79, "Remove blank call signs", null);
-            pnlCleanVesselShiptype = Box(pnlCleanContainer, 88, false);
-            chkCleanVesselShipType = Check(pnlCleanVesselShiptype, 4, 2, "Remove ship type codes", chkVesselShipType_CheckedChanged);
-            chkShipNotAvailable = Check(pnlCleanVesselShiptype, 22, 22, "Not available", null);
-            chkShipFutureUse = Check(pnlCleanVesselShiptype, 22, 41, "Reserved for future use", null);
-            chkShipRegionalUse = Check(pnlCleanVesselShiptype, 22, 60, "Regional use", null);
-            pnlCleanVesselDimensions = Box(pnlCleanContainer, 110, false);
-            chkCleanVesselDims = Check(pnlCleanVesselDimensions, 4, 2, "Remove vessels outside dimensions", chkVesselDims_CheckedChanged);
+            pnlCleanVesselIMO = Box(pnlCleanContainer, 44, false, "Remove invalid IMO numbers", null, out chkCleanVesselIMO);
+            pnlCleanVesselCallsign = Box(pnlCleanContainer, 66, false, "Clean call signs", chkVesselCallsign_CheckedChanged, out chkCleanVesselCallsign);
+            chkCallsignFirstChar = Check(pnlCleanVesselCallsign, 22, 22, "Remove a leading special character");
+            chkCallsignAnyChar = Check(pnlCleanVesselCallsign, 22, 41, "Remove any special character");
+            chkCallsignSpace = Check(pnlCleanVesselCallsign, 22, 60, "Remove spaces");
+            chkCallsignBlanks = Check(pnlCleanVesselCallsign, 22, 79, "Remove blank call signs");
+            pnlCleanVesselShiptype = Box(pnlCleanContainer, 88, false, "Remove ship type codes", chkVesselShipType_CheckedChanged, out chkCleanVesselShipType);
+            chkShipNotAvailable = Check(pnlCleanVesselShiptype, 22, 22, "Not available");
+            chkShipFutureUse = Check(pnlCleanVesselShiptype, 22, 41, "Reserved for future use");
+            chkShipRegionalUse = Check(pnlCleanVesselShiptype, 22, 60, "Regional use");
+            pnlCleanVesselDimensions = Box(pnlCleanContainer, 110, false, "Remove vessels outside dimensions", chkVesselDims_CheckedChanged, out chkCleanVesselDims);
             txtMinWidth = Number(pnlCleanVesselDimensions, 22, "Minimum width (m):");
             txtMaxWidth = Number(pnlCleanVesselDimensions, 44, "Maximum width (m):");
             txtMinLength = Number(pnlCleanVesselDimensions, 66, "Minimum length (m):");
             txtMaxLength = Number(pnlCleanVesselDimensions, 88, "Maximum length (m):");
-            pnlVesselInconsistent = Box(pnlCleanContainer, 132, false);
-            chkCleanInconsistent = Check(pnlVesselInconsistent, 4, 2, "Remove inconsistent entries", chkCleanInconsistent_CheckedChanged);
+            pnlVesselInconsistent = Box(pnlCleanContainer, 132, false, "Remove inconsistent entries", chkCleanInconsistent_CheckedChanged, out chkCleanInconsistent);
             #endregion
 
             #region Query
-            Caption(pnlQuery, 0, 2, "Dataset to query:");
-            cmbQueryLayers = Datasets(pnlQuery, 0, 18, m_cFullPanel, cmbQueryLayers_SelectedIndexChanged);
+            cmbQueryLayers = Datasets(pnlQuery, 0, 18, m_cFullPanel, cmbQueryLayers_SelectedIndexChanged, "Dataset to query:");
             Caption(pnlQuery, 0, 48, "Query options:");
             pnlQueryContainer = Place(pnlQuery, new Panel(), 0, 64, m_cFullPanel, 360, "");
             pnlQueryContainer.AutoScroll = true;
-            pnlQueryCountry = Box(pnlQueryContainer, 0, true);
-            chkQueryCountry = Check(pnlQueryCountry, 4, 2, "Country codes (MMSI)", chkQueryCountry_CheckedChanged);
+            pnlQueryCountry = Box(pnlQueryContainer, 0, true, "Country codes (MMSI)", chkQueryCountry_CheckedChanged, out chkQueryCountry);
             lblQueryCountry = QueryOptions(pnlQueryCountry, btnQueryCountry_Click);
-            pnlQueryStatus = Box(pnlQueryContainer, 22, false);
-            chkQueryStatus = Check(pnlQueryStatus, 4, 2, "Broadcast status", chkQueryStatus_CheckedChanged);
+            pnlQueryStatus = Box(pnlQueryContainer, 22, false, "Broadcast status", chkQueryStatus_CheckedChanged, out chkQueryStatus);
             lblQueryStatus = QueryOptions(pnlQueryStatus, btnQueryStatus_Click);
-            pnlQueryCargo = Box(pnlQueryContainer, 22, false);
-            chkQueryCargo = Check(pnlQueryCargo, 4, 2, "Voyage cargo", chkQueryCargo_CheckedChanged);
+            pnlQueryCargo = Box(pnlQueryContainer, 22, false, "Voyage cargo", chkQueryCargo_CheckedChanged, out chkQueryCargo);
             lblQueryCargo = QueryOptions(pnlQueryCargo, btnQueryCargo_Click);
-            pnlQueryVesselType = Box(pnlQueryContainer, 22, false);
-            chkQueryVesselType = Check(pnlQueryVesselType, 4, 2, "Vessel type", chkQueryVesselType_CheckedChanged);
+            pnlQueryVesselType = Box(pnlQueryContainer, 22, false, "Vessel type", chkQueryVesselType_CheckedChanged, out chkQueryVesselType);
             lblQueryVessel = QueryOptions(pnlQueryVesselType, btnQueryVesselType_Click);
             btnQuery = Command(pnlQuery, 0, 432, 100, "Apply Query", btnQuery_Click);
             btnClearQuery = Command(pnlQuery, 106, 432, 100, "Clear Query", btnClearQuery_Click);
@@ -189,8 +165,8 @@ namespace AISDataHandler
             tabAnalyze.Dock = DockStyle.Fill;
             TabPage pAOI = Tab("AOI"), pStatistics = Tab("Statistics"), pDensity = Tab("Density"), pTracks = Tab("Tracks");
 
-            optDefaultAOI = Option(pAOI, 8, 10, "Use all data (no area of interest)", true, null);
-            optMapAOI = Option(pAOI, 8, 34, "Current map extent", false, null);
+            optDefaultAOI = Option(pAOI, 8, 10, "Use all data (no area of interest)", true);
+            optMapAOI = Option(pAOI, 8, 34, "Current map extent", false);
             optLayerAOI = Option(pAOI, 8, 58, "Extent of a layer:", false, optLayerAOI_CheckedChanged);
             cmbAOILayers = Datasets(pAOI, 26, 80, 280, null);
             cmbAOILayers.Enabled = false;
@@ -199,22 +175,21 @@ namespace AISDataHandler
             btnRemoveAOI = Command(pAOI, 122, 134, 90, "Remove", btnRemoveAOI_Click, Properties.Resources.GenericDeleteRed16);
             cmdDraw.Enabled = btnRemoveAOI.Enabled = false;
 
-            Caption(pStatistics, 8, 8, "Dataset:");
-            cmbStatistics = Datasets(pStatistics, 8, 24, 296, cmbStatistics_SelectedIndexChanged);
+            cmbStatistics = Datasets(pStatistics, 8, 24, 296, cmbStatistics_SelectedIndexChanged, "Dataset:");
             Caption(pStatistics, 8, 56, "Output:");
             optTabular = Option(pStatistics, 70, 54, "Tabular", true, optTabular_CheckedChanged);
             optGraph = Option(pStatistics, 170, 54, "Graphical", false, optGraph_CheckedChanged);
-            chkCountPoints = Check(pStatistics, 8, 84, "Count Position Points", null);
-            chkCountVoyageTrack = Check(pStatistics, 8, 105, "Count Voyage Tracks", null);
-            chkAvgSpeed = Check(pStatistics, 8, 126, "Average Speed", null);
-            chkAvgLength = Check(pStatistics, 8, 147, "Average Vessel Length", null);
-            chkAvgWidth = Check(pStatistics, 8, 168, "Average Vessel Width", null);
-            chkAvgDraught = Check(pStatistics, 8, 189, "Average Vessel Draught", null);
-            chkListStatus = Check(pStatistics, 8, 210, "List Status", null);
-            chkListCargo = Check(pStatistics, 8, 231, "List Cargo", null);
-            chkListType = Check(pStatistics, 8, 252, "List Vessel Type", null);
-            chkSumDistance = Check(pStatistics, 8, 273, "Sum Distance", null);
-            chkSumTransitTime = Check(pStatistics, 8, 294, "Sum Transit Time", null);
+            chkCountPoints = Check(pStatistics, 8, 84, "Count Position Points");
+            chkCountVoyageTrack = Check(pStatistics, 8, 105, "Count Voyage Tracks");
+            chkAvgSpeed = Check(pStatistics, 8, 126, "Average Speed");
+            chkAvgLength = Check(pStatistics, 8, 147, "Average Vessel Length");
+            chkAvgWidth = Check(pStatistics, 8, 168, "Average Vessel Width");
+            chkAvgDraught = Check(pStatistics, 8, 189, "Average Vessel Draught");
+            chkListStatus = Check(pStatistics, 8, 210, "List Status");
+            chkListCargo = Check(pStatistics, 8, 231, "List Cargo");
+            chkListType = Check(pStatistics, 8, 252, "List Vessel Type");
+            chkSumDistance = Check(pStatistics, 8, 273, "Sum Distance");
+            chkSumTransitTime = Check(pStatistics, 8, 294, "Sum Transit Time");
             btnAnalyze = Command(pStatistics, 8, 326, 100, "Analyze", btnAnalyze_Click);
 
             cmbDensityInput = Datasets(pDensity, 120, 8, 186, cmbDensityInput_SelectedIndexChanged);
@@ -228,8 +203,8 @@ namespace AISDataHandler
             txtSR.ReadOnly = true;
             txtSR.Click += txtSR_Click;
             txtUnits = Place(pDensity, new TextBox(), 120, 204, 186, 20, "");
-            Option(pDensity, 8, 232, "Use the input layer's spatial reference", true, null);
-            optAnalysisSR = Option(pDensity, 8, 254, "Use the chosen spatial reference", false, null);
+            Option(pDensity, 8, 232, "Use the input layer's spatial reference", true);
+            optAnalysisSR = Option(pDensity, 8, 254, "Use the chosen spatial reference", false);
             txtBaseName = Place(pDensity, new TextBox(), 120, 282, 186, 20, "Density");
             btnDensityTool = Command(pDensity, 8, 316, 110, "Create Density", btnDensityTool_Click);
             string[] aDensityCaptions = { "Input layer:", "Population field:", "Density type:", "Cell size:", "Search radius:", "Density units:", "Spatial reference:", "Map units:" };
@@ -239,8 +214,7 @@ namespace AISDataHandler
             }
             Caption(pDensity, 8, 285, "Output name:");
 
-            Caption(pTracks, 8, 8, "Broadcast layer:");
-            cmbVoyageTrack = Datasets(pTracks, 8, 24, 296, cmbVoyageTrack_SelectedIndexChanged);
+            cmbVoyageTrack = Datasets(pTracks, 8, 24, 296, cmbVoyageTrack_SelectedIndexChanged, "Broadcast layer:");
             pnlCreateVoyageTracks = Place(pTracks, new Panel(), 8, 56, 296, 21, "");
             pnlCreateVoyageTracks.BorderStyle = BorderStyle.FixedSingle;
             chkVoyageTracks = Check(pnlCreateVoyageTracks, 4, 2, "Create voyage tracks", chkVoyageTracks_CheckedChanged);
@@ -262,28 +236,23 @@ namespace AISDataHandler
             #endregion
 
             #region Filter
-            Caption(pnlFilter, 0, 2, "Dataset to filter:");
-            cmbFilterLayer = Datasets(pnlFilter, 0, 18, m_cFullPanel, cmbFilterLayer_SelectedIndexChanged);
-            pnlFilterDistance = Box(pnlFilter, 50, true);
-            chkFilterDistance = Check(pnlFilterDistance, 4, 2, "Filter points by distance", chkFilterDistance_CheckedChanged);
+            cmbFilterLayer = Datasets(pnlFilter, 0, 18, m_cFullPanel, cmbFilterLayer_SelectedIndexChanged, "Dataset to filter:");
+            pnlFilterDistance = Box(pnlFilter, 50, true, "Filter points by distance", chkFilterDistance_CheckedChanged, out chkFilterDistance);
             txtFilterDist = Number(pnlFilterDistance, 22, "Maximum distance:");
-            pnlSmooth = Box(pnlFilter, 72, true);
-            chkSmoothLines = Check(pnlSmooth, 4, 2, "Smooth lines", chkSmoothLines_CheckedChanged);
+            pnlSmooth = Box(pnlFilter, 72, true, "Smooth lines", chkSmoothLines_CheckedChanged, out chkSmoothLines);
             optPaek = Option(pnlSmooth, 22, 22, "PAEK", true, optPaek_CheckedChanged);
             txtTolerance = Number(pnlSmooth, 42, "Tolerance:");
-            optBezier = Option(pnlSmooth, 22, 62, "Bezier interpolation", false, null);
-            chkEndpoint = Check(pnlSmooth, 22, 82, "Fixed closed endpoints", null);
-            chkFlagErrors = Check(pnlSmooth, 22, 100, "Flag errors", null);
+            optBezier = Option(pnlSmooth, 22, 62, "Bezier interpolation", false);
+            chkEndpoint = Check(pnlSmooth, 22, 82, "Fixed closed endpoints");
+            chkFlagErrors = Check(pnlSmooth, 22, 100, "Flag errors");
             Caption(pnlFilter, 0, 435, "Output suffix:");
             txtFilterSuffix = Place(pnlFilter, new TextBox(), 90, 432, 100, 20, "Filter");
             btnFilter = Command(pnlFilter, 196, 430, 100, "Filter", btnFilter_Click);
             #endregion
 
             #region Aggregate
-            Caption(pnlAggregate, 6, 2, "First geodatabase:");
-            cmbAgg1 = Datasets(pnlAggregate, 6, 18, 142, cmbAgg1_SelectedIndexChanged);
-            Caption(pnlAggregate, 158, 2, "Second geodatabase:");
-            cmbAgg2 = Datasets(pnlAggregate, 158, 18, 142, cmbAgg2_SelectedIndexChanged);
+            cmbAgg1 = Datasets(pnlAggregate, 6, 18, 142, cmbAgg1_SelectedIndexChanged, "First geodatabase:");
+            cmbAgg2 = Datasets(pnlAggregate, 158, 18, 142, cmbAgg2_SelectedIndexChanged, "Second geodatabase:");
             Caption(pnlAggregate, 6, 48, "Datasets to merge:");
             pnlAggTables = Place(pnlAggregate, new Panel(), 0, 64, m_cFullPanel, 280, "");
             pnlAggTables.AutoScroll = true;
@@ -337,12 +306,13 @@ namespace AISDataHandler
             return pPage;
         }
 
-        /// <summary>An option panel, closed to its check box row.</summary>
-        private static Panel Box(Control pParent, int y, bool bVisible)
+        /// <summary>An option panel, closed to its check box row, and that row's check box.</summary>
+        private static Panel Box(Control pParent, int y, bool bVisible, string sText, EventHandler pHandler, out CheckBox pCheck)
         {
             Panel pPanel = Place(pParent, new Panel(), 0, y, m_cFullPanel, m_cClosedHeight, "");
             pPanel.BorderStyle = BorderStyle.FixedSingle;
             pPanel.Visible = bVisible;
+            pCheck = Check(pPanel, 4, 2, sText, pHandler);
             return pPanel;
         }
 
@@ -354,21 +324,21 @@ namespace AISDataHandler
             return pLabel;
         }
 
-        private static CheckBox Check(Control pParent, int x, int y, string sText, EventHandler pHandler)
+        private static CheckBox Check(Control pParent, int x, int y, string sText, EventHandler pHandler = null)
         {
             CheckBox pCheck = Place(pParent, new CheckBox(), x, y, 0, 0, sText);
             pCheck.AutoSize = true;
-            if (pHandler != null) pCheck.CheckedChanged += pHandler;
+            pCheck.CheckedChanged += pHandler;
             return pCheck;
         }
 
         /// <summary>A radio button; the checked state is set before the handler is attached.</summary>
-        private static RadioButton Option(Control pParent, int x, int y, string sText, bool bChecked, EventHandler pHandler)
+        private static RadioButton Option(Control pParent, int x, int y, string sText, bool bChecked, EventHandler pHandler = null)
         {
             RadioButton pOption = Place(pParent, new RadioButton(), x, y, 0, 0, sText);
             pOption.AutoSize = true;
             pOption.Checked = bChecked;
-            if (pHandler != null) pOption.CheckedChanged += pHandler;
+            pOption.CheckedChanged += pHandler;
             return pOption;
         }
 
@@ -395,17 +365,18 @@ namespace AISDataHandler
             pCombo.DropDownStyle = ComboBoxStyle.DropDownList;
             pCombo.Items.AddRange(aItems);
             if (aItems.Length > 0) pCombo.SelectedIndex = 0;
-            if (pHandler != null) pCombo.SelectedIndexChanged += pHandler;
+            pCombo.SelectedIndexChanged += pHandler;
             return pCombo;
         }
 
-        /// <summary>A combo box listing datasets with the imgTools image of their kind.</summary>
-        private ImageComboBox Datasets(Control pParent, int x, int y, int iWidth, EventHandler pHandler)
+        /// <summary>A combo box listing datasets with the imgTools image of their kind, under its caption if any.</summary>
+        private ImageComboBox Datasets(Control pParent, int x, int y, int iWidth, EventHandler pHandler, string sCaption = null)
         {
+            if (sCaption != null) Caption(pParent, x, y - 16, sCaption);
             ImageComboBox pCombo = Place(pParent, new ImageComboBox(), x, y, iWidth, 21, "");
             pCombo.ImageList = imgTools;
             pCombo.DropDownStyle = ComboBoxStyle.DropDownList;
-            if (pHandler != null) pCombo.SelectedIndexChanged += pHandler;
+            pCombo.SelectedIndexChanged += pHandler;
             return pCombo;
         }
 

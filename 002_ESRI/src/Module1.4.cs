@@ -32,22 +32,17 @@ internal unsafe partial class Module1
     /// </summary>
     internal static void cdd(ButtonData* e, Exception error)
     {
-        ReportLoadError(e, error);
+        Trace.TraceError("Add-in {0} failed to load: {1}", new string(dml((FwText*)((byte*)e + 8))), error);
     }
 
     internal static void cde(ToolData* e, Exception error)
     {
-        ReportLoadError(e, error);
+        cdd((ButtonData*)e, error);
     }
 
     internal static void cdf(ComboBoxData* e, Exception error)
     {
-        ReportLoadError(e, error);
-    }
-
-    private static void ReportLoadError(void* e, Exception error)
-    {
-        Trace.TraceError("Add-in {0} failed to load: {1}", new string(dml((FwText*)((byte*)e + 8))), error);
+        cdd((ButtonData*)e, error);
     }
     #endregion
 

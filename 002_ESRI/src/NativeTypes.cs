@@ -192,7 +192,7 @@ namespace Gdiplus
     /// <summary>
     /// GDI+ wrappers read at fixed offsets; Status is the GDI+ result code (0 is Ok).
     /// </summary>
-    internal enum Status { Ok }
+    internal enum Status { }
     internal struct Bitmap { }
     internal struct BitmapData { }
     internal struct GpBitmap { }

@@ -10,15 +10,10 @@ using ESRI.ArcGIS.Geometry;
 namespace ESRI.ArcGIS.Carto
 {
     #region Interfaces
-    public enum esriViewDrawPhase
-    {
-        esriViewNone = 0, esriViewBackground = 1, esriViewGeography = 2, esriViewGeoSelection = 4, esriViewGraphics = 8,
-        esriViewGraphicSelection = 16, esriViewLabels = 32, esriViewForeground = 64, esriViewAll = 255
-    }
+    public enum esriViewDrawPhase { esriViewGeography = 2, esriViewGeoSelection = 4, esriViewGraphics = 8, esriViewAll = 255 }
     public interface ILayer
     {
         string Name { get; set; }
-        bool Visible { get; set; }
         IEnvelope AreaOfInterest { get; }
     }
     public interface IFeatureLayer : ILayer
@@ -52,7 +47,7 @@ namespace ESRI.ArcGIS.Carto
     }
     public interface IRasterStretchColorRampRenderer
     {
-        IColorRamp ColorRamp { get; set; }
+        IAlgorithmicColorRamp ColorRamp { get; set; }
     }
     public interface IRasterLayer : ILayer
     {
@@ -64,11 +59,9 @@ namespace ESRI.ArcGIS.Carto
     public interface IEnumLayer
     {
         ILayer Next();
-        void Reset();
     }
     public interface IMap
     {
-        string Name { get; set; }
         int LayerCount { get; }
         ILayer get_Layer(int iIndex);
         IEnumLayer get_Layers(UID pUID, bool bRecursive);
@@ -79,7 +72,6 @@ namespace ESRI.ArcGIS.Carto
     public interface IActiveView
     {
         IEnvelope Extent { get; set; }
-        IMap FocusMap { get; }
         void Refresh();
         void PartialRefresh(esriViewDrawPhase ePhase, object pData, IEnvelope pEnvelope);
     }
@@ -94,22 +86,15 @@ namespace ESRI.ArcGIS.Carto
         void Reset();
         IElement Next();
     }
-    public interface IStandaloneTable
-    {
-        string Name { get; set; }
-        ITable Table { get; set; }
-    }
+    public interface IStandaloneTable { }
     public interface IStandaloneTableCollection
     {
         int StandaloneTableCount { get; }
         IStandaloneTable get_StandaloneTable(int iIndex);
         void AddStandaloneTable(IStandaloneTable pTable);
-        void RemoveStandaloneTable(IStandaloneTable pTable);
     }
     public interface ITableCollection
     {
-        int TableCount { get; }
-        ITable get_Table(int iIndex);
         void AddTable(ITable pTable);
     }
     public interface ISelectionEvents
@@ -132,24 +117,16 @@ namespace ESRI.ArcGIS.Carto
         esriDatasetType IDataset.Type { get { return Source.Type; } }
         public IFields Fields { get { return Source.Fields; } }
         public int FindField(string sName) { return Source.FindField(sName); }
-        public bool HasOID { get { return Source.HasOID; } }
-        public string OIDFieldName { get { return Source.OIDFieldName; } }
         internal CursorClass Query(IQueryFilter pQueryFilter) { return new CursorClass(Source, Source.Query(pQueryFilter, DefinitionExpression)); }
         ICursor ITable.Search(IQueryFilter pQueryFilter, bool bRecycling) { return Query(pQueryFilter); }
-        ICursor ITable.Update(IQueryFilter pQueryFilter, bool bRecycling) { return Query(pQueryFilter); }
         ICursor ITable.Insert(bool bUseBuffering) { return Source.Insert(bUseBuffering); }
         IRow ITable.CreateRow() { return Source.CreateRow(); }
         int ITable.RowCount(IQueryFilter pQueryFilter) { return Source.Query(pQueryFilter, DefinitionExpression).Count; }
-        public ISelectionSet Select(IQueryFilter pQueryFilter, esriSelectionType eType, esriSelectionOption eOption, IWorkspace pSelectionContainer)
-        {
-            return new SelectionSetClass(Source, Source.Query(pQueryFilter, DefinitionExpression));
-        }
     }
     public class FeatureLayerClass : TableViewBase, IFeatureLayer, IFeatureLayerDefinition2, IFeatureSelection, IDataLayer2, IGeoDataset
     {
         internal override TableClass Source { get { return (TableClass)FeatureClass; } }
         public string Name { get; set; } = "";
-        public bool Visible { get; set; } = true;
         public IFeatureClass FeatureClass { get; set; }
         public IEnvelope AreaOfInterest { get { return Extent; } }
         public IEnvelope Extent { get { return ((IGeoDataset)FeatureClass).Extent; } }
@@ -161,20 +138,13 @@ namespace ESRI.ArcGIS.Carto
     }
     public class StandaloneTableClass : TableViewBase, IStandaloneTable, ITableDefinition
     {
-        private ITable m_pTable;
-        internal override TableClass Source { get { return (TableClass)m_pTable; } }
-        public string Name { get; set; }
-        public ITable Table
-        {
-            get { return m_pTable; }
-            set { m_pTable = value; if (Name == null) Name = ((IDataset)value).Name; }
-        }
+        public ITable Table { get; set; }
+        internal override TableClass Source { get { return (TableClass)Table; } }
     }
     public class RasterLayerClass : IRasterLayer
     {
         private IRasterDataset m_pDataset;
         public string Name { get; set; } = "";
-        public bool Visible { get; set; } = true;
         public IRasterRenderer Renderer { get; set; }
         public IRaster Raster { get { return m_pDataset == null ? null : m_pDataset.CreateDefaultRaster(); } }
         public IEnvelope AreaOfInterest { get { return m_pDataset == null ? new EnvelopeClass() : ((IGeoDataset)m_pDataset).Extent; } }
@@ -191,7 +161,7 @@ namespace ESRI.ArcGIS.Carto
     public class RasterStretchColorRampRendererClass : IRasterRenderer, IRasterStretchColorRampRenderer
     {
         public IRaster Raster { get; set; }
-        public IColorRamp ColorRamp { get; set; }
+        public IAlgorithmicColorRamp ColorRamp { get; set; }
         public void Update() { }
     }
     public class PolygonElementClass : IElement
@@ -201,12 +171,10 @@ namespace ESRI.ArcGIS.Carto
     #endregion
 
     #region Map
-    public delegate void IActiveViewEvents_ItemAddedEventHandler(object Item);
-    public delegate void IActiveViewEvents_ItemDeletedEventHandler(object Item);
     public interface IActiveViewEvents_Event
     {
-        event IActiveViewEvents_ItemAddedEventHandler ItemAdded;
-        event IActiveViewEvents_ItemDeletedEventHandler ItemDeleted;
+        event Action<object> ItemAdded;
+        event Action<object> ItemDeleted;
     }
 
     /// <summary>
@@ -214,8 +182,8 @@ namespace ESRI.ArcGIS.Carto
     /// </summary>
     public class MapClass : IMap, IActiveView, IGraphicsContainer, IStandaloneTableCollection, ITableCollection, ISelectionEvents, IActiveViewEvents_Event
     {
-        public event IActiveViewEvents_ItemAddedEventHandler ItemAdded;
-        public event IActiveViewEvents_ItemDeletedEventHandler ItemDeleted;
+        public event Action<object> ItemAdded;
+        public event Action<object> ItemDeleted;
         #region Fields
         private readonly List<ILayer> m_aLayers = new List<ILayer>();
         private readonly List<IStandaloneTable> m_aTables = new List<IStandaloneTable>();
@@ -225,19 +193,9 @@ namespace ESRI.ArcGIS.Carto
         #endregion
 
         #region IMap
-        public string Name { get; set; } = "Layers";
         public int LayerCount { get { return m_aLayers.Count; } }
         public ILayer get_Layer(int iIndex) { return m_aLayers[iIndex]; }
-        public IEnumLayer get_Layers(UID pUID, bool bRecursive)
-        {
-            List<ILayer> a = new List<ILayer>();
-            foreach (ILayer l in m_aLayers)
-            {
-                a.Add(l);
-                if (bRecursive && l is ICompositeLayer) a.AddRange(Enumerable.Range(0, ((ICompositeLayer)l).Count).Select(((ICompositeLayer)l).get_Layer));
-            }
-            return new EnumLayer(a);
-        }
+        public IEnumLayer get_Layers(UID pUID, bool bRecursive) { return new EnumLayer(m_aLayers.ToList()); }
         public void AddLayer(ILayer pLayer) { m_aLayers.Insert(0, pLayer); ItemAdded?.Invoke(pLayer); }
         public void DeleteLayer(ILayer pLayer) { m_aLayers.Remove(pLayer); ItemDeleted?.Invoke(pLayer); }
         public void MoveLayer(ILayer pLayer, int iToIndex)
@@ -262,7 +220,6 @@ namespace ESRI.ArcGIS.Carto
             }
             set { m_pExtent = value; }
         }
-        public IMap FocusMap { get { return this; } }
         public void Refresh() { }
         public void PartialRefresh(esriViewDrawPhase ePhase, object pData, IEnvelope pEnvelope) { }
         public void SelectionChanged() { }
@@ -279,9 +236,6 @@ namespace ESRI.ArcGIS.Carto
         public int StandaloneTableCount { get { return m_aTables.Count; } }
         public IStandaloneTable get_StandaloneTable(int iIndex) { return m_aTables[iIndex]; }
         public void AddStandaloneTable(IStandaloneTable pTable) { m_aTables.Add(pTable); ItemAdded?.Invoke(pTable); }
-        public void RemoveStandaloneTable(IStandaloneTable pTable) { m_aTables.Remove(pTable); ItemDeleted?.Invoke(pTable); }
-        public int TableCount { get { return m_aTables.Count; } }
-        public ITable get_Table(int iIndex) { return (ITable)m_aTables[iIndex]; }
         public void AddTable(ITable pTable) { AddStandaloneTable(new StandaloneTableClass { Table = pTable }); }
         #endregion
 
@@ -291,7 +245,6 @@ namespace ESRI.ArcGIS.Carto
             private int m_i;
             public EnumLayer(List<ILayer> a) { m_a = a; }
             public ILayer Next() { return m_i < m_a.Count ? m_a[m_i++] : null; }
-            public void Reset() { m_i = 0; }
         }
     }
     #endregion

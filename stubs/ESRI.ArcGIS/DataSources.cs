@@ -18,13 +18,13 @@ namespace ESRI.ArcGIS.DataSourcesGDB
     public class FileGDBWorkspaceFactoryClass : IWorkspaceFactory2
     {
         public IWorkspace OpenFromFile(string sFileName, int hWnd) { return WorkspaceClass.Open(sFileName, false); }
-        public IWorkspaceName Create(string sParentDirectory, string sName, IPropertySet pConnectionProperties, int hWnd)
+        public IName Create(string sParentDirectory, string sName, IPropertySet pConnectionProperties, int hWnd)
         {
             if (!sName.EndsWith(".gdb", StringComparison.OrdinalIgnoreCase)) sName += ".gdb";
             string sPath = WorkspaceClass.Normalize(Path.Combine(WorkspaceClass.Normalize(sParentDirectory), sName));
             if (Directory.Exists(sPath)) throw new COMException("The geodatabase " + sName + " already exists.");
             Directory.CreateDirectory(sPath);
-            return new WorkspaceNameClass { PathName = sPath };
+            return new WorkspaceNameClass { m_sPathName = sPath };
         }
     }
     /// <summary>
@@ -34,9 +34,9 @@ namespace ESRI.ArcGIS.DataSourcesGDB
     public class InMemoryWorkspaceFactoryClass : IWorkspaceFactory2
     {
         public IWorkspace OpenFromFile(string sFileName, int hWnd) { return WorkspaceClass.Open(sFileName, true); }
-        public IWorkspaceName Create(string sParentDirectory, string sName, IPropertySet pConnectionProperties, int hWnd)
+        public IName Create(string sParentDirectory, string sName, IPropertySet pConnectionProperties, int hWnd)
         {
-            return new WorkspaceNameClass { PathName = sName + "#" + Guid.NewGuid().ToString("N"), m_bInMemory = true };
+            return new WorkspaceNameClass { m_sPathName = sName + "#" + Guid.NewGuid().ToString("N"), m_bInMemory = true };
         }
     }
 }
@@ -64,8 +64,6 @@ namespace ESRI.ArcGIS.Geodatabase
         #endregion
 
         public ISpatialReference SpatialReference { get; set; }
-        public int Width { get { return m_iCols; } }
-        public int Height { get { return m_iRows; } }
         public IEnvelope Extent
         {
             get

@@ -1,6 +1,5 @@
 // Stand-in for the host application's framework and document types (ESRI.ArcGIS.Framework, ArcMapUI), colours (Display) and dialogs (CatalogUI).
 using ESRI.ArcGIS.Carto;
-using ESRI.ArcGIS.esriSystem;
 using ESRI.ArcGIS.Geometry;
 
 namespace ESRI.ArcGIS.Framework
@@ -37,7 +36,7 @@ namespace ESRI.ArcGIS.ArcMapUI
     /// </summary>
     public class MxDocumentClass : IMxDocument, Framework.IDocument
     {
-        public IMap FocusMap { get; set; } = new MapClass();
+        public IMap FocusMap { get; } = new MapClass();
         public IActiveView ActiveView { get { return (IActiveView)FocusMap; } }
         public bool DelayUpdateContents { get; set; }
         public Framework.ICommandBars CommandBars { get; set; }
@@ -48,8 +47,7 @@ namespace ESRI.ArcGIS.ArcMapUI
 
 namespace ESRI.ArcGIS.Display
 {
-    public interface IColor { }
-    public interface IRgbColor : IColor
+    public interface IRgbColor
     {
         int Red { get; set; }
         int Green { get; set; }
@@ -61,21 +59,18 @@ namespace ESRI.ArcGIS.Display
         public int Green { get; set; }
         public int Blue { get; set; }
     }
-    public interface IColorRamp
+    public interface IAlgorithmicColorRamp
     {
         int Size { get; set; }
         void CreateRamp(out bool bOk);
-    }
-    public interface IAlgorithmicColorRamp : IColorRamp
-    {
-        IColor FromColor { get; set; }
-        IColor ToColor { get; set; }
+        IRgbColor FromColor { get; set; }
+        IRgbColor ToColor { get; set; }
     }
     public class AlgorithmicColorRampClass : IAlgorithmicColorRamp
     {
         public int Size { get; set; }
-        public IColor FromColor { get; set; }
-        public IColor ToColor { get; set; }
+        public IRgbColor FromColor { get; set; }
+        public IRgbColor ToColor { get; set; }
         public void CreateRamp(out bool bOk) { bOk = FromColor != null && ToColor != null; }
     }
 }

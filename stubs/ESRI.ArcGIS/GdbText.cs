@@ -60,7 +60,7 @@ namespace ESRI.ArcGIS.Geodatabase
             }
             int iOID = t.OIDIndex;
             t.m_iNextOID = iOID < 0 ? 1 : t.m_aRecords.Select(r => r[iOID] is int ? (int)r[iOID] : 0).DefaultIfEmpty(0).Max() + 1;
-            t.Loaded();
+            t.Stamp();
         }
         public static string Write(TableClass t)
         {

@@ -16,7 +16,7 @@ namespace ESRI.ArcGIS.Geodatabase
     /// <summary>
     /// A file geodatabase folder, or an in-memory workspace (no folder). One object per path.
     /// </summary>
-    public class WorkspaceClass : IWorkspace, IFeatureWorkspace, IWorkspaceDomains, IDataset, IRasterWorkspaceEx, DataSourcesRaster.IRasterWorkspace
+    public class WorkspaceClass : IWorkspace, IFeatureWorkspace, IWorkspaceDomains, IRasterWorkspaceEx, DataSourcesRaster.IRasterWorkspace
     {
         #region Fields
         private static readonly Dictionary<string, WorkspaceClass> m_aOpen = new Dictionary<string, WorkspaceClass>();
@@ -61,11 +61,8 @@ namespace ESRI.ArcGIS.Geodatabase
         internal string FileOf(string sName, string sExtension) { return Path.Combine(PathName, sName + sExtension); }
         #endregion
 
-        #region IWorkspace, IDataset
+        #region IWorkspace
         public string PathName { get; private set; }
-        public string Name { get { return Path.GetFileName(PathName); } }
-        public IWorkspace Workspace { get { return this; } }
-        public esriDatasetType Type { get { return esriDatasetType.esriDTAny; } }
         public IEnumDatasetName get_DatasetNames(esriDatasetType eType)
         {
             List<IDatasetName> a = new List<IDatasetName>();
@@ -199,11 +196,11 @@ namespace ESRI.ArcGIS.Geodatabase
         #endregion
     }
 
-    public class WorkspaceNameClass : IWorkspaceName, IName
+    public class WorkspaceNameClass : IName
     {
         internal bool m_bInMemory;
-        public string PathName { get; internal set; }
-        public object Open() { return WorkspaceClass.Open(PathName, m_bInMemory); }
+        internal string m_sPathName;
+        public object Open() { return WorkspaceClass.Open(m_sPathName, m_bInMemory); }
     }
     internal class DatasetName : IDatasetName
     {
@@ -216,7 +213,6 @@ namespace ESRI.ArcGIS.Geodatabase
         private int m_i;
         public EnumDatasetName(List<IDatasetName> a) { m_a = a; }
         public IDatasetName Next() { return m_i < m_a.Count ? m_a[m_i++] : null; }
-        public void Reset() { m_i = 0; }
     }
     #endregion
 
@@ -251,13 +247,12 @@ namespace ESRI.ArcGIS.Geodatabase
             FileInfo f = new FileInfo(FilePath);
             if (f.Exists && (f.LastWriteTimeUtc != m_dStamp || f.Length != m_lLength)) GdbText.Load(this, File.ReadAllLines(FilePath, Encoding.UTF8));
         }
-        private void Stamp()
+        internal void Stamp()
         {
             FileInfo f = new FileInfo(FilePath);
             m_dStamp = f.LastWriteTimeUtc;
             m_lLength = f.Length;
         }
-        internal void Loaded() { Stamp(); }
         internal void Save()
         {
             if (m_pWorkspace.m_bInMemory) return;
@@ -329,16 +324,14 @@ namespace ESRI.ArcGIS.Geodatabase
         public virtual esriDatasetType Type { get { return esriDatasetType.esriDTTable; } }
         public IFields Fields { get { Refresh(); return m_pFields; } }
         public int FindField(string sName) { return m_pFields.FindField(sName); }
-        public bool HasOID { get { return OIDIndex >= 0; } }
-        public string OIDFieldName { get { return HasOID ? m_pFields.m_aFields[OIDIndex].Name : ""; } }
         public ICursor Search(IQueryFilter pQueryFilter, bool bRecycling) { return new CursorClass(this, Query(pQueryFilter, null)); }
-        public ICursor Update(IQueryFilter pQueryFilter, bool bRecycling) { return Search(pQueryFilter, bRecycling); }
         public ICursor Insert(bool bUseBuffering) { return new CursorClass(this, null); }
         public IRow CreateRow() { Refresh(); return MakeRow(null); }
         public int RowCount(IQueryFilter pQueryFilter) { return Query(pQueryFilter, null).Count; }
         public ISelectionSet Select(IQueryFilter pQueryFilter, esriSelectionType eType, esriSelectionOption eOption, IWorkspace pSelectionContainer)
         {
-            return new SelectionSetClass(this, Query(pQueryFilter, null));
+            Query(pQueryFilter, null);
+            return new SelectionSetClass();
         }
         #endregion
 
@@ -373,10 +366,8 @@ namespace ESRI.ArcGIS.Geodatabase
             }
         }
         public new IFeatureCursor Search(IQueryFilter pQueryFilter, bool bRecycling) { return new CursorClass(this, Query(pQueryFilter, null)); }
-        public new IFeatureCursor Update(IQueryFilter pQueryFilter, bool bRecycling) { return Search(pQueryFilter, bRecycling); }
         public new IFeatureCursor Insert(bool bUseBuffering) { return new CursorClass(this, null); }
         public IFeature CreateFeature() { return (IFeature)CreateRow(); }
-        public int FeatureCount(IQueryFilter pQueryFilter) { return RowCount(pQueryFilter); }
     }
     #endregion
 
@@ -391,7 +382,6 @@ namespace ESRI.ArcGIS.Geodatabase
         public object get_Value(int iIndex) { return m_aValues[iIndex]; }
         public void set_Value(int iIndex, object pValue) { m_aValues[iIndex] = m_pTable.Coerce(iIndex, pValue); }
         public int OID { get { int i = m_pTable.OIDIndex; return i >= 0 ? (int)m_aValues[i] : -1; } }
-        public bool HasOID { get { return m_pTable.HasOID; } }
         public ITable Table { get { return m_pTable; } }
         public void Store()
         {
@@ -418,7 +408,6 @@ namespace ESRI.ArcGIS.Geodatabase
             set { m_aValues[ShapeIndex] = value; }
         }
         public IGeometry ShapeCopy { get { return Shape == null ? null : Wkt.Read(Wkt.Write(Shape), Shape.SpatialReference); } }
-        public IEnvelope Extent { get { return Shape == null ? new EnvelopeClass() : Shape.Envelope; } }
     }
     /// <summary>
     /// A search/update cursor over a snapshot of records, or an insert cursor (no records).
@@ -428,30 +417,19 @@ namespace ESRI.ArcGIS.Geodatabase
         private readonly TableClass m_pTable;
         private readonly List<object[]> m_aRecords;
         private int m_iPos;
-        private RowClass m_pLast;
 
         internal CursorClass(TableClass pTable, List<object[]> aRecords) { m_pTable = pTable; m_aRecords = aRecords; }
 
-        public IFields Fields { get { return m_pTable.m_pFields; } }
-        public int FindField(string sName) { return m_pTable.FindField(sName); }
-        public IRow NextRow()
-        {
-            m_pLast = m_aRecords != null && m_iPos < m_aRecords.Count ? m_pTable.MakeRow(m_aRecords[m_iPos++]) : null;
-            return m_pLast;
-        }
+        internal int FindField(string sName) { return m_pTable.FindField(sName); }
+        public IRow NextRow() { return m_aRecords != null && m_iPos < m_aRecords.Count ? m_pTable.MakeRow(m_aRecords[m_iPos++]) : null; }
         public IFeature NextFeature() { return (IFeature)NextRow(); }
         public object InsertRow(IRowBuffer pBuffer) { return m_pTable.InsertFrom(pBuffer); }
         public object InsertFeature(IFeatureBuffer pBuffer) { return m_pTable.InsertFrom(pBuffer); }
-        public void UpdateRow(IRow pRow) { pRow.Store(); }
-        public void UpdateFeature(IFeature pFeature) { pFeature.Store(); }
-        public void DeleteRow() { if (m_pLast != null) m_pLast.Delete(); }
-        public void DeleteFeature() { DeleteRow(); }
         public void Flush() { }
     }
     public class QueryFilterClass : IQueryFilter
     {
         public string WhereClause { get; set; }
-        public string SubFields { get; set; } = "*";
     }
     public class SpatialFilterClass : QueryFilterClass, ISpatialFilter
     {
@@ -459,23 +437,12 @@ namespace ESRI.ArcGIS.Geodatabase
         public string GeometryField { get; set; }
         public esriSpatialRelEnum SpatialRel { get; set; }
     }
-    public class SelectionSetClass : ISelectionSet
-    {
-        internal readonly TableClass m_pTable;
-        internal readonly List<object[]> m_aRecords;
-        internal SelectionSetClass(TableClass pTable, List<object[]> aRecords) { m_pTable = pTable; m_aRecords = aRecords; }
-        public int Count { get { return m_aRecords.Count; } }
-        public void Search(IQueryFilter pQueryFilter, bool bRecycling, out ICursor pCursor)
-        {
-            HashSet<object[]> aIn = new HashSet<object[]>(m_aRecords);
-            pCursor = new CursorClass(m_pTable, m_pTable.Query(pQueryFilter, null).Where(aIn.Contains).ToList());
-        }
-    }
+    public class SelectionSetClass : ISelectionSet { }
     public class DataStatisticsClass : IDataStatistics
     {
-        private ICursor m_pCursor;
+        private CursorClass m_pCursor;
         public string Field { get; set; }
-        public ICursor Cursor { set { m_pCursor = value; } }
+        public ICursor Cursor { set { m_pCursor = (CursorClass)value; } }
         public IEnumerator UniqueValues
         {
             get
@@ -496,14 +463,12 @@ namespace ESRI.ArcGIS.Geodatabase
         public string Name { get; set; }
         public string AliasName { get; set; }
         public esriFieldType Type { get; set; }
-        public int Length { get; set; }
-        public IGeometryDef GeometryDef { get; set; }
-        public IDomain Domain { get; set; }
+        internal IGeometryDef GeometryDef { get; set; }
+        internal IDomain Domain { get; set; }
         public string Name_2 { set { Name = value; } }
         public esriFieldType Type_2 { set { Type = value; } }
-        public int Length_2 { set { Length = value; } }
+        public int Length_2 { set { } }
         public IGeometryDef GeometryDef_2 { set { GeometryDef = value; } }
-        public IDomain Domain_2 { set { Domain = value; } }
     }
     public class FieldsClass : IFieldsEdit
     {
@@ -511,18 +476,12 @@ namespace ESRI.ArcGIS.Geodatabase
         public int FieldCount { get { return m_aFields.Count; } }
         public IField get_Field(int iIndex) { return m_aFields[iIndex]; }
         public int FindField(string sName) { return m_aFields.FindIndex(f => string.Equals(f.Name, sName, StringComparison.OrdinalIgnoreCase)); }
-        public void AddField(IField pField)
-        {
-            m_aFields.Add(pField as FieldClass ?? new FieldClass { Name = pField.Name, AliasName = pField.AliasName, Type = pField.Type, Length = pField.Length, GeometryDef = pField.GeometryDef, Domain = pField.Domain });
-        }
+        public void AddField(IField pField) { m_aFields.Add((FieldClass)pField); }
         internal static FieldsClass Copy(IFields pFields)
         {
             FieldsClass p = new FieldsClass();
-            for (int i = 0; i < pFields.FieldCount; i++)
-            {
-                IField f = pFields.get_Field(i);
-                p.m_aFields.Add(new FieldClass { Name = f.Name, AliasName = f.AliasName ?? f.Name, Type = f.Type, Length = f.Length, GeometryDef = f.GeometryDef, Domain = f.Domain });
-            }
+            foreach (FieldClass f in ((FieldsClass)pFields).m_aFields)
+                p.m_aFields.Add(new FieldClass { Name = f.Name, AliasName = f.AliasName ?? f.Name, Type = f.Type, GeometryDef = f.GeometryDef, Domain = f.Domain });
             return p;
         }
     }
@@ -530,12 +489,11 @@ namespace ESRI.ArcGIS.Geodatabase
     {
         public esriGeometryType GeometryType { get; set; }
         public ISpatialReference SpatialReference { get; set; }
-        public int GridCount { get; set; }
-        public int AvgNumPoints { get; set; }
+        public int GridCount { set { } }
         public esriGeometryType GeometryType_2 { set { GeometryType = value; } }
         public ISpatialReference SpatialReference_2 { set { SpatialReference = value; } }
-        public int GridCount_2 { set { GridCount = value; } }
-        public int AvgNumPoints_2 { set { AvgNumPoints = value; } }
+        public int GridCount_2 { set { } }
+        public int AvgNumPoints_2 { set { } }
         public void set_GridSize(int iIndex, double dSize) { }
     }
     /// <summary>
@@ -582,27 +540,19 @@ namespace ESRI.ArcGIS.Geodatabase
     /// <summary>
     /// A simple relationship class: origin rows relate to destination rows whose foreign key equals the origin's primary key.
     /// </summary>
-    public class RelationshipClassClass : IRelationshipClass, IDataset
+    public class RelationshipClassClass : IRelationshipClass
     {
         private readonly WorkspaceClass m_pWorkspace;
         private readonly string[] m_aDef;
         internal RelationshipClassClass(WorkspaceClass pWorkspace, string[] aDef) { m_pWorkspace = pWorkspace; m_aDef = aDef; }
-        public string Name { get { return m_aDef[0]; } }
-        public IWorkspace Workspace { get { return m_pWorkspace; } }
-        public esriDatasetType Type { get { return esriDatasetType.esriDTRelationshipClass; } }
-        public IObjectClass OriginClass { get { return m_pWorkspace.Find(m_aDef[1], true); } }
-        public IObjectClass DestinationClass { get { return m_pWorkspace.Find(m_aDef[2], true); } }
-        public string OriginPrimaryKey { get { return m_aDef[3]; } }
-        public string OriginForeignKey { get { return m_aDef[4]; } }
-        public esriRelCardinality Cardinality { get { return (esriRelCardinality)Enum.Parse(typeof(esriRelCardinality), "esriRelCardinality" + m_aDef[5]); } }
         public ISet GetObjectsRelatedToObjectSet(ISet pAnObjectSet)
         {
             HashSet<string> aKeys = new HashSet<string>();
             pAnObjectSet.Reset();
             for (IRow r = (IRow)pAnObjectSet.Next(); r != null; r = (IRow)pAnObjectSet.Next())
-                aKeys.Add(Convert.ToString(r.get_Value(r.Fields.FindField(OriginPrimaryKey)), CultureInfo.InvariantCulture));
-            TableClass t = (TableClass)DestinationClass;
-            int i = t.FindField(OriginForeignKey);
+                aKeys.Add(Convert.ToString(r.get_Value(r.Fields.FindField(m_aDef[3])), CultureInfo.InvariantCulture));
+            TableClass t = m_pWorkspace.Find(m_aDef[2], true);
+            int i = t.FindField(m_aDef[4]);
             ISet p = new SetClass();
             foreach (object[] a in t.Query(null, null))
                 if (aKeys.Contains(Convert.ToString(a[i], CultureInfo.InvariantCulture))) p.Add(t.MakeRow(a));

@@ -12,16 +12,16 @@ namespace ESRI.ArcGIS.Geodatabase
         esriFieldTypeString = 4, esriFieldTypeDate = 5, esriFieldTypeOID = 6, esriFieldTypeGeometry = 7
     }
     public enum esriFeatureType { esriFTSimple = 1 }
-    public enum esriDatasetType { esriDTAny = 1, esriDTFeatureClass = 5, esriDTTable = 10, esriDTRelationshipClass = 11, esriDTRasterDataset = 12 }
-    public enum esriDomainType { esriDTRange = 1, esriDTCodedValue = 2 }
-    public enum esriSplitPolicyType { esriSPTGeometryRatio = 0, esriSPTDuplicate = 1, esriSPTDefaultValue = 2 }
-    public enum esriMergePolicyType { esriMPTSumValues = 0, esriMPTAreaWeighted = 1, esriMPTDefaultValue = 2 }
+    public enum esriDatasetType { esriDTAny = 1, esriDTFeatureClass = 5, esriDTTable = 10, esriDTRasterDataset = 12 }
+    public enum esriDomainType { esriDTCodedValue = 2 }
+    public enum esriSplitPolicyType { esriSPTDuplicate = 1 }
+    public enum esriMergePolicyType { esriMPTDefaultValue = 2 }
     public enum esriSchemaLock { esriSharedSchemaLock = 1, esriExclusiveSchemaLock = 2 }
-    public enum esriRelCardinality { esriRelCardinalityOneToOne = 1, esriRelCardinalityOneToMany = 2, esriRelCardinalityManyToMany = 3 }
-    public enum esriRelNotification { esriRelNotificationNone = 1, esriRelNotificationForward = 2, esriRelNotificationBackward = 3, esriRelNotificationBoth = 4 }
-    public enum esriSpatialRelEnum { esriSpatialRelUndefined = 0, esriSpatialRelIntersects = 1 }
-    public enum esriSelectionType { esriSelectionTypeIDSet = 1, esriSelectionTypeSnapshot = 2, esriSelectionTypeHybrid = 3 }
-    public enum esriSelectionOption { esriSelectionOptionNormal = 1, esriSelectionOptionOnlyOne = 2, esriSelectionOptionEmpty = 3 }
+    public enum esriRelCardinality { esriRelCardinalityOneToOne = 1, esriRelCardinalityOneToMany = 2 }
+    public enum esriRelNotification { esriRelNotificationBoth = 4 }
+    public enum esriSpatialRelEnum { esriSpatialRelIntersects = 1 }
+    public enum esriSelectionType { esriSelectionTypeHybrid = 3 }
+    public enum esriSelectionOption { esriSelectionOptionNormal = 1 }
     #endregion
 
     #region Workspaces and datasets
@@ -47,14 +47,10 @@ namespace ESRI.ArcGIS.Geodatabase
         int AddDomain(IDomain pDomain);
         IDomain get_DomainByName(string sName);
     }
-    public interface IWorkspaceName
-    {
-        string PathName { get; }
-    }
     public interface IWorkspaceFactory
     {
         IWorkspace OpenFromFile(string sFileName, int hWnd);
-        IWorkspaceName Create(string sParentDirectory, string sName, IPropertySet pConnectionProperties, int hWnd);
+        IName Create(string sParentDirectory, string sName, IPropertySet pConnectionProperties, int hWnd);
     }
     public interface IWorkspaceFactory2 : IWorkspaceFactory { }
     public interface IDataset
@@ -71,7 +67,6 @@ namespace ESRI.ArcGIS.Geodatabase
     public interface IEnumDatasetName
     {
         IDatasetName Next();
-        void Reset();
     }
     public interface IGeoDataset
     {
@@ -94,17 +89,13 @@ namespace ESRI.ArcGIS.Geodatabase
     {
         IFields Fields { get; }
         int FindField(string sName);
-        bool HasOID { get; }
-        string OIDFieldName { get; }
     }
     public interface ITable : IClass
     {
         ICursor Search(IQueryFilter pQueryFilter, bool bRecycling);
         ICursor Insert(bool bUseBuffering);
-        ICursor Update(IQueryFilter pQueryFilter, bool bRecycling);
         IRow CreateRow();
         int RowCount(IQueryFilter pQueryFilter);
-        ISelectionSet Select(IQueryFilter pQueryFilter, esriSelectionType eType, esriSelectionOption eOption, IWorkspace pSelectionContainer);
     }
     public interface IObjectClass : IClass
     {
@@ -116,9 +107,7 @@ namespace ESRI.ArcGIS.Geodatabase
         string ShapeFieldName { get; }
         IFeatureCursor Search(IQueryFilter pQueryFilter, bool bRecycling);
         IFeatureCursor Insert(bool bUseBuffering);
-        IFeatureCursor Update(IQueryFilter pQueryFilter, bool bRecycling);
         IFeature CreateFeature();
-        int FeatureCount(IQueryFilter pQueryFilter);
         ISelectionSet Select(IQueryFilter pQueryFilter, esriSelectionType eType, esriSelectionOption eOption, IWorkspace pSelectionContainer);
     }
     public interface ITableDefinition
@@ -134,7 +123,6 @@ namespace ESRI.ArcGIS.Geodatabase
     public interface IRow : IRowBuffer
     {
         int OID { get; }
-        bool HasOID { get; }
         ITable Table { get; }
         void Store();
         void Delete();
@@ -147,32 +135,22 @@ namespace ESRI.ArcGIS.Geodatabase
     {
         IGeometry Shape { get; set; }
         IGeometry ShapeCopy { get; }
-        IEnvelope Extent { get; }
     }
     public interface ICursor
     {
-        IFields Fields { get; }
-        int FindField(string sName);
         IRow NextRow();
         object InsertRow(IRowBuffer pBuffer);
-        void UpdateRow(IRow pRow);
-        void DeleteRow();
         void Flush();
     }
     public interface IFeatureCursor
     {
-        IFields Fields { get; }
-        int FindField(string sName);
         IFeature NextFeature();
         object InsertFeature(IFeatureBuffer pBuffer);
-        void UpdateFeature(IFeature pFeature);
-        void DeleteFeature();
         void Flush();
     }
     public interface IQueryFilter
     {
         string WhereClause { get; set; }
-        string SubFields { get; set; }
     }
     public interface ISpatialFilter : IQueryFilter
     {
@@ -180,11 +158,7 @@ namespace ESRI.ArcGIS.Geodatabase
         string GeometryField { get; set; }
         esriSpatialRelEnum SpatialRel { get; set; }
     }
-    public interface ISelectionSet
-    {
-        int Count { get; }
-        void Search(IQueryFilter pQueryFilter, bool bRecycling, out ICursor pCursor);
-    }
+    public interface ISelectionSet { }
     public interface IDataStatistics
     {
         string Field { get; set; }
@@ -197,22 +171,17 @@ namespace ESRI.ArcGIS.Geodatabase
     public interface IField
     {
         string Name { get; }
-        string AliasName { get; }
         esriFieldType Type { get; }
-        int Length { get; }
-        IGeometryDef GeometryDef { get; }
-        IDomain Domain { get; }
     }
     public interface IFieldEdit : IField
     {
         new string Name { get; set; }
-        new string AliasName { get; set; }
+        string AliasName { get; set; }
         new esriFieldType Type { get; set; }
         string Name_2 { set; }
         esriFieldType Type_2 { set; }
         int Length_2 { set; }
         IGeometryDef GeometryDef_2 { set; }
-        IDomain Domain_2 { set; }
     }
     public interface IFields
     {
@@ -228,14 +197,12 @@ namespace ESRI.ArcGIS.Geodatabase
     {
         esriGeometryType GeometryType { get; }
         ISpatialReference SpatialReference { get; }
-        int GridCount { get; }
-        int AvgNumPoints { get; }
     }
     public interface IGeometryDefEdit : IGeometryDef
     {
         new esriGeometryType GeometryType { get; set; }
         new ISpatialReference SpatialReference { get; set; }
-        new int GridCount { get; set; }
+        int GridCount { set; }
         esriGeometryType GeometryType_2 { set; }
         ISpatialReference SpatialReference_2 { set; }
         int GridCount_2 { set; }
@@ -279,11 +246,6 @@ namespace ESRI.ArcGIS.Geodatabase
     }
     public interface IRelationshipClass
     {
-        IObjectClass OriginClass { get; }
-        IObjectClass DestinationClass { get; }
-        string OriginPrimaryKey { get; }
-        string OriginForeignKey { get; }
-        esriRelCardinality Cardinality { get; }
         ISet GetObjectsRelatedToObjectSet(ISet pAnObjectSet);
     }
     #endregion
@@ -297,9 +259,6 @@ namespace ESRI.ArcGIS.Geodatabase
     public interface IRasterProps
     {
         ISpatialReference SpatialReference { get; set; }
-        int Width { get; }
-        int Height { get; }
-        IEnvelope Extent { get; }
     }
     public interface ISaveAs
     {

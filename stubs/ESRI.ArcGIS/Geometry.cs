@@ -8,11 +8,7 @@ using System.Text;
 namespace ESRI.ArcGIS.Geometry
 {
     #region Enums
-    public enum esriGeometryType
-    {
-        esriGeometryNull = 0, esriGeometryPoint = 1, esriGeometryMultipoint = 2, esriGeometryPolyline = 3,
-        esriGeometryPolygon = 4, esriGeometryEnvelope = 5
-    }
+    public enum esriGeometryType { esriGeometryNull = 0, esriGeometryPoint = 1, esriGeometryPolyline = 3, esriGeometryPolygon = 4 }
     public enum esriSRGeoCSType { esriSRGeoCS_WGS1984 = 4326 }
     public enum esriSRProjCSType { esriSRProjCS_WGS1984UTM_10N = 32610, esriSRProjCS_World_Mercator = 54004 }
     #endregion
@@ -20,7 +16,6 @@ namespace ESRI.ArcGIS.Geometry
     #region Interfaces
     public interface IGeometry
     {
-        esriGeometryType GeometryType { get; }
         IEnvelope Envelope { get; }
         ISpatialReference SpatialReference { get; set; }
         bool IsEmpty { get; }
@@ -40,20 +35,17 @@ namespace ESRI.ArcGIS.Geometry
         double Width { get; }
         double Height { get; }
         void PutCoords(double dXMin, double dYMin, double dXMax, double dYMax);
-        void Union(IEnvelope pOther);
     }
     public interface IPointCollection
     {
         int PointCount { get; }
-        IPoint get_Point(int i);
         void AddPoint(IPoint pPoint, ref object before, ref object after);
     }
-    public interface ICurve : IGeometry
+    public interface IPolyline : IGeometry
     {
         double Length { get; }
     }
-    public interface IPolyline : ICurve { }
-    public interface IPolygon : ICurve
+    public interface IPolygon : IGeometry
     {
         void Close();
     }
@@ -82,7 +74,6 @@ namespace ESRI.ArcGIS.Geometry
     {
         public SpatialReferenceClass(int iCode) { FactoryCode = iCode; }
         public int FactoryCode { get; private set; }
-        public bool IsGeographic { get { return FactoryCode == (int)esriSRGeoCSType.esriSRGeoCS_WGS1984; } }
         public string Name
         {
             get
@@ -110,7 +101,6 @@ namespace ESRI.ArcGIS.Geometry
     #region Geometries
     public abstract class GeometryBase : IGeometry
     {
-        public abstract esriGeometryType GeometryType { get; }
         public ISpatialReference SpatialReference { get; set; }
         internal abstract IEnumerable<double[]> Vertices { get; }
         public bool IsEmpty { get { return !Vertices.Any(); } }
@@ -129,7 +119,6 @@ namespace ESRI.ArcGIS.Geometry
     {
         public double X { get; set; }
         public double Y { get; set; }
-        public override esriGeometryType GeometryType { get { return esriGeometryType.esriGeometryPoint; } }
         public void PutCoords(double dX, double dY) { X = dX; Y = dY; }
         internal override IEnumerable<double[]> Vertices { get { yield return new[] { X, Y }; } }
     }
@@ -142,7 +131,6 @@ namespace ESRI.ArcGIS.Geometry
         public double YMax { get; set; }
         public double Width { get { return XMax - XMin; } }
         public double Height { get { return YMax - YMin; } }
-        public override esriGeometryType GeometryType { get { return esriGeometryType.esriGeometryEnvelope; } }
         public void PutCoords(double dXMin, double dYMin, double dXMax, double dYMax) { XMin = dXMin; YMin = dYMin; XMax = dXMax; YMax = dYMax; m_bSet = true; }
         public void Union(IEnvelope pOther)
         {
@@ -168,7 +156,6 @@ namespace ESRI.ArcGIS.Geometry
         internal readonly List<List<double[]>> Parts = new List<List<double[]>>();
         internal override IEnumerable<double[]> Vertices { get { return Parts.SelectMany(p => p); } }
         public int PointCount { get { return Vertices.Count(); } }
-        public IPoint get_Point(int i) { double[] v = Vertices.ElementAt(i); return new PointClass { X = v[0], Y = v[1], SpatialReference = SpatialReference }; }
         public void AddPoint(IPoint pPoint, ref object before, ref object after)
         {
             if (Parts.Count == 0) Parts.Add(new List<double[]>());
@@ -176,13 +163,9 @@ namespace ESRI.ArcGIS.Geometry
         }
         public double Length { get { return Parts.Sum(p => Enumerable.Range(1, Math.Max(0, p.Count - 1)).Sum(i => Math.Sqrt(Math.Pow(p[i][0] - p[i - 1][0], 2) + Math.Pow(p[i][1] - p[i - 1][1], 2)))); } }
     }
-    public class PolylineClass : PolycurveBase, IPolyline
-    {
-        public override esriGeometryType GeometryType { get { return esriGeometryType.esriGeometryPolyline; } }
-    }
+    public class PolylineClass : PolycurveBase, IPolyline { }
     public class PolygonClass : PolycurveBase, IPolygon
     {
-        public override esriGeometryType GeometryType { get { return esriGeometryType.esriGeometryPolygon; } }
         public void Close()
         {
             foreach (List<double[]> r in Parts)

@@ -6,11 +6,6 @@ using ESRI.ArcGIS.esriSystem;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Geometry;
 
-namespace ESRI.ArcGIS.esriSystem
-{
-    public interface ITrackCancel { }
-}
-
 namespace ESRI.ArcGIS.Geodatabase
 {
     public interface IGPMessages
@@ -25,10 +20,7 @@ namespace ESRI.ArcGIS.Geoprocessing
     {
         IGPMessages GetReturnMessages();
     }
-    public interface IGeoProcessorResult
-    {
-        object ReturnValue { get; }
-    }
+    public interface IGeoProcessorResult { }
     public interface IGpSpRefObject
     {
         ISpatialReference SpatialReference { get; set; }
@@ -42,7 +34,7 @@ namespace ESRI.ArcGIS.Geoprocessing
             get
             {
                 SpatialReferenceClass p = SpatialReference as SpatialReferenceClass;
-                return p == null || p.FactoryCode == 0 ? "" : p.IsGeographic ? "Degree" : "Meter";
+                return p == null || p.FactoryCode == 0 ? "" : p.FactoryCode == (int)esriSRGeoCSType.esriSRGeoCS_WGS1984 ? "Degree" : "Meter";
             }
         }
     }
@@ -52,17 +44,12 @@ namespace ESRI.ArcGIS.Geoprocessor
 {
     using ESRI.ArcGIS.Geoprocessing;
 
-    public interface IGPProcess
-    {
-        string ToolName { get; }
-    }
     /// <summary>
     /// A tool: its parameters are its properties; Run does its work.
     /// </summary>
-    public abstract class GPTool : IGPProcess
+    public abstract class GPTool
     {
-        public string ToolName { get { return GetType().Name; } }
-        internal abstract object Run(Geoprocessor pGP);
+        internal abstract void Run(Geoprocessor pGP);
 
         #region Helpers
         /// <summary>
@@ -87,7 +74,7 @@ namespace ESRI.ArcGIS.Geoprocessor
         /// <summary>
         /// Creates the output dataset with the input's fields and copies the rows.
         /// </summary>
-        internal static object Copy(Geoprocessor pGP, object pInput, object pOutput)
+        internal static void Copy(Geoprocessor pGP, object pInput, object pOutput)
         {
             string sDefinition;
             TableClass pFrom = Source(pInput, out sDefinition);
@@ -101,14 +88,13 @@ namespace ESRI.ArcGIS.Geoprocessor
             }
             TableClass pTo = w.AddTable(sName, pFrom.m_pFields, pFrom is FeatureClassClass ? ((FeatureClassClass)pFrom).ShapeFieldName : null);
             AppendRows(pFrom, sDefinition, pTo);
-            return pTo;
         }
         #endregion
     }
     /// <summary>
     /// Runs tools; messages of the last run are kept.
     /// </summary>
-    public class Geoprocessor : IGeoProcessor, IGPMessages
+    public class Geoprocessor : IGeoProcessor, IGPMessages, IGeoProcessorResult
     {
         private IArray m_pMessages = new ArrayClass();
         public bool OverwriteOutput { get; set; }
@@ -116,17 +102,13 @@ namespace ESRI.ArcGIS.Geoprocessor
         public IGeoProcessor IGeoProcessor { get { return this; } }
         public IGPMessages GetReturnMessages() { return this; }
         public IArray Messages { get { return m_pMessages; } }
-        public object Execute(IGPProcess pProcess, ITrackCancel pTrackCancel)
+        public object Execute(GPTool pProcess, object pTrackCancel)
         {
             m_pMessages = new ArrayClass();
-            m_pMessages.Add("Executing: " + pProcess.ToolName);
-            Result p = new Result { ReturnValue = ((GPTool)pProcess).Run(this) };
+            m_pMessages.Add("Executing: " + pProcess.GetType().Name);
+            pProcess.Run(this);
             m_pMessages.Add("Succeeded");
-            return p;
-        }
-        private class Result : IGeoProcessorResult
-        {
-            public object ReturnValue { get; set; }
+            return this;
         }
     }
 }
@@ -139,13 +121,13 @@ namespace ESRI.ArcGIS.DataManagementTools
     {
         public object in_features { get; set; }
         public object out_feature_class { get; set; }
-        internal override object Run(Geoprocessor pGP) { return Copy(pGP, in_features, out_feature_class); }
+        internal override void Run(Geoprocessor pGP) { Copy(pGP, in_features, out_feature_class); }
     }
     public class CopyRows : GPTool
     {
         public object in_rows { get; set; }
         public object out_table { get; set; }
-        internal override object Run(Geoprocessor pGP) { return Copy(pGP, in_rows, out_table); }
+        internal override void Run(Geoprocessor pGP) { Copy(pGP, in_rows, out_table); }
     }
     /// <summary>
     /// Appends the rows of each input (a dataset, or paths separated by ';') to the target.
@@ -154,8 +136,7 @@ namespace ESRI.ArcGIS.DataManagementTools
     {
         public object inputs { get; set; }
         public object target { get; set; }
-        public object schema_type { get; set; }
-        internal override object Run(Geoprocessor pGP)
+        internal override void Run(Geoprocessor pGP)
         {
             TableClass pTo = Target(target);
             foreach (object p in inputs is string ? ((string)inputs).Split(';').Cast<object>() : new[] { inputs })
@@ -163,7 +144,6 @@ namespace ESRI.ArcGIS.DataManagementTools
                 string sDefinition;
                 AppendRows(Source(p, out sDefinition), sDefinition, pTo);
             }
-            return pTo;
         }
     }
     /// <summary>
@@ -172,7 +152,7 @@ namespace ESRI.ArcGIS.DataManagementTools
     public class CalculateStatistics : GPTool
     {
         public object in_raster_dataset { get; set; }
-        internal override object Run(Geoprocessor pGP) { return in_raster_dataset; }
+        internal override void Run(Geoprocessor pGP) { }
     }
 }
 
@@ -191,9 +171,6 @@ namespace ESRI.ArcGIS.CartographyTools
         public object tolerance { get; set; }
         public object endpoint_option { get; set; }
         public object error_option { get; set; }
-        internal override object Run(Geoprocessor pGP)
-        {
-            throw new COMException("The tool is not licensed.");
-        }
+        internal override void Run(Geoprocessor pGP) { throw new COMException("The tool is not licensed."); }
     }
 }

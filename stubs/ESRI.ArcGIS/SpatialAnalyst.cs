@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using ESRI.ArcGIS.Carto;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Geometry;
 
@@ -10,8 +9,8 @@ namespace ESRI.ArcGIS.GeoAnalyst
 {
     #region Enums and interfaces
     public enum esriGeoAnalysisUnitsEnum { esriGeoAnalysisUnitsCells = 1, esriGeoAnalysisUnitsMap = 2 }
-    public enum esriRasterEnvSettingEnum { esriRasterEnvMinOf = 1, esriRasterEnvMaxOf = 2, esriRasterEnvValue = 3 }
-    public enum esriRasterVerifyEnum { esriRasterVerifyOff = 0, esriRasterVerifyOn = 1 }
+    public enum esriRasterEnvSettingEnum { esriRasterEnvValue = 3 }
+    public enum esriRasterVerifyEnum { esriRasterVerifyOn = 1 }
     public interface IFeatureClassDescriptor
     {
         void Create(IFeatureClass pFeatureClass, IQueryFilter pQueryFilter, string sFieldName);
@@ -36,9 +35,8 @@ namespace ESRI.ArcGIS.GeoAnalyst
     public class FeatureClassDescriptorClass : IFeatureClassDescriptor, IGeoDataset
     {
         internal IFeatureClass m_pFeatureClass;
-        internal IQueryFilter m_pFilter;
         internal string m_sField;
-        public void Create(IFeatureClass pFeatureClass, IQueryFilter pQueryFilter, string sFieldName) { m_pFeatureClass = pFeatureClass; m_pFilter = pQueryFilter; m_sField = sFieldName; }
+        public void Create(IFeatureClass pFeatureClass, IQueryFilter pQueryFilter, string sFieldName) { m_pFeatureClass = pFeatureClass; m_sField = sFieldName; }
         public ISpatialReference SpatialReference { get { return ((IGeoDataset)m_pFeatureClass).SpatialReference; } }
         public IEnvelope Extent { get { return ((IGeoDataset)m_pFeatureClass).Extent; } }
     }
@@ -93,8 +91,8 @@ namespace ESRI.ArcGIS.SpatialAnalyst
 
         private static List<IGeometry> Shapes(object pSource, out List<object[]> aRecords, out FeatureClassClass fc)
         {
-            string sDefinition = pSource is TableViewBase ? ((TableViewBase)pSource).DefinitionExpression : null;
-            fc = (FeatureClassClass)(pSource is TableViewBase ? ((TableViewBase)pSource).Source : pSource);
+            string sDefinition;
+            fc = (FeatureClassClass)Geoprocessor.GPTool.Source(pSource, out sDefinition);
             aRecords = fc.Query(null, sDefinition);
             int i = fc.m_iShape;
             return aRecords.Select(r => r[i] as IGeometry).ToList();

@@ -19,17 +19,8 @@ namespace ESRI.ArcGIS.esriSystem
     {
         object Open();
     }
-    public interface IPropertySet
-    {
-        void SetProperty(string sName, object pValue);
-        object GetProperty(string sName);
-    }
-    public class PropertySetClass : IPropertySet
-    {
-        private readonly Dictionary<string, object> m_pValues = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
-        public void SetProperty(string sName, object pValue) { m_pValues[sName] = pValue; }
-        public object GetProperty(string sName) { object p; return m_pValues.TryGetValue(sName, out p) ? p : null; }
-    }
+    public interface IPropertySet { }
+    public class PropertySetClass : IPropertySet { }
     /// <summary>
     /// An unordered set of objects read with Reset/Next.
     /// </summary>
@@ -53,25 +44,18 @@ namespace ESRI.ArcGIS.esriSystem
     public interface IArray
     {
         int Count { get; }
-        object get_Element(int i);
         void Add(object pUnk);
     }
     public class ArrayClass : IArray
     {
         private readonly List<object> m_aItems = new List<object>();
         public int Count { get { return m_aItems.Count; } }
-        public object get_Element(int i) { return m_aItems[i]; }
         public void Add(object pUnk) { m_aItems.Add(pUnk); }
     }
     #endregion
 
     #region Licensing
-    public enum esriLicenseProductCode
-    {
-        esriLicenseProductCodeBasic = 40,
-        esriLicenseProductCodeStandard = 50,
-        esriLicenseProductCodeAdvanced = 60
-    }
+    public enum esriLicenseProductCode { esriLicenseProductCodeStandard = 50 }
     public interface IAoInitialize
     {
         esriLicenseProductCode InitializedProduct();
@@ -91,10 +75,7 @@ namespace ESRI.ArcGIS.esriSystem
     #endregion
 
     #region Extensions
-    public interface IExtension
-    {
-        string Name { get; }
-    }
+    public interface IExtension { }
     public interface IExtensionConfig
     {
         esriExtensionState State { get; set; }
@@ -116,7 +97,7 @@ namespace ESRI.ArcGIS.esriSystem
         public void AddExtension(UID pExtensionCLSID, ref object pInitializationData)
         {
             string s = Convert.ToString(pExtensionCLSID.Value);
-            if (!m_aExtensions.ContainsKey(s)) m_aExtensions[s] = new Extension { Name = s, State = esriExtensionState.esriESEnabled };
+            if (!m_aExtensions.ContainsKey(s)) m_aExtensions[s] = new Extension { State = esriExtensionState.esriESEnabled };
         }
         public IExtension FindExtension(object nameOrID)
         {
@@ -125,7 +106,6 @@ namespace ESRI.ArcGIS.esriSystem
         }
         private class Extension : IExtension, IExtensionConfig
         {
-            public string Name { get; set; }
             public esriExtensionState State { get; set; }
         }
     }

@@ -9,12 +9,7 @@ _NULL, _DATE = '<Null>', '%Y-%m-%d %H:%M:%S'
 _INTS, _REALS = ('OID', 'Integer', 'SmallInteger'), ('Single', 'Double')
 
 
-class ExecuteError(Exception):
-    pass
-
-
-class env:
-    overwriteOutput = False
+env = SimpleNamespace(overwriteOutput=False)
 
 
 def _file(path):
@@ -56,8 +51,6 @@ class _Dataset:
             return str(int(v)) if t in _INTS else repr(float(v))
         if t == 'Date':
             return v.strftime(_DATE)
-        if t == 'Geometry':
-            return 'POINT (%r %r)' % tuple(map(float, v))
         return str(v).replace('\\', '\\\\').replace('\t', '\\t').replace('\n', '\\n').replace('\r', '\\r')
 
     def save(self):
@@ -106,9 +99,7 @@ class da:
 
 class management:
     def CopyFeatures(in_features, out_feature_class):
-        """Copies a dataset under a new name (its alias becomes the new name)."""
-        if Exists(out_feature_class) and not env.overwriteOutput:
-            raise ExecuteError('ERROR 000725: Dataset %s already exists.' % out_feature_class)
+        """Copies a dataset under a new name (its alias becomes the new name), replacing any dataset there."""
         d = _Dataset(in_features)
         d.file = _file(out_feature_class)
         name = os.path.splitext(os.path.basename(d.file))[0]

@@ -32,11 +32,6 @@ namespace Tests.Aggregate
             return p.Items.Cast<ImageComboBoxItem>().Select(i => i.Text).ToArray();
         }
 
-        private static void Select(ComboBox p, string sItem)
-        {
-            p.SelectedIndex = Array.IndexOf(Items(p), sItem);
-        }
-
         private static ImageComboBox Column(frmAISTools pTools, int iColumn, int iRow)
         {
             return Field<List<ImageComboBox>>(pTools, "m_pAggData" + iColumn)[iRow];
@@ -74,11 +69,11 @@ namespace Tests.Aggregate
         }
 
         /// <summary>
-        /// The rows of a dataset as stored, without their OID (the first column).
+        /// The rows of a dataset without their OID, fields joined by tabs.
         /// </summary>
-        private static string[] Rows(string sGdb, string sName)
+        private static string[] Values(string sGdb, string sName)
         {
-            return File.ReadAllLines(Path.Combine(sGdb, sName + ".txt")).Skip(2).Where(s => s.Length > 0).Select(s => s.Substring(s.IndexOf('\t') + 1)).ToArray();
+            return Rows(sGdb, sName).Select(r => string.Join("\t", r.Skip(1))).ToArray();
         }
 
         private static string[] Datasets(string sGdb)
@@ -106,8 +101,8 @@ namespace Tests.Aggregate
                 // Without the top licence there are no domains, registration or relationship classes.
                 Assert.Equal(new[] { "AttributeUnits.txt", "Broadcast.txt", "Vessel.txt", "Voyage.txt" }, Datasets(sNew));
                 foreach (string s in new[] { "Broadcast", "Voyage", "Vessel" })
-                { Assert.Equal(Rows(sFirst, s).Concat(Rows(sSecond, s)), Rows(sNew, s)); }
-                string[] aUnits = Rows(sNew, "AttributeUnits");
+                { Assert.Equal(Values(sFirst, s).Concat(Values(sSecond, s)), Values(sNew, s)); }
+                string[] aUnits = Values(sNew, "AttributeUnits");
                 Assert.Equal(8, aUnits.Length);
                 Assert.Equal(new[] { "SOG\tKnots", "Draught\t1/10 Meters" }, new[] { aUnits[0], aUnits[7] });
                 pTools.Close();
@@ -129,7 +124,7 @@ namespace Tests.Aggregate
                 // The pair before the refused one is merged; the refusal ends the run before AttributeUnits.
                 string sNew = Path.Combine(sFolder, "tables.gdb");
                 Assert.Equal(new[] { "Voyage.txt" }, Datasets(sNew));
-                Assert.Equal(Rows(sFirst, "Voyage").Concat(Rows(sSecond, "Voyage")), Rows(sNew, "Voyage"));
+                Assert.Equal(Values(sFirst, "Voyage").Concat(Values(sSecond, "Voyage")), Values(sNew, "Voyage"));
 
                 Select(Column(pTools, 2, 0), "Broadcast_Tracks");
                 Assert.Equal("AIS Data Handler 1.0 The fields for the two feature classes must have identical structures.\n", Aggregate(pTools, sFolder, "features"));
@@ -151,12 +146,12 @@ namespace Tests.Aggregate
 
                 pTools = OpenAggregate(pHost);
                 Pair(pTools, 0, "Broadcast", "Broadcast");
-                string[] aBefore = Datasets(sExisting), aRows = Rows(sExisting, "Broadcast");
+                string[] aBefore = Datasets(sExisting), aRows = Values(sExisting, "Broadcast");
                 string sMessages = Aggregate(pTools, Path.GetDirectoryName(sExisting), "second");
                 Assert.Contains("The geodatabase second.gdb already exists.", sMessages);
                 Assert.Contains("Cannot create the dataset \"Broadcast\"", sMessages);
                 Assert.Equal(aBefore, Datasets(sExisting));
-                Assert.Equal(aRows, Rows(sExisting, "Broadcast"));
+                Assert.Equal(aRows, Values(sExisting, "Broadcast"));
                 pTools.Close();
             }
         }

@@ -23,9 +23,6 @@ namespace Tests.Analyze
     /// </summary>
     public class AnalyzeTests
     {
-        // The datasets combos list 0 Broadcast_Tracks, 1 Broadcast, 2 AttributeUnits, 3 Vessel, 4 Voyage.
-        private const int m_cTracks = 0, m_cBroadcast = 1, m_cVessel = 3, m_cVoyage = 4;
-
         public AnalyzeTests() { Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture; }
 
         #region Helpers
@@ -34,33 +31,22 @@ namespace Tests.Analyze
         /// </summary>
         private static void Pick(frmAISTools pTools, string sPanel, string sCode)
         {
-            using (Timer pTimer = new Timer { Interval = 50 })
-            {
-                pTimer.Tick += (o, e) =>
-                {
-                    frmQueryStatus f = Application.OpenForms.OfType<frmQueryStatus>().FirstOrDefault();
-                    if (f == null) return;
-                    CheckedListBox c = Field<CheckedListBox>(f, "clbStatus");
-                    c.SetItemChecked(c.Items.Cast<string>().ToList().FindIndex(s => s.StartsWith(sCode + " - ")), true);
-                    f.DialogResult = DialogResult.OK;
-                };
-                pTimer.Start();
-                Panel pPanel = Field<Panel>(pTools, sPanel);
-                pPanel.Controls.OfType<CheckBox>().Single().Checked = true;
-                Raise(pPanel.Controls.OfType<Button>().Single(), "OnClick", EventArgs.Empty);
-            }
+            Panel pPanel = Field<Panel>(pTools, sPanel);
+            pPanel.Controls.OfType<CheckBox>().Single().Checked = true;
+            Choose(() => Raise(pPanel.Controls.OfType<Button>().Single(), "OnClick", EventArgs.Empty),
+                c => c.SetItemChecked(c.Items.Cast<string>().ToList().FindIndex(s => s.StartsWith(sCode + " - ")), true));
         }
 
         /// <summary>
         /// Selects each dataset on the Statistics tab, ticks every option offered for it, presses Analyze and returns
         /// the results window's pages by title; no error message may appear.
         /// </summary>
-        private static TabPage[] Analyze(frmAISTools pTools, params int[] aDatasets)
+        private static TabPage[] Analyze(frmAISTools pTools, params string[] aDatasets)
         {
             ComboBox cmbStatistics = Field<ComboBox>(pTools, "cmbStatistics");
-            foreach (int i in aDatasets)
+            foreach (string s in aDatasets)
             {
-                cmbStatistics.SelectedIndex = i;
+                Select(cmbStatistics, s);
                 foreach (CheckBox c in cmbStatistics.Parent.Controls.OfType<CheckBox>()) c.Checked = c.Enabled;
             }
             frmAnalyzeResults pResults = null;
@@ -113,9 +99,9 @@ namespace Tests.Analyze
                 frmAISTools pTools = OpenTools(pHost);
                 ComboBox cmbQueryLayers = Field<ComboBox>(pTools, "cmbQueryLayers");
                 Button btnClearQuery = Field<Button>(pTools, "btnClearQuery");
-                cmbQueryLayers.SelectedIndex = m_cBroadcast;
+                Select(cmbQueryLayers, "Broadcast");
                 Pick(pTools, "pnlQueryStatus", "5");
-                cmbQueryLayers.SelectedIndex = m_cVessel;
+                Select(cmbQueryLayers, "Vessel");
                 Pick(pTools, "pnlQueryVesselType", "80");
                 Assert.False(btnClearQuery.Enabled);
 
@@ -128,9 +114,9 @@ namespace Tests.Analyze
                 Assert.True(btnClearQuery.Enabled);
 
                 // The button follows the selected dataset's expression.
-                cmbQueryLayers.SelectedIndex = m_cVoyage;
+                Select(cmbQueryLayers, "Voyage");
                 Assert.False(btnClearQuery.Enabled);
-                cmbQueryLayers.SelectedIndex = m_cBroadcast;
+                Select(cmbQueryLayers, "Broadcast");
                 Assert.True(btnClearQuery.Enabled);
                 Click(pTools, "btnClearQuery");
                 Assert.Equal("", ((IFeatureLayerDefinition)pBroadcast).DefinitionExpression);
@@ -170,7 +156,7 @@ namespace Tests.Analyze
             using (MxApplication pHost = OpenHost(CopyData()))
             {
                 frmAISTools pTools = OpenTools(pHost);
-                TabPage[] aPages = Analyze(pTools, m_cTracks, m_cBroadcast, m_cVessel, m_cVoyage);
+                TabPage[] aPages = Analyze(pTools, "Broadcast_Tracks", "Broadcast", "Vessel", "Voyage");
                 Assert.Equal(new[] { "Broadcast", "Voyage", "Vessel" }, aPages.Select(p => p.Text));
                 // The points' voyages and vessels (2 of 3 each) come through BroadcastHasVoyage and BroadcastHasVessel.
                 Assert.Equal(new[] { "Statistic | sample.gdb\\Broadcast", "Average Draught (1/10 Meters) | 110.00", "Average Length (Meters) | 150.00",
@@ -190,8 +176,8 @@ namespace Tests.Analyze
             using (MxApplication pHost = OpenHost(CopyData()))
             {
                 frmAISTools pTools = OpenTools(pHost);
-                Raise(Field<RadioButton>(pTools, "optGraph"), "OnClick", EventArgs.Empty);
-                TabPage[] aPages = Analyze(pTools, m_cBroadcast, m_cVessel);
+                Click(pTools, "optGraph");
+                TabPage[] aPages = Analyze(pTools, "Broadcast", "Vessel");
                 Assert.Equal(new[] { "Broadcast Graphs", "Vessel Graphs" }, aPages.Select(p => p.Text));
                 Assert.Equal(new[] { "Cargo Type Distribution (Cargo Type Distribution) sample.gdb\\Broadcast: Tanker=50 Cargo=50",
                     "Draught (Voyage Draught (1/10 m)) sample.gdb\\Broadcast: 100-119=1 120-149=1",
@@ -218,8 +204,8 @@ namespace Tests.Analyze
             using (MxApplication pHost = OpenHost(sData))
             {
                 frmAISTools pTools = OpenTools(pHost);
-                Raise(Field<RadioButton>(pTools, "optGraph"), "OnClick", EventArgs.Empty);
-                Assert.Contains("Vessel Lengths (Vessel Length (m)) sample.gdb\\Vessel: 50-99=1 100-149=1 200-299=1", Graphs(Analyze(pTools, m_cVessel)[0]));
+                Click(pTools, "optGraph");
+                Assert.Contains("Vessel Lengths (Vessel Length (m)) sample.gdb\\Vessel: 50-99=1 100-149=1 200-299=1", Graphs(Analyze(pTools, "Vessel")[0]));
                 pTools.Close();
             }
         }
@@ -232,10 +218,10 @@ namespace Tests.Analyze
                 frmAISTools pTools = OpenTools(pHost);
                 // A triangle on the map's top left corner holds points 4-6 (SOG 0, 0, 6; two moored) and the second track
                 // (1,000 long); points 1-3 and the first track lie outside.
-                Raise(Field<RadioButton>(pTools, "optUserAOI"), "OnClick", EventArgs.Empty);
+                Click(pTools, "optUserAOI");
                 Click(pTools, "cmdDraw");
                 Draw(pHost, 1000, 4000, 1000, 2500, 2000, 4000);
-                TabPage[] aPages = Analyze(pTools, m_cTracks, m_cBroadcast);
+                TabPage[] aPages = Analyze(pTools, "Broadcast_Tracks", "Broadcast");
                 Assert.Subset(Rows(aPages[0]).ToHashSet(), new[] { "Position Points | 3", "Average SOG (Knots) | 2.00", "Status: Moored | 66.67 %" }.ToHashSet());
                 Assert.Subset(Rows(aPages[1]).ToHashSet(), new[] { "Voyage Tracks | 1", "Total Distance | 1,000", "Average Draught (1/10 Meters) | 120.00" }.ToHashSet());
                 pTools.Close();
@@ -264,9 +250,9 @@ namespace Tests.Analyze
                 pMap.AddLayer(pTop);
                 ComboBox cmbAOILayers = Field<ComboBox>(pTools, "cmbAOILayers");
                 Assert.Equal(2, cmbAOILayers.Items.Count);
-                Raise(Field<RadioButton>(pTools, sOption), "OnClick", EventArgs.Empty);
-                cmbAOILayers.SelectedIndex = m_cBroadcast;
-                string[] aRows = Rows(Analyze(pTools, m_cBroadcast)[0]);
+                Click(pTools, sOption);
+                Select(cmbAOILayers, "Broadcast");
+                string[] aRows = Rows(Analyze(pTools, "Broadcast")[0]);
                 Assert.Contains("Position Points | " + iPoints, aRows);
                 Assert.Equal(iPoints > 0, aRows.Contains("Average SOG (Knots) | 7.00"));
                 Assert.Equal(iPoints > 0 ? 12 : 2, aRows.Length);

@@ -1,6 +1,5 @@
 namespace Tests.Clean
 {
-    using System;
     using System.IO;
     using System.Linq;
     using System.Windows.Forms;
@@ -18,23 +17,12 @@ namespace Tests.Clean
     /// </summary>
     public class CleanTests
     {
-        private static string[] Column(string sGdb, string sName, int iColumn)
-        {
-            return File.ReadAllLines(Path.Combine(sGdb, sName + ".txt")).Skip(2).Select(s => s.Split('\t')[iColumn]).ToArray();
-        }
-
-        private static string Oids(string sGdb, string sName)
-        {
-            return string.Join(",", Column(sGdb, sName, 0));
-        }
-
         /// <summary>
         /// Selects the dataset in the clean panel and ticks the named check boxes, as a user does.
         /// </summary>
         private static void Options(frmAISTools pTools, string sDataset, params string[] aChecks)
         {
-            ImageComboBox cmb = Field<ImageComboBox>(pTools, "cmbCleanLayers");
-            cmb.SelectedIndex = cmb.Items.Cast<ImageComboBoxItem>().ToList().FindIndex(p => p.Text == "clean.gdb\\" + sDataset);
+            Select(Field<ImageComboBox>(pTools, "cmbCleanLayers"), sDataset);
             foreach (string s in aChecks) Field<CheckBox>(pTools, s).Checked = true;
         }
 
@@ -73,8 +61,8 @@ namespace Tests.Clean
                 Assert.Equal("", Clean(pTools, "V"));
 
                 Assert.Equal("1,2", Oids(sGdb, "Vessel_V"));
-                Assert.Equal(new[] { "WAAA", "WBBB" }, Column(sGdb, "Vessel_V", 3));
-                Assert.Equal(new[] { "ALPHA", "BRAVO ONE" }, Column(sGdb, "Vessel_V", 4));
+                Assert.Equal(new[] { "WAAA", "WBBB" }, Rows(sGdb, "Vessel_V").Select(r => r[3]));
+                Assert.Equal(new[] { "ALPHA", "BRAVO ONE" }, Rows(sGdb, "Vessel_V").Select(r => r[4]));
                 Assert.Equal("3,4", Oids(sGdb, "Vessel_V_Deleted"));
                 Assert.NotNull(clsStatic.GetTableFromMap(sGdb, "Vessel_V"));
                 pTools.Close();
@@ -94,10 +82,10 @@ namespace Tests.Clean
 
                 // Point 5 by its status, then 7 and 8 and voyage 3 of the removed vessel 366000003.
                 Assert.Equal("1,2,3,4,6,9", Oids(sGdb, "Broadcast_S"));
-                Assert.Equal(new[] { "366000002", "366000003", "366000003" }, Column(sGdb, "Broadcast_S_Deleted", 2));
+                Assert.Equal(new[] { "366000002", "366000003", "366000003" }, Rows(sGdb, "Broadcast_S_Deleted").Select(r => r[2]));
                 Assert.Equal("1,2,4", Oids(sGdb, "Vessel_S"));
                 Assert.Equal("1,2,4", Oids(sGdb, "Voyage_S"));
-                Assert.Equal(new[] { "3" }, Column(sGdb, "Voyage_S_Deleted", 1));
+                Assert.Equal(new[] { "3" }, Rows(sGdb, "Voyage_S_Deleted").Select(r => r[1]));
                 Assert.False(clsStatic.GetArcLicense());
                 Assert.False(File.Exists(Path.Combine(sGdb, "_relationships.txt")));
                 pTools.Close();
@@ -115,21 +103,12 @@ namespace Tests.Clean
                 frmAISTools pTools = OpenTools(pHost);
                 Options(pTools, "Broadcast", "chkCleanCountry");
                 int iListed = 0, iChecked = 0;
-                Timer pTimer = new Timer { Interval = 100 };
-                pTimer.Tick += (o, e) =>
+                Choose(() => Click(pTools, "btnCleanCountry"), c =>
                 {
-                    frmQueryStatus pDialog = Application.OpenForms.OfType<frmQueryStatus>().FirstOrDefault();
-                    if (pDialog == null) return;
-                    pTimer.Stop();
-                    CheckedListBox clbStatus = Field<CheckedListBox>(pDialog, "clbStatus");
-                    iListed = clbStatus.Items.Count;
-                    iChecked = clbStatus.CheckedItems.Count;
-                    clbStatus.SetItemChecked(clbStatus.Items.IndexOf("366 - United States of America"), false);
-                    ((Button)pDialog.AcceptButton).PerformClick();
-                };
-                pTimer.Start();
-                Click(pTools, "btnCleanCountry");
-                pTimer.Dispose();
+                    iListed = c.Items.Count;
+                    iChecked = c.CheckedItems.Count;
+                    c.SetItemChecked(c.Items.IndexOf("366 - United States of America"), false);
+                });
 
                 Assert.Equal(new[] { aShipped.Length, aShipped.Length }, new[] { iListed, iChecked });
                 Assert.Equal("", Clean(pTools, "Clean"));

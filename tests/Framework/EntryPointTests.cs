@@ -102,11 +102,6 @@ namespace Tests.Framework
         private const int E_POINTER = -2147467261;
         private const int E_FAIL = -2147467259;
 
-        private static RefImplType Loader<T>()
-        {
-            return new RefImplType(typeof(T).Assembly.Location, typeof(T).FullName);
-        }
-
         /// <summary>
         /// A block with an empty target slot and the loader of T at iTarget + 4.
         /// </summary>
@@ -114,7 +109,7 @@ namespace Tests.Framework
         {
             NativeBlock b = new NativeBlock();
             b.Slot(iTarget, null);
-            b.Slot(iTarget + 4, Loader<T>());
+            b.Slot(iTarget + 4, new RefImplType(typeof(T).Assembly.Location, typeof(T).FullName));
             b.Slot(iTarget + 8, null);
             return b;
         }

@@ -1,9 +1,7 @@
 namespace Tests.Start
 {
-    using System;
     using System.IO;
     using System.Linq;
-    using System.Reflection;
     using System.Threading;
     using System.Windows.Forms;
     using AISDataHandler;
@@ -52,8 +50,6 @@ namespace Tests.Start
                 Assert.Equal(new[] { "sample.gdb\\Broadcast 1" }, Items(pTools, "cmbVoyageTrack"));
                 Assert.Equal(new[] { "sample.gdb 0" }, Items(pTools, "cmbAgg1"));
                 Assert.Equal(new[] { "sample.gdb 0" }, Items(pTools, "cmbAgg2"));
-                // SetWindowLongA (user32) returns under Mono through the add-in's dllmap.
-                typeof(frmAISTools).GetMethod("SetWindowLongA", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { 0, -8, 0 });
                 pTools.Close();
             }
         }
@@ -64,8 +60,8 @@ namespace Tests.Start
             using (MxApplication pHost = OpenHost())
             {
                 frmAISTools pTools = OpenTools(pHost);
-                Raise(Field<RadioButton>(pTools, "optUserAOI"), "OnClick", EventArgs.Empty);
-                Raise(Field<Button>(pTools, "cmdDraw"), "OnClick", EventArgs.Empty);
+                Click(pTools, "optUserAOI");
+                Click(pTools, "cmdDraw");
                 Assert.Equal("GarveTec_AISDataHandler_CreateArea", ((CommandItem)pHost.CurrentTool).Id);
                 Assert.True(((ToolStripButton)pHost.Toolbar.Items[1]).Checked);
 
@@ -85,7 +81,7 @@ namespace Tests.Start
                     Thread.Sleep(100);
                 }
                 Assert.True(btnRemoveAOI.Enabled);
-                Raise(btnRemoveAOI, "OnClick", EventArgs.Empty);
+                Click(pTools, "btnRemoveAOI");
                 Assert.Null(clsStatic.g_pAnalyzePolygon);
                 Assert.False(btnRemoveAOI.Enabled);
                 pGraphics.Reset();

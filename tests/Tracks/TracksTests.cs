@@ -10,7 +10,6 @@ namespace Tests.Tracks
     using ESRI.ArcGIS.ArcMapUI;
     using ESRI.ArcGIS.Carto;
     using ESRI.ArcGIS.Geometry;
-    using UIToolbox35;
     using Xunit;
     using static Tests.AddInHost;
 
@@ -24,14 +23,6 @@ namespace Tests.Tracks
     public class TracksTests
     {
         #region Helpers
-        /// <summary>
-        /// The rows of a dataset without their OID, fields joined by "|".
-        /// </summary>
-        private static string[] Rows(string sGdb, string sName)
-        {
-            return File.ReadAllLines(Path.Combine(sGdb, sName + ".txt")).Skip(2).Select(s => string.Join("|", s.Split('\t').Skip(1))).ToArray();
-        }
-
         private static string[] Layers(MxApplication pHost)
         {
             IMap pMap = ((IMxDocument)pHost.Document).FocusMap;
@@ -41,8 +32,7 @@ namespace Tests.Tracks
         private static void Set(frmAISTools pTools, string sControl, string sText)
         {
             Control p = Field<Control>(pTools, sControl);
-            if (p is ImageComboBox) { ((ImageComboBox)p).SelectedIndex = ((ImageComboBox)p).Items.Cast<ImageComboBoxItem>().ToList().FindIndex(i => i.Text.EndsWith("\\" + sText)); }
-            else if (p is ComboBox) { ((ComboBox)p).SelectedIndex = ((ComboBox)p).Items.IndexOf(sText); }
+            if (p is ComboBox) { Select((ComboBox)p, sText); }
             else if (p is CheckBox) { ((CheckBox)p).Checked = true; }
             else if (p is RadioButton) { ((RadioButton)p).Checked = true; }
             else { p.Text = sText; }
@@ -68,7 +58,7 @@ namespace Tests.Tracks
             pOptions.Workspace = CopyData("tracks.gdb");
             pOptions.Layername = "Broadcast";
             Assert.Equal("Broadcast_Tracks", new clsTracks().CreateTracks(pOptions).Name);
-            return Rows(pOptions.Workspace, "Broadcast_Tracks").Select(s => s.Split('|').Last() + ": " + s.Split('|')[0]).ToArray();
+            return Rows(pOptions.Workspace, "Broadcast_Tracks").Select(r => r.Last() + ": " + r[1]).ToArray();
         }
         #endregion
 
@@ -141,7 +131,7 @@ namespace Tests.Tracks
                     "LINESTRING (3000 0, 4000 0)|1|OAKLAND|70|100|2012-01-02 00:00:00|2012-01-01 01:00:00|2012-01-01 01:10:00|366000001",
                     "LINESTRING (0 1000, 1000 1000, 2000 1000, 3000 1000, 4000 1000, 5000 1000)|2|RICHMOND|80|120|2012-01-03 00:00:00|2012-01-01 00:00:00|2012-01-01 00:50:00|366000002",
                     "LINESTRING (0 2000, 1000 2000)|3|<Null>|<Null>|<Null>|<Null>|2012-01-01 00:00:00|2012-01-01 00:10:00|366000003"
-                }, Rows(sGdb, "Broadcast_Tracks"));
+                }, Rows(sGdb, "Broadcast_Tracks").Select(r => string.Join("|", r.Skip(1))));
                 pTools.Close();
             }
         }
@@ -165,9 +155,8 @@ namespace Tests.Tracks
                 Assert.Equal("Broadcast_Filter", Layers(pHost)[0]);
                 // The refused smoothing puts its input layer back into the map.
                 Assert.Contains("Broadcast2011_Tracks", Layers(pHost));
-                Func<string, string> OIDs = s => string.Join(" ", File.ReadAllLines(Path.Combine(sGdb, s + ".txt")).Skip(2).Select(l => int.Parse(l.Split('\t')[0])).OrderBy(i => i));
-                Assert.Equal("1 3 5 6 8 10 12", OIDs("Broadcast_Filter"));
-                Assert.Equal("2 4 7 9 11 13", OIDs("Broadcast_Filter_Deleted"));
+                Assert.Equal("1,3,5,6,8,10,12", Oids(sGdb, "Broadcast_Filter"));
+                Assert.Equal("2,4,7,9,11,13", Oids(sGdb, "Broadcast_Filter_Deleted"));
                 pTools.Close();
             }
         }

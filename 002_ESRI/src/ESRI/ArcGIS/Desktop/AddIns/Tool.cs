@@ -10,7 +10,7 @@ namespace ESRI.ArcGIS.Desktop.AddIns
     {
         #region Event arguments
         /// <summary>
-        /// A mouse event in the host's terms: buttons 1 left, 2 right, 4 middle; shift 1 Shift, 2 Ctrl, 4 Alt.
+        /// A mouse event in the host's terms: buttons 1 left, 2 right, 4 middle (the WinForms values >> 20); shift 1 Shift, 2 Ctrl, 4 Alt.
         /// </summary>
         public class MouseEventArgs : EventArgs
         {
@@ -45,9 +45,7 @@ namespace ESRI.ArcGIS.Desktop.AddIns
         internal void InternalMouseEvent(int eventType, int button, int shift, int x, int y)
         {
             MouseEventArgs pArgs = new MouseEventArgs();
-            pArgs.Button = ((button & 1) != 0 ? WinForms.MouseButtons.Left : WinForms.MouseButtons.None)
-                | ((button & 2) != 0 ? WinForms.MouseButtons.Right : WinForms.MouseButtons.None)
-                | ((button & 4) != 0 ? WinForms.MouseButtons.Middle : WinForms.MouseButtons.None);
+            pArgs.Button = (WinForms.MouseButtons)((button & 7) << 20);
             pArgs.Shift = shift;
             pArgs.X = x;
             pArgs.Y = y;
