@@ -1,10 +1,9 @@
-// Stand-in for the host's attribute query language: a small evaluator of the where clauses the add-in emits (=, <>, <, >, <=, >=, AND, OR, NOT, IN, LIKE, IS NULL, BETWEEN, parentheses).
+// Stand-in for the host's attribute query language: a small evaluator of the where clauses the add-in emits (=, <>, <, >, <=, >=, AND, OR, IN, parentheses).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Runtime.InteropServices;
-using System.Text;
 using System.Text.RegularExpressions;
 
 namespace ESRI.ArcGIS.Geodatabase
@@ -21,7 +20,7 @@ namespace ESRI.ArcGIS.Geodatabase
 
         private WhereClause(string s)
         {
-            Regex r = new Regex(@"\s*('(?:[^']|'')*'|""[^""]*""|\[[^\]]*\]|<>|!=|<=|>=|[=<>(),*+/-]|[0-9]*\.?[0-9]+(?:[eE][-+]?[0-9]+)?|[A-Za-z_][A-Za-z0-9_.]*)");
+            Regex r = new Regex(@"\s*('(?:[^']|'')*'|<>|<=|>=|[=<>(),]|[0-9]*\.?[0-9]+|[A-Za-z_][A-Za-z0-9_.]*)");
             int i = 0;
             s = s.Trim();
             while (i < s.Length)
@@ -76,13 +75,12 @@ namespace ESRI.ArcGIS.Geodatabase
         }
         private Func<Func<string, object>, bool> And()
         {
-            Func<Func<string, object>, bool> a = Not();
-            while (Accept("AND")) { var l = a; var r = Not(); a = f => l(f) && r(f); }
+            Func<Func<string, object>, bool> a = Factor();
+            while (Accept("AND")) { var l = a; var r = Factor(); a = f => l(f) && r(f); }
             return a;
         }
-        private Func<Func<string, object>, bool> Not()
+        private Func<Func<string, object>, bool> Factor()
         {
-            if (Accept("NOT")) { var p = Not(); return f => !p(f); }
             if (Peek == "(")
             {
                 m_iPos++;
@@ -96,46 +94,21 @@ namespace ESRI.ArcGIS.Geodatabase
         {
             Func<Func<string, object>, object> a = Operand();
             string sOp = Peek.ToUpperInvariant();
-            if (sOp == "IS")
-            {
-                m_iPos++;
-                bool bNot = Accept("NOT");
-                Expect("NULL");
-                return f => IsNull(a(f)) != bNot;
-            }
-            bool bNeg = Accept("NOT");
             if (Accept("IN"))
             {
                 Expect("(");
                 List<Func<Func<string, object>, object>> aList = new List<Func<Func<string, object>, object>> { Operand() };
                 while (Accept(",")) aList.Add(Operand());
                 Expect(")");
-                return f => { object v = a(f); return !IsNull(v) && aList.Any(p => Compare(v, p(f)) == 0) != bNeg; };
+                return f => { object v = a(f); return !IsNull(v) && aList.Any(p => Compare(v, p(f)) == 0); };
             }
-            if (Accept("LIKE"))
-            {
-                var b = Operand();
-                return f =>
-                {
-                    object v = a(f), p = b(f);
-                    if (IsNull(v) || IsNull(p)) return false;
-                    string sRe = "^" + Regex.Escape(Text(p)).Replace("%", ".*").Replace("_", ".") + "$";
-                    return Regex.IsMatch(Text(v), sRe, RegexOptions.Singleline) != bNeg;
-                };
-            }
-            if (Accept("BETWEEN"))
-            {
-                var lo = Operand(); Expect("AND"); var hi = Operand();
-                return f => { object v = a(f); return !IsNull(v) && (Compare(v, lo(f)) >= 0 && Compare(v, hi(f)) <= 0) != bNeg; };
-            }
-            if (bNeg) throw new COMException("An invalid SQL statement was used");
             m_iPos++;
             var c = Operand();
             Func<int, bool> t;
             switch (sOp)
             {
                 case "=": t = i => i == 0; break;
-                case "<>": case "!=": t = i => i != 0; break;
+                case "<>": t = i => i != 0; break;
                 case "<": t = i => i < 0; break;
                 case ">": t = i => i > 0; break;
                 case "<=": t = i => i <= 0; break;
@@ -149,17 +122,9 @@ namespace ESRI.ArcGIS.Geodatabase
             string s = Peek;
             if (s.Length == 0) throw new COMException("An invalid SQL statement was used");
             m_iPos++;
-            if (s == "-") { var p = Operand(); return f => -Convert.ToDouble(p(f), CultureInfo.InvariantCulture); }
             if (s[0] == '\'') { string v = s.Substring(1, s.Length - 2).Replace("''", "'"); return f => v; }
             if (char.IsDigit(s[0]) || s[0] == '.') { double d = double.Parse(s, CultureInfo.InvariantCulture); return f => d; }
-            if (string.Equals(s, "date", StringComparison.OrdinalIgnoreCase) && Peek.StartsWith("'"))
-            {
-                var p = Operand();
-                return f => DateTime.Parse((string)p(f), CultureInfo.InvariantCulture);
-            }
-            if (string.Equals(s, "NULL", StringComparison.OrdinalIgnoreCase)) return f => DBNull.Value;
-            string sField = s.Trim('"', '[', ']');
-            return f => f(sField);
+            return f => f(s);
         }
         #endregion
 
