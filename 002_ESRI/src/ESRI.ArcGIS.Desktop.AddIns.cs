@@ -191,12 +191,13 @@ internal partial class Module1
     public static extern unsafe void DeleteCriticalSection(_RTL_CRITICAL_SECTION* p0);
     /// <summary>
     /// A null pointer is accepted and ignored. Any other pointer must come from the SysAlloc
-    /// family, because the length prefix sits just before it.
+    /// family, because the length prefix sits just before it. Freed by the runtime, which calls oleaut32's
+    /// SysFreeString where there is one and frees its own BSTRs where there is none (Mono).
     /// </summary>
-    [System.Runtime.InteropServices.DllImport("oleaut32.dll", EntryPoint = "SysFreeString", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.StdCall)]
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
-    [System.Security.SuppressUnmanagedCodeSecurity]
-    public static extern unsafe void SysFreeString(char* p0);
+    public static unsafe void SysFreeString(char* p0)
+    {
+        System.Runtime.InteropServices.Marshal.FreeBSTR(new System.IntPtr(p0));
+    }
     /// <summary>
     /// Counts bytes without the terminator, and a null BSTR gives 0. Example: "abc" from
     /// SysAllocString gives 6 here and 3 from SysStringLen.
@@ -301,12 +302,17 @@ internal partial class Module1
     [System.Security.SuppressUnmanagedCodeSecurity]
     public static extern unsafe sbyte* ExceptionMessage(std.exception* p0);
     /// <summary>
-    /// A null input returns null, not an empty BSTR.
+    /// A null input returns null, not an empty BSTR. Made by the runtime, which calls oleaut32 where there is one
+    /// and lays out the same length-prefixed string itself where there is none (Mono).
     /// </summary>
-    [System.Runtime.InteropServices.DllImport("oleaut32.dll", EntryPoint = "SysAllocString", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.StdCall)]
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
-    [System.Security.SuppressUnmanagedCodeSecurity]
-    public static extern unsafe char* SysAllocString(char* p0);
+    public static unsafe char* SysAllocString(char* p0)
+    {
+        if (p0 == null)
+        {
+            return null;
+        }
+        return (char*)System.Runtime.InteropServices.Marshal.StringToBSTR(new string(p0)).ToPointer();
+    }
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public static extern unsafe std.ak* ConstructNarrowString(std.ak* p0, sbyte* p1);

@@ -22,8 +22,9 @@ namespace ArcMap
     using ESRI.ArcGIS.Geometry;
 
     /// <summary>
-    /// One command of an add-in in its native block, laid out as the framework reads it: application pointer
-    /// at 252 (left 0, the hook goes on the hook stack), target handle at 256, loader at 260, events at 268.
+    /// One command of an add-in in its native block, laid out as the framework reads it: caption at 36, tooltip at
+    /// 120, application pointer at 252 (left 0, the hook goes on the hook stack), target handle at 256, loader at 260,
+    /// events at 268.
     /// </summary>
     public sealed unsafe class CommandItem : ICommandItem, IDisposable
     {
@@ -31,10 +32,12 @@ namespace ArcMap
         public readonly bool IsTool;
         public readonly NativeBlock Block = new NativeBlock();
 
-        internal CommandItem(string sId, bool bTool, string sAssembly, string sClass, IApplication pHook)
+        internal CommandItem(string sId, bool bTool, string sCaption, string sTip, string sAssembly, string sClass, IApplication pHook)
         {
             Id = sId;
             IsTool = bTool;
+            Block.Text(36, sCaption);
+            Block.Text(120, sTip);
             Block.Slot(256, null);
             Block.Slot(260, new RefImplType(sAssembly, sClass));
             AddInEntryPointManager.AddInHookStack.Push(pHook);
@@ -55,6 +58,38 @@ namespace ArcMap
         public object Target
         {
             get { return Block.Target(256); }
+        }
+
+        /// <summary>
+        /// The caption, asked of the framework as the host's native side asks it; the string it gives is freed here.
+        /// </summary>
+        public string Caption
+        {
+            get
+            {
+                char* pText;
+                if (IsTool) Module1.GetToolCaption((ToolData*)Block.P, &pText);
+                else Module1.GetButtonCaption((ButtonData*)Block.P, &pText);
+                return Take(pText);
+            }
+        }
+
+        public string Tooltip
+        {
+            get
+            {
+                char* pText;
+                if (IsTool) Module1.GetToolTooltip((ToolData*)Block.P, &pText);
+                else Module1.GetButtonTooltip((ButtonData*)Block.P, &pText);
+                return Take(pText);
+            }
+        }
+
+        private static string Take(char* pText)
+        {
+            string s = new string(pText);
+            Module1.SysFreeString(pText);
+            return s;
         }
 
         internal CCWTool* Events
@@ -125,7 +160,7 @@ namespace ArcMap
 
         /// <summary>
         /// Unpacks the package into the add-in cache, loads each of its commands with this application as hook
-        /// and puts it on the toolbar under the caption the package gives it.
+        /// and puts it on the toolbar under the caption and tooltip that the framework gives for it.
         /// </summary>
         private void LoadAddIn(string sPackage)
         {
@@ -135,13 +170,11 @@ namespace ArcMap
             ZipFile.ExtractToDirectory(sPackage, sCache);
             XElement pAddIn = XElement.Load(Path.Combine(sCache, "config.xml")).Descendants().First(p => p.Name.LocalName == "AddIn");
             string sAssembly = Path.Combine(sCache, "Install", (string)pAddIn.Attribute("library"));
-            List<string> aCaptions = pItem.GetCommands();
-            int i = 0;
             foreach (XElement p in pAddIn.Descendants().Where(p => p.Name.LocalName == "Commands").SelectMany(p => p.Elements()))
             {
-                CommandItem pCommand = new CommandItem((string)p.Attribute("id"), p.Name.LocalName == "Tool", sAssembly, pAddIn.Attribute("namespace").Value + "." + p.Attribute("class").Value, this);
+                CommandItem pCommand = new CommandItem((string)p.Attribute("id"), p.Name.LocalName == "Tool", (string)p.Attribute("caption"), (string)p.Attribute("tip"), sAssembly, pAddIn.Attribute("namespace").Value + "." + p.Attribute("class").Value, this);
                 m_aCommands.Add(pCommand);
-                ToolStripButton pButton = new ToolStripButton(aCaptions[i++]) { Tag = pCommand };
+                ToolStripButton pButton = new ToolStripButton(pCommand.Caption) { Tag = pCommand, ToolTipText = pCommand.Tooltip };
                 pButton.Enabled = pCommand.Target != null && (pCommand.IsTool || ((ESRI.ArcGIS.Desktop.AddIns.Button)pCommand.Target).InternalGetEnabled());
                 pButton.Click += (o, e) => Execute(pCommand);
                 Toolbar.Items.Add(pButton);

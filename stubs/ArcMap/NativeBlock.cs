@@ -16,6 +16,7 @@ namespace ArcMap
         private const int SIZE = 0x10000;
         private static long s_lHint = 0x10000000;
         private readonly List<GCHandle> m_aHandles = new List<GCHandle>();
+        private int m_iFree = SIZE / 2;
         public readonly byte* P;
 
         [DllImport("libc")]
@@ -51,6 +52,30 @@ namespace ArcMap
             GCHandle h = GCHandle.Alloc(pTarget);
             m_aHandles.Add(h);
             *(int*)(P + iOffset) = checked((int)GCHandle.ToIntPtr(h).ToInt64());
+        }
+
+        /// <summary>
+        /// Writes s as a native text of 28 bytes at iOffset: the characters inline at 4 while fewer than 8 (capacity 7
+        /// at 24), else in the block's upper half with their pointer at 4; the length at 20.
+        /// </summary>
+        public void Text(int iOffset, string s)
+        {
+            char* pChars = (char*)(P + iOffset + 4);
+            int iCapacity = 7;
+            if (s.Length > iCapacity)
+            {
+                pChars = (char*)(P + m_iFree);
+                iCapacity = s.Length;
+                m_iFree += (s.Length + 1) * 2;
+                *(int*)(P + iOffset + 4) = checked((int)(long)pChars);
+            }
+            for (int i = 0; i < s.Length; i++)
+            {
+                pChars[i] = s[i];
+            }
+            pChars[s.Length] = '\0';
+            *(int*)(P + iOffset + 20) = s.Length;
+            *(int*)(P + iOffset + 24) = iCapacity;
         }
 
         public object Target(int iOffset)

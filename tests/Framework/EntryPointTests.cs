@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics;
+using System.Drawing;
 using System.Windows.Forms;
 using ESRI.ArcGIS.Desktop.AddIns;
 using ESRI.ArcGIS.esriSystem;
@@ -82,9 +83,11 @@ namespace Tests.Framework
         public class TestMultiItem : MultiItem
         {
             public readonly List<string> m_aClicks = new List<string>();
+            public Item m_pPictured;
             protected override void OnPopup(ItemCollection items)
             {
-                items.Add(new Item { Caption = "A", Message = "first", Checked = true });
+                m_pPictured = new Item { Caption = "A", Message = "first", Checked = true, Image = new Bitmap(16, 16) };
+                items.Add(m_pPictured);
                 Item pHandled = new Item { Caption = "B", Enabled = false, BeginGroup = true };
                 pHandled.OnClick += (s, e) => { m_aClicks.Add("handler B"); e.Handled = true; };
                 items.Add(pHandled);
@@ -114,6 +117,17 @@ namespace Tests.Framework
             return b;
         }
 
+        /// <summary>
+        /// The text a name or caption getter returns, freed as the host frees it.
+        /// </summary>
+        private static string TextOf(int iResult, char* pText)
+        {
+            Assert.Equal(0, iResult);
+            string s = new string(pText);
+            Module1.SysFreeString(pText);
+            return s;
+        }
+
         private static T WithHook<T>(object pHook, Func<T> fn)
         {
             AddInEntryPointManager.AddInHookStack.Push(pHook);
@@ -135,6 +149,11 @@ namespace Tests.Framework
                 object pHook = new object();
                 Assert.True(WithHook(pHook, () => Module1.TryLoadButtonTarget((ButtonData*)b.P)));
                 TestButton pButton = (TestButton)Module1.GetButton((ButtonHandle*)(b.P + 256));
+                char* pText;
+                b.Text(8, "Tests_TestButton");
+                b.Text(36, "Test");
+                Assert.Equal("Tests_TestButton", TextOf(Module1.GetButtonName((ButtonData*)b.P, &pText), pText));
+                Assert.Equal("Test", TextOf(Module1.GetButtonCaption((ButtonData*)b.P, &pText), pText));
                 Assert.Same(pHook, pButton.HookSeen);
                 Assert.False(pButton.InternalGetEnabled());
                 short iChecked;
@@ -264,12 +283,21 @@ namespace Tests.Framework
                 Module1.GetItemBeginGroup((CCWMultiItem*)(b.P + 8), 1, &iFlag);
                 Assert.Equal(-1, iFlag);
                 Assert.Equal(0, Module1.GetItemBitmap(p, 0, &hBitmap));
+                Assert.NotEqual(0u, hBitmap);
+                Assert.Equal(0, Module1.GetItemBitmap(p, 1, &hBitmap));
                 Assert.Equal(0u, hBitmap);
+                char* pText;
+                b.Text(140, "Test multi-item");
+                Assert.Equal("Test multi-item", TextOf(Module1.GetMultiItemCaption(p, &pText), pText));
                 Module1.HandleItemClick(p, 1);
                 Module1.HandleItemClick(p, 0);
                 Assert.Equal(new[] { "handler B", "OnClick A" }, pMulti.m_aClicks);
+                // The second popup frees the first one's bitmap; disposing an item frees its own.
                 Assert.Equal(0, Module1.GetItemCount(p, null, &iCount));
                 Assert.Equal(2, iCount);
+                Assert.Equal(0, Module1.GetItemBitmap(p, 0, &hBitmap));
+                Assert.NotEqual(0u, hBitmap);
+                pMulti.m_pPictured.Dispose();
             }
         }
 
