@@ -182,11 +182,11 @@ namespace AISDataHandler
                         //voyage tracks layer or a broadcat points
                         if (sLayername.Contains("_Tracks"))
                         {
-                            m_bVoyageAnalyzed = AnalyzeFeatureClass(clsStatic.GetFeatureLayer(pWorkspace, sLayername), pStatistics, pWorkspace, m_pGrdVoyage, m_pVoyageGraph, sAppendVariable);
+                            m_bVoyageAnalyzed = AnalyzeFeatureClass(clsStatic.GetLayerFromMap(sDatasource, sLayername), pStatistics, pWorkspace, m_pGrdVoyage, m_pVoyageGraph, sAppendVariable);
                         }
                         else
                         {
-                            m_bBroadcastAnalyzed = AnalyzeFeatureClass(clsStatic.GetFeatureLayer(pWorkspace, sLayername), pStatistics, pWorkspace, m_pGrdBroadcast, m_pBroadcastGraph, sAppendVariable);
+                            m_bBroadcastAnalyzed = AnalyzeFeatureClass(clsStatic.GetLayerFromMap(sDatasource, sLayername), pStatistics, pWorkspace, m_pGrdBroadcast, m_pBroadcastGraph, sAppendVariable);
                         }
                     }
                     else if (pStatistics.Layertype == "Table")
@@ -1493,12 +1493,12 @@ namespace AISDataHandler
                 string sLayername = pDataset.Name;
 
                 //get the polygon used to to select objects with
-                if (m_pAnalyzePolygon == null)
+                IGeometry pAnalyzePolygon = m_pAnalyzePolygon;
+                if (pAnalyzePolygon == null)
                 {
-                    // When no polygon was given, the first feature layer's area of interest is
-                    // stored in the field. Every later layer in the same run is then filtered by
-                    // that same extent, not by its own.
-                    m_pAnalyzePolygon = pFeatureLayer.AreaOfInterest;
+                    // When no polygon was given, each layer is filtered by its own area of
+                    // interest.
+                    pAnalyzePolygon = pFeatureLayer.AreaOfInterest;
                 }
 
                 //add a new column
@@ -1518,18 +1518,15 @@ namespace AISDataHandler
                 // Intersects, rather than contains, so tracks that only cross the polygon edge are
                 // also included.
                 pSpatialFilter.GeometryField = pFeatureClass.ShapeFieldName;
-                pSpatialFilter.Geometry = m_pAnalyzePolygon;
+                pSpatialFilter.Geometry = pAnalyzePolygon;
                 pSpatialFilter.SpatialRel = esriSpatialRelEnum.esriSpatialRelIntersects;
 
                 //query filter
                 IQueryFilter pQueryFilter = pSpatialFilter;
 
-                //select by location
-                ISelectionSet pSelectionSet = pFeatureClass.Select(pQueryFilter, esriSelectionType.esriSelectionTypeHybrid, esriSelectionOption.esriSelectionOptionNormal, null);
-
-                //set the selection
+                //select by location through the layer, so that its query applies
                 IFeatureSelection pSelection = (IFeatureSelection)pFeatureLayer;
-                pSelection.SelectionSet = pSelectionSet;
+                pSelection.SelectFeatures(pQueryFilter, esriSelectionResultEnum.esriSelectionResultNew, false);
                 pSelection.SelectionChanged();
 
                 //refresh document
@@ -1538,7 +1535,7 @@ namespace AISDataHandler
                 ArcMap.Document.ActiveView.PartialRefresh(esriViewDrawPhase.esriViewGeoSelection, null, null);
 
                 //get a feature cursor and population values
-                pFeatureCursor = pFeatureClass.Search(pQueryFilter, false);
+                pFeatureCursor = pFeatureLayer.Search(pQueryFilter, false);
 
                 //list the broadcats in the set
                 ISet pSet = GetSetFromFeatureCursor(pFeatureCursor);

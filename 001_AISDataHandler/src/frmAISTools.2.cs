@@ -454,10 +454,10 @@ namespace AISDataHandler
                                 if (ValidateFields((ITable)pFC1, (ITable)pFC2))
                                 {
                                     string sOutFC = "";
-                                    if (pNew1.Text.Contains("Broadcast") || pNew2.Text.Contains("Broadcast"))
-                                    { sOutFC = "Broadcast"; }
-                                    else if (pNew1.Text.Contains("_Track") || pNew2.Text.Contains("_Track"))
+                                    if (pNew1.Text.Contains("_Track") || pNew2.Text.Contains("_Track"))
                                     { sOutFC = "VoyageTrack"; }
+                                    else if (pNew1.Text.Contains("Broadcast") || pNew2.Text.Contains("Broadcast"))
+                                    { sOutFC = "Broadcast"; }
                                     // The output takes the field structure of the first input;
                                     // ValidateFields has already confirmed the second one matches
                                     // it.

@@ -8,7 +8,8 @@ namespace AISDataHandler
         /// <summary>
         /// Cleans each listed layer or table that has options checked into &lt;name&gt;_&lt;suffix&gt; and its _Deleted,
         /// then keeps its Broadcast, Voyage and Vessel datasets in step under the same suffix: copies of the
-        /// others, the records of removed vessels or voyages moved to their _Deleted, and the relationship classes.
+        /// others, the records of removed vessels moved to their _Deleted, and the relationship classes. A clean
+        /// whose output was not created goes no further.
         /// </summary>
         private void btnClean_Click(object sender, EventArgs e)
         {
@@ -22,7 +23,7 @@ namespace AISDataHandler
                 List<LayerClean> aCleaned = new List<LayerClean>();
                 foreach (LayerClean pClean in m_aCleanLayers.ToArray())
                 {
-                    if (pClean.CleanLayer(sSuffix)) { aCleaned.Add(pClean); }
+                    if (pClean.CleanLayer(sSuffix) && clsStatic.GetTable(pClean.Workspace, pClean.Layername + "_" + sSuffix) != null) { aCleaned.Add(pClean); }
                 }
 
                 foreach (LayerClean pClean in aCleaned)
@@ -32,8 +33,11 @@ namespace AISDataHandler
 
                     Func<string, string> Related = s => pClean.Layername.Replace(sKind, s) + "_" + sSuffix;
                     CreateNewDatasets(pClean.Workspace, pClean.Layername, sSuffix);
-                    if (sKind != "Broadcast") { ReCleanFeatureClass(pClean.Workspace, Related("Broadcast"), Related(sKind) + "_Deleted"); }
-                    if (sKind == "Vessel") { ReCleanTable(pClean.Workspace, Related("Voyage"), Related(sKind) + "_Deleted"); }
+                    if (sKind == "Vessel")
+                    {
+                        ReCleanFeatureClass(pClean.Workspace, Related("Broadcast"), Related(sKind) + "_Deleted");
+                        ReCleanTable(pClean.Workspace, Related("Voyage"), Related(sKind) + "_Deleted");
+                    }
                     CreateArcInfoItems(pClean.Workspace, Related("Broadcast"), Related("Voyage"), "VoyageID");
                     CreateArcInfoItems(pClean.Workspace, Related("Broadcast"), Related("Vessel"), "MMSI");
                 }

@@ -219,7 +219,7 @@ namespace AISDataHandler
             pnlCreateVoyageTracks.BorderStyle = BorderStyle.FixedSingle;
             chkVoyageTracks = Check(pnlCreateVoyageTracks, 4, 2, "Create voyage tracks", chkVoyageTracks_CheckedChanged);
             optStandard = Option(pnlCreateVoyageTracks, 10, 24, "Standard tracks", true, optStandard_CheckedChanged);
-            txtMaxTime = Number(pnlCreateVoyageTracks, 44, "Maximum time gap:");
+            txtMaxTime = Number(pnlCreateVoyageTracks, 44, "Maximum time gap (minutes):");
             optUser = Option(pnlCreateVoyageTracks, 10, 66, "Split at a time interval", false, optUser_CheckedChanged);
             Caption(pnlCreateVoyageTracks, 22, 89, "Interval:");
             txtUserTime = Place(pnlCreateVoyageTracks, new NumericTextBox(), 100, 86, 60, 20, "");
@@ -228,8 +228,8 @@ namespace AISDataHandler
             optPurposefulMotion = Option(pnlCreateVoyageTracks, 10, 108, "Purposeful motion", false, optPurposefulMotion_CheckedChanged);
             txtInitSOG = Number(pnlCreateVoyageTracks, 128, "Initial SOG:");
             txtEndSOG = Number(pnlCreateVoyageTracks, 148, "End SOG:");
-            txtEndTime = Number(pnlCreateVoyageTracks, 168, "End time:");
-            txtEndGap = Number(pnlCreateVoyageTracks, 188, "End gap:");
+            txtEndTime = Number(pnlCreateVoyageTracks, 168, "End time (minutes):");
+            txtEndGap = Number(pnlCreateVoyageTracks, 188, "End gap (minutes):");
             txtMinPos = Number(pnlCreateVoyageTracks, 208, "Minimum positions:");
             txtInitSOG.Enabled = txtEndSOG.Enabled = txtEndTime.Enabled = txtEndGap.Enabled = txtMinPos.Enabled = false;
             btnCreateTracks = Command(pTracks, 8, 316, 110, "Create Tracks", btnCreateTracks_Click);

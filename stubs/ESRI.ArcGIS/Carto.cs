@@ -11,6 +11,7 @@ namespace ESRI.ArcGIS.Carto
 {
     #region Interfaces
     public enum esriViewDrawPhase { esriViewGeography = 2, esriViewGeoSelection = 4, esriViewGraphics = 8, esriViewAll = 255 }
+    public enum esriSelectionResultEnum { esriSelectionResultNew }
     public interface ILayer
     {
         string Name { get; set; }
@@ -30,6 +31,7 @@ namespace ESRI.ArcGIS.Carto
     {
         ISelectionSet SelectionSet { get; set; }
         void SelectionChanged();
+        void SelectFeatures(IQueryFilter Filter, esriSelectionResultEnum Method, bool justOne);
     }
     public interface IDataLayer2
     {
@@ -134,6 +136,11 @@ namespace ESRI.ArcGIS.Carto
         public IFeatureCursor Search(IQueryFilter pQueryFilter, bool bRecycling) { return Query(pQueryFilter); }
         public ISelectionSet SelectionSet { get; set; }
         public void SelectionChanged() { }
+        public void SelectFeatures(IQueryFilter pFilter, esriSelectionResultEnum eMethod, bool bJustOne)
+        {
+            Query(pFilter);
+            SelectionSet = new SelectionSetClass();
+        }
         public void Disconnect() { }
     }
     public class StandaloneTableClass : TableViewBase, IStandaloneTable, ITableDefinition

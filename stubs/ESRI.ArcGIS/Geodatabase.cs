@@ -328,11 +328,6 @@ namespace ESRI.ArcGIS.Geodatabase
         public ICursor Insert(bool bUseBuffering) { return new CursorClass(this, null); }
         public IRow CreateRow() { Refresh(); return MakeRow(null); }
         public int RowCount(IQueryFilter pQueryFilter) { return Query(pQueryFilter, null).Count; }
-        public ISelectionSet Select(IQueryFilter pQueryFilter, esriSelectionType eType, esriSelectionOption eOption, IWorkspace pSelectionContainer)
-        {
-            Query(pQueryFilter, null);
-            return new SelectionSetClass();
-        }
         #endregion
 
         #region Schema

@@ -20,8 +20,6 @@ namespace ESRI.ArcGIS.Geodatabase
     public enum esriRelCardinality { esriRelCardinalityOneToOne = 1, esriRelCardinalityOneToMany = 2 }
     public enum esriRelNotification { esriRelNotificationBoth = 4 }
     public enum esriSpatialRelEnum { esriSpatialRelIntersects = 1 }
-    public enum esriSelectionType { esriSelectionTypeHybrid = 3 }
-    public enum esriSelectionOption { esriSelectionOptionNormal = 1 }
     #endregion
 
     #region Workspaces and datasets
@@ -108,7 +106,6 @@ namespace ESRI.ArcGIS.Geodatabase
         IFeatureCursor Search(IQueryFilter pQueryFilter, bool bRecycling);
         IFeatureCursor Insert(bool bUseBuffering);
         IFeature CreateFeature();
-        ISelectionSet Select(IQueryFilter pQueryFilter, esriSelectionType eType, esriSelectionOption eOption, IWorkspace pSelectionContainer);
     }
     public interface ITableDefinition
     {

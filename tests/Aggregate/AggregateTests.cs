@@ -94,14 +94,16 @@ namespace Tests.Aggregate
                 Pair(pTools, 0, "Broadcast", "Broadcast");
                 Pair(pTools, 1, "Voyage", "Voyage");
                 Pair(pTools, 2, "Vessel", "Vessel");
-                Assert.Equal(4, Field<List<ImageComboBox>>(pTools, "m_pAggData2").Count);
+                Pair(pTools, 3, "Broadcast_Tracks", "Broadcast_Tracks");
+                Assert.Equal(5, Field<List<ImageComboBox>>(pTools, "m_pAggData2").Count);
 
                 Assert.Equal("", Aggregate(pTools, sFolder, "merged"));
                 string sNew = Path.Combine(sFolder, "merged.gdb");
-                // Without the top licence there are no domains, registration or relationship classes.
-                Assert.Equal(new[] { "AttributeUnits.txt", "Broadcast.txt", "Vessel.txt", "Voyage.txt" }, Datasets(sNew));
+                // Without the top licence there are no domains, registration or relationship classes. Tracks go to VoyageTrack.
+                Assert.Equal(new[] { "AttributeUnits.txt", "Broadcast.txt", "Vessel.txt", "Voyage.txt", "VoyageTrack.txt" }, Datasets(sNew));
                 foreach (string s in new[] { "Broadcast", "Voyage", "Vessel" })
                 { Assert.Equal(Values(sFirst, s).Concat(Values(sSecond, s)), Values(sNew, s)); }
+                Assert.Equal(Values(sFirst, "Broadcast_Tracks").Concat(Values(sSecond, "Broadcast_Tracks")), Values(sNew, "VoyageTrack"));
                 string[] aUnits = Values(sNew, "AttributeUnits");
                 Assert.Equal(8, aUnits.Length);
                 Assert.Equal(new[] { "SOG\tKnots", "Draught\t1/10 Meters" }, new[] { aUnits[0], aUnits[7] });

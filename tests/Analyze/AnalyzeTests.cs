@@ -170,6 +170,28 @@ namespace Tests.Analyze
             }
         }
 
+        /// <summary>
+        /// With all data used each layer is analysed over its own extent, and a layer's statistics follow its query:
+        /// point 7 (moored) lies outside the tracks' extent, and Moored keeps points 4, 5 and 7.
+        /// </summary>
+        [Fact]
+        public void StatisticsOfAFeatureLayerFollowItsQueryOverItsOwnExtent()
+        {
+            string sData = CopyData();
+            File.AppendAllText(Path.Combine(sData, "Broadcast.txt"), "7\tPOINT (9000 9000)\t366000002\t2012-01-01 00:30:00\t0\t0\t0\t0\t5\t2\n");
+            using (MxApplication pHost = OpenHost(sData))
+            {
+                frmAISTools pTools = OpenTools(pHost);
+                Select(Field<ComboBox>(pTools, "cmbQueryLayers"), "Broadcast");
+                Pick(pTools, "pnlQueryStatus", "5");
+                Click(pTools, "btnQuery");
+                TabPage[] aPages = Analyze(pTools, "Broadcast_Tracks", "Broadcast");
+                Assert.Subset(Rows(aPages[0]).ToHashSet(), new[] { "Position Points | 3", "Average SOG (Knots) | 0.00", "Status: Moored | 100.00 %" }.ToHashSet());
+                Assert.Contains("Voyage Tracks | 2", Rows(aPages[1]));
+                pTools.Close();
+            }
+        }
+
         [Fact]
         public void A8_GraphicalStatisticsDrawBarsFromTheBinsTablesAndCodedValuesOnEachKindsPage()
         {

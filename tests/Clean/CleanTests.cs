@@ -93,6 +93,32 @@ namespace Tests.Clean
         }
 
         [Fact]
+        public void A4_AFailedCleanGoesNoFurtherAndAVoyageCleanKeepsThePointsOfTheShipsOtherVoyages()
+        {
+            string sGdb = CopyData("clean.gdb");
+            // Voyage 5 of vessel 366000001, whose voyage 1 is kept, with its ETA a year before its start; first with the
+            // ETAs stored as text, which the script can't compare.
+            string sVoyage = Path.Combine(sGdb, "Voyage.txt");
+            string sRows = File.ReadAllText(sVoyage) + "5\t5\tOAKLAND\t70\t10\t2011-01-01 00:00:00\t2012-01-01 00:00:00\t2012-01-01 00:20:00\t366000001\n";
+            File.WriteAllText(sVoyage, sRows.Replace("ETA:Date", "ETA:String"));
+            using (MxApplication pHost = OpenHost(sGdb))
+            {
+                frmAISTools pTools = OpenTools(pHost);
+                Options(pTools, "Voyage", "chkCleanVoyageTimes");
+                Field<NumericTextBox>(pTools, "txtLateThreshold").Text = "48";
+                Assert.Contains("Clean_Table.py failed", Clean(pTools, "T"));
+                Assert.Equal(3, Directory.GetFiles(sGdb).Length);
+
+                File.WriteAllText(sVoyage, sRows);
+                Assert.Equal("", Clean(pTools, "T"));
+                Assert.Equal("5", Oids(sGdb, "Voyage_T_Deleted"));
+                Assert.Equal("1,2,3,4,5,6,7,8,9", Oids(sGdb, "Broadcast_T"));
+                Assert.Equal("", Oids(sGdb, "Broadcast_T_Deleted"));
+                pTools.Close();
+            }
+        }
+
+        [Fact]
         public void A5_CountryCodeDialogListsTheShippedCodesAndItsChoiceDrivesTheClean()
         {
             string sGdb = CopyData("clean.gdb");

@@ -123,6 +123,8 @@ namespace Tests.Tracks
                 frmAISTools pTools = OpenTools(pHost);
                 Set(pTools, "chkVoyageTracks", null);
                 Set(pTools, "txtMaxTime", "30");
+                Assert.Equal(new[] { "Maximum time gap (minutes):", "End time (minutes):", "End gap (minutes):" },
+                    Field<Panel>(pTools, "pnlCreateVoyageTracks").Controls.OfType<Label>().Select(l => l.Text).Where(s => s.Contains("(minutes)")));
                 Assert.Equal("", Dialogs(() => Click(pTools, "btnCreateTracks")));
                 Assert.Equal("Broadcast_Tracks", Layers(pHost)[0]);
                 Assert.Equal(new[]
