@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Windows.Forms;
 
 namespace AISDataHandler
 {
@@ -13,35 +14,74 @@ namespace AISDataHandler
         /// </summary>
         private void btnClean_Click(object sender, EventArgs e)
         {
-            Run(btnClean, () =>
+            this.Cursor = Cursors.WaitCursor;
+            btnClean.Enabled = false;
+
+            try
             {
-                if (m_iPreviousClean > -1) { SavePreviousClean(); }
+                if (m_iPreviousClean > -1)
+                {
+                    SavePreviousClean();
+                }
 
                 string sSuffix = txtCleanSuffix.Text;
                 // Each output added to the map rebuilds m_aCleanLayers, so a copy is walked; all layers are cleaned
                 // before any copies are made, so a copy never takes the name of a later layer's output.
                 List<LayerClean> aCleaned = new List<LayerClean>();
-                foreach (LayerClean pClean in m_aCleanLayers.ToArray())
+                LayerClean[] aCleanLayers = m_aCleanLayers.ToArray();
+                foreach (LayerClean pClean in aCleanLayers)
                 {
-                    if (pClean.CleanLayer(sSuffix) && clsStatic.GetTable(pClean.Workspace, pClean.Layername + "_" + sSuffix) != null) { aCleaned.Add(pClean); }
+                    if (pClean.CleanLayer(sSuffix) && clsStatic.GetTable(pClean.Workspace, pClean.Layername + "_" + sSuffix) != null)
+                    {
+                        aCleaned.Add(pClean);
+                    }
                 }
 
                 foreach (LayerClean pClean in aCleaned)
                 {
-                    string sKind = Array.Find(new[] { "Broadcast", "Voyage", "Vessel" }, pClean.Layername.StartsWith);
-                    if (sKind == null) { continue; }
+                    string sLayername = pClean.Layername;
+                    string sKind;
+                    if (sLayername.StartsWith("Broadcast"))
+                    {
+                        sKind = "Broadcast";
+                    }
+                    else if (sLayername.StartsWith("Voyage"))
+                    {
+                        sKind = "Voyage";
+                    }
+                    else if (sLayername.StartsWith("Vessel"))
+                    {
+                        sKind = "Vessel";
+                    }
+                    else
+                    {
+                        continue;
+                    }
 
-                    Func<string, string> Related = s => pClean.Layername.Replace(sKind, s) + "_" + sSuffix;
-                    CreateNewDatasets(pClean.Workspace, pClean.Layername, sSuffix);
+                    // The related datasets' names differ only in their Broadcast, Voyage or Vessel prefix.
+                    string sBroadcast = sLayername.Replace(sKind, "Broadcast") + "_" + sSuffix;
+                    string sVoyage = sLayername.Replace(sKind, "Voyage") + "_" + sSuffix;
+                    string sVessel = sLayername.Replace(sKind, "Vessel") + "_" + sSuffix;
+
+                    CreateNewDatasets(pClean.Workspace, sLayername, sSuffix);
                     if (sKind == "Vessel")
                     {
-                        ReCleanFeatureClass(pClean.Workspace, Related("Broadcast"), Related(sKind) + "_Deleted");
-                        ReCleanTable(pClean.Workspace, Related("Voyage"), Related(sKind) + "_Deleted");
+                        ReCleanFeatureClass(pClean.Workspace, sBroadcast, sVessel + "_Deleted");
+                        ReCleanTable(pClean.Workspace, sVoyage, sVessel + "_Deleted");
                     }
-                    CreateArcInfoItems(pClean.Workspace, Related("Broadcast"), Related("Voyage"), "VoyageID");
-                    CreateArcInfoItems(pClean.Workspace, Related("Broadcast"), Related("Vessel"), "MMSI");
+                    CreateArcInfoItems(pClean.Workspace, sBroadcast, sVoyage, "VoyageID");
+                    CreateArcInfoItems(pClean.Workspace, sBroadcast, sVessel, "MMSI");
                 }
-            });
+            }
+            catch (Exception ex)
+            {
+                clsStatic.ShowErrorMessage(ex.ToString());
+            }
+            finally
+            {
+                this.Cursor = Cursors.Default;
+                btnClean.Enabled = true;
+            }
         }
     }
 }

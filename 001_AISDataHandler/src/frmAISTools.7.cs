@@ -13,16 +13,35 @@ namespace AISDataHandler
         /// </summary>
         private void btnFilter_Click(object sender, EventArgs e)
         {
-            Run(btnFilter, () =>
+            this.Cursor = Cursors.WaitCursor;
+            btnFilter.Enabled = false;
+
+            try
             {
-                if (m_iPreviousFilter > -1) { SavePreviousFilter(); }
+                if (m_iPreviousFilter > -1)
+                {
+                    SavePreviousFilter();
+                }
 
                 // Each output added to the map rebuilds m_aFilters, so a copy is walked.
-                foreach (LayerFilter pFilter in m_aFilters.ToArray())
+                LayerFilter[] aFilters = m_aFilters.ToArray();
+                foreach (LayerFilter pFilter in aFilters)
                 {
-                    if (pFilter.FilterDistance || pFilter.SmoothLines) { AddToMap(pFilter.FilterLayer(txtFilterSuffix.Text)); }
+                    if (pFilter.FilterDistance || pFilter.SmoothLines)
+                    {
+                        AddToMap(pFilter.FilterLayer(txtFilterSuffix.Text));
+                    }
                 }
-            });
+            }
+            catch (Exception ex)
+            {
+                clsStatic.ShowErrorMessage(ex.ToString());
+            }
+            finally
+            {
+                this.Cursor = Cursors.Default;
+                btnFilter.Enabled = true;
+            }
         }
 
         /// <summary>
@@ -30,36 +49,42 @@ namespace AISDataHandler
         /// </summary>
         private void btnCreateTracks_Click(object sender, EventArgs e)
         {
-            Run(btnCreateTracks, () =>
-            {
-                if (m_iPreviousTracks > -1) { SavePreviousTracks(); }
+            this.Cursor = Cursors.WaitCursor;
+            btnCreateTracks.Enabled = false;
 
-                foreach (VoyageTrack pTrack in m_aVoyageTracks.ToArray())
+            try
+            {
+                if (m_iPreviousTracks > -1)
                 {
-                    if (pTrack.CreateTracks) { AddToMap(new clsTracks().CreateTracks(pTrack)); }
+                    SavePreviousTracks();
                 }
-            });
+
+                VoyageTrack[] aTracks = m_aVoyageTracks.ToArray();
+                foreach (VoyageTrack pTrack in aTracks)
+                {
+                    if (pTrack.CreateTracks)
+                    {
+                        clsTracks pTracks = new clsTracks();
+                        AddToMap(pTracks.CreateTracks(pTrack));
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                clsStatic.ShowErrorMessage(ex.ToString());
+            }
+            finally
+            {
+                this.Cursor = Cursors.Default;
+                btnCreateTracks.Enabled = true;
+            }
         }
 
         private void AddToMap(IFeatureLayer pLayer)
         {
-            if (pLayer != null) { ArcMap.Document.AddLayer(pLayer); }
-        }
-
-        /// <summary>
-        /// Runs a button's work with the wait cursor and the button disabled, reporting any error.
-        /// </summary>
-        private void Run(Button pButton, Action pWork)
-        {
-            this.Cursor = Cursors.WaitCursor;
-            pButton.Enabled = false;
-
-            try { pWork(); }
-            catch (Exception ex) { clsStatic.ShowErrorMessage(ex.ToString()); }
-            finally
+            if (pLayer != null)
             {
-                this.Cursor = Cursors.Default;
-                pButton.Enabled = true;
+                ArcMap.Document.AddLayer(pLayer);
             }
         }
         #endregion

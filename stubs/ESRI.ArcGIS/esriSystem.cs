@@ -89,7 +89,7 @@ namespace ESRI.ArcGIS.esriSystem
         void AddExtension(UID pExtensionCLSID, ref object pInitializationData);
     }
     /// <summary>
-    /// Holds the extensions added to it; each is enabled (extension licences are granted here, unlike the top product level).
+    /// Holds the extensions added to it; none is enabled (a licence stand-in refuses: no extension licence is granted here).
     /// </summary>
     public class ExtensionManagerClass : IExtensionManager, IExtensionManagerAdmin
     {
@@ -97,7 +97,7 @@ namespace ESRI.ArcGIS.esriSystem
         public void AddExtension(UID pExtensionCLSID, ref object pInitializationData)
         {
             string s = Convert.ToString(pExtensionCLSID.Value);
-            if (!m_aExtensions.ContainsKey(s)) m_aExtensions[s] = new Extension { State = esriExtensionState.esriESEnabled };
+            if (!m_aExtensions.ContainsKey(s)) m_aExtensions[s] = new Extension { State = esriExtensionState.esriESUnavailable };
         }
         public IExtension FindExtension(object nameOrID)
         {
