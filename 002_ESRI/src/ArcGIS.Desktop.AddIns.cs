@@ -452,8 +452,7 @@ internal unsafe partial class Module1
     {
       return HResultPointer;
     }
-    // Reads offset 188, whereas the other item calls read the multi-item slot at 196.
-    MultiItem item = (MultiItem)SlotTarget((byte*)pThis + 188);
+    MultiItem item = (MultiItem)SlotTarget((byte*)pThis + 196);
     *pBeginGroup = (short)(item.InternalGetItemSeparator(index) ? -1 : 0);
     return 0;
   }

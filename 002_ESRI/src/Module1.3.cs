@@ -495,11 +495,13 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool ShowAddInManager(HWND__* parent)
     {
-        AddInManagerDlg dialog = new AddInManagerDlg();
-        dialog.ShowDialog();
-        // ShowDialog blocks until the manager closes; the return value reports whether the dialog
-        // asked for the customize dialog to open next. The parent window is not used.
-        return dialog.GetLaunchCustomizeDlg();
+        using (AddInManagerDlg dialog = new AddInManagerDlg())
+        {
+            dialog.ShowDialog();
+            // ShowDialog blocks until the manager closes; the return value reports whether the dialog
+            // asked for the customize dialog to open next. The parent window is not used.
+            return dialog.GetLaunchCustomizeDlg();
+        }
     }
 
     internal static unsafe uint AddRefXx(ComRefCountedXx* self)

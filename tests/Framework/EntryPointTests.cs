@@ -279,9 +279,10 @@ namespace Tests.Framework
                 Assert.Equal(-1, iFlag);
                 Module1.GetItemEnabled(p, 1, &iFlag);
                 Assert.Equal(0, iFlag);
-                // The separator query comes through an interface 8 bytes into the object.
-                Module1.GetItemBeginGroup((CCWMultiItem*)(b.P + 8), 1, &iFlag);
+                Module1.GetItemBeginGroup(p, 1, &iFlag);
                 Assert.Equal(-1, iFlag);
+                Module1.GetItemBeginGroup(p, 0, &iFlag);
+                Assert.Equal(0, iFlag);
                 Assert.Equal(0, Module1.GetItemBitmap(p, 0, &hBitmap));
                 Assert.NotEqual(0u, hBitmap);
                 Assert.Equal(0, Module1.GetItemBitmap(p, 1, &hBitmap));
