@@ -15,8 +15,8 @@ def flag(name):
 
 
 def number(name):
-    """A number written by the add-in in its own culture (a decimal comma becomes a point)."""
-    return float(S.get(name, '').replace(',', '.') or 0)
+    """A number written by the add-in in the invariant culture (a decimal point)."""
+    return float(S.get(name, '') or 0)
 
 
 def fields(path):

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Windows.Forms;
 using System.Xml;
 
@@ -684,13 +685,13 @@ namespace AISDataHandler
                 eSettings.AppendChild(eUserDistance);
 
                 XmlElement eUserPosX = d.CreateElement("UserPositionX");
-                // double.ToString uses the current culture. On a machine with a comma decimal
-                // separator, 12.5 is written as "12,5". Integer thresholds have no such separator.
-                eUserPosX.InnerText = m_dMaxDistLongitude.ToString();
+                // Written in the invariant culture, so 12.5 stays "12.5" whatever the machine's
+                // decimal separator. Integer thresholds have no such separator.
+                eUserPosX.InnerText = m_dMaxDistLongitude.ToString(CultureInfo.InvariantCulture);
                 eSettings.AppendChild(eUserPosX);
 
                 XmlElement eUserPosY = d.CreateElement("UserPositionY");
-                eUserPosY.InnerText = m_dMaxDistLatitude.ToString();
+                eUserPosY.InnerText = m_dMaxDistLatitude.ToString(CultureInfo.InvariantCulture);
                 eSettings.AppendChild(eUserPosY);
 
                 XmlElement eRemoveDuplicates = d.CreateElement("RemoveDuplicates");

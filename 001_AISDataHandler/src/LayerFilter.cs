@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using ESRI.ArcGIS.Framework;
 using ESRI.ArcGIS.ArcMapUI;
@@ -132,8 +133,8 @@ namespace AISDataHandler
 
                     // create XML element for maximum distance between track points
                     xmlElement = xmlDoc.CreateElement("MaximumDistance");
-                    // Formatted with the current culture, so 1.5 may be written as "1,5".
-                    xmlElement.InnerText = m_dMaximumDistance.ToString();
+                    // Formatted with the invariant culture, so 1.5 is written as "1.5".
+                    xmlElement.InnerText = m_dMaximumDistance.ToString(CultureInfo.InvariantCulture);
                     xmlRootElement.AppendChild(xmlElement);
 
                     // append root element to the document
@@ -163,7 +164,7 @@ namespace AISDataHandler
 
                     // set overwrite true
                     pGeoprocessor.OverwriteOutput = true;
-                    // The result is not added here; it is looked up by name in the finally block.
+                    // The result is not added here; it is looked up by name once the tool has run.
                     pGeoprocessor.AddOutputsToMap = false;
 
                     SmoothLine pSmoothLine = new SmoothLine();
@@ -191,10 +192,17 @@ namespace AISDataHandler
                     ProcessGPMessages(pGeoprocessor);
 
                     // need to put old layer back (click on the map)
-                    pMxDocument.FocusMap.AddLayer(pFeatureLayer);
+                    if (pFeatureLayer != null)
+                    {
+                        pMxDocument.FocusMap.AddLayer(pFeatureLayer);
+                        pMxDocument.DelayUpdateContents = false;
+                    }
                     pFeatureLayer = null;
                 }
 
+                // The output is looked up only after a step that ran through, so a failed run
+                // returns no layer, not one left by an earlier run.
+                pFilterLayer = clsStatic.GetFeatureLayer(sWorkspace, sLayername + "_" + sSuffix);
             }
             // if ArcInfo license isn't available, this error results
             catch (System.Runtime.InteropServices.COMException)
@@ -209,9 +217,11 @@ namespace AISDataHandler
             finally
             {
                 // A failed tool leaves the input layer out of the map; it is put back here.
-                if (pFeatureLayer != null) { ArcMap.Document.FocusMap.AddLayer(pFeatureLayer); }
-                // reset parameters
-                pFilterLayer = clsStatic.GetFeatureLayer(sWorkspace, sLayername + "_" + sSuffix);
+                if (pFeatureLayer != null)
+                {
+                    ArcMap.Document.FocusMap.AddLayer(pFeatureLayer);
+                    ArcMap.Document.DelayUpdateContents = false;
+                }
             }
 
             return pFilterLayer;

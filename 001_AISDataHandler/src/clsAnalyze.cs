@@ -69,6 +69,7 @@ namespace AISDataHandler
         private bool m_bVoyageAnalyzed;
         private bool m_bVesselAnalyzed;
         private AnalyzeType m_iOutputType;
+        private static Random m_pRandom = new Random();
         #endregion
 
         #region "Public Properties"
@@ -150,6 +151,20 @@ namespace AISDataHandler
             m_pGrdBroadcast.Rows.Clear();
             m_pGrdVoyage.Rows.Clear();
             m_pGrdVessel.Rows.Clear();
+
+            //clear what an earlier run added: the dataset columns after the label column, and the graphs
+            DataGridView[] aGrids = { m_pGrdBroadcast, m_pGrdVoyage, m_pGrdVessel };
+            foreach (DataGridView pGrid in aGrids)
+            {
+                while (pGrid.Columns.Count > 1)
+                {
+                    pGrid.Columns.RemoveAt(1);
+                }
+            }
+            m_pBroadcastGraph.Controls.Clear();
+            m_pVoyageGraph.Controls.Clear();
+            m_pVesselGraph.Controls.Clear();
+            m_aAllGraphData.Clear();
 
             //start going through the data in each of the tables
             string sLayername;
@@ -544,12 +559,10 @@ namespace AISDataHandler
                     int iRowCount = 0;
                     do
                     {
-                        int iTableValue;
                         string sTableValue;
                         string sDescription;
 
                         //put the current value in a hastable of unique values
-                        iTableValue = (int)pRow.get_Value(iTypeIndex);
                         sTableValue = pRow.get_Value(iTypeIndex).ToString();
                         sDescription = GetCodedValue(sTableValue, sFieldName, pWorkspace);
                         if (!aUniqueValues.ContainsKey(sDescription))
@@ -614,12 +627,10 @@ namespace AISDataHandler
                     int iRowCount = 0;
                     do
                     {
-                        int iTableValue;
                         string sTableValue;
                         string sDescription;
 
                         //put the current value in a hastable of unique values
-                        iTableValue = (int)pRow.get_Value(iTypeIndex);
                         sTableValue = pRow.get_Value(iTypeIndex).ToString();
                         sDescription = GetCodedValue(sTableValue, sFieldName, pWorkspace);
                         if (!aUniqueValues.ContainsKey(sDescription))
@@ -832,7 +843,7 @@ namespace AISDataHandler
                 {
                     do
                     {
-                        if (pRow.get_Value(iLengthIndex) != null)
+                        if (!(pRow.get_Value(iLengthIndex) is DBNull))
                         {
                             int iCurLength = (int)pRow.get_Value(iLengthIndex);
 
@@ -881,8 +892,8 @@ namespace AISDataHandler
         }
         /// <summary>
         /// The caption-to-index map must be the one built in AddGraphObject. Values[i] is placed at
-        /// the point of Captions[i], so both lists must have the same order and Captions must be at
-        /// least as long as Values.
+        /// the point of Captions[i], so both lists must have the same order. Only captioned values
+        /// are drawn: an empty subset has no captions, and a fixed-size Values may be longer.
         /// </summary>
         private void PopulateGraph(Gigasoft.ProEssentials.Pego grfValues, int iSubset, System.Collections.Hashtable aUniqueValues, GraphInformation pInformation, string sMainTitle)
         {
@@ -894,7 +905,7 @@ namespace AISDataHandler
                 grfValues.PeData.UsingYDataii = true;
 
                 //populate the graph
-                for (int i = 0; i < pInformation.Values.Length; i++)
+                for (int i = 0; i < pInformation.Captions.Count; i++)
                 {
                     int index = (int)aUniqueValues[pInformation.Captions[i]];
                     grfValues.PeData.Yii[iSubset, index] = pInformation.Values[i];
@@ -926,11 +937,12 @@ namespace AISDataHandler
         }
         /// <summary>
         /// A fully opaque color. Each channel is drawn from 0 to 254, because the upper bound of
-        /// Next is exclusive.
+        /// Next is exclusive. One generator serves every call, so colors drawn in quick
+        /// succession differ.
         /// </summary>
         private Color RandomColor()
         {
-            Random RandomObj = new Random();
+            Random RandomObj = m_pRandom;
             Color Randomcolor = Color.FromArgb(255, RandomObj.Next(0, 255), RandomObj.Next(0, 255), RandomObj.Next(0, 255));
             return Randomcolor;
         }

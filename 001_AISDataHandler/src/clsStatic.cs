@@ -231,9 +231,9 @@ namespace AISDataHandler
 
             try
             {
-                // Creation is skipped when a file exists under the combined path and name. The
-                // path and name are joined with a single backslash.
-                if (!System.IO.File.Exists(sPath + "\\" + sName))
+                // Creation is skipped when the geodatabase folder <path>\<name>.gdb already exists,
+                // the folder the caller then opens.
+                if (!System.IO.Directory.Exists(sPath + "\\" + sName + ".gdb"))
                 {
                     workspaceFactory.Create(sPath, sName, pPropSet, 0);
                 }
@@ -411,7 +411,7 @@ namespace AISDataHandler
                     }
                     else
                     {
-                        System.Windows.Forms.MessageBox.Show("The field and the domain have different field types: Field = {0}, Domain = {1}", clsStatic.g_cProjectName, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
+                        System.Windows.Forms.MessageBox.Show(string.Format("The field and the domain have different field types: Field = {0}, Domain = {1}", pField.Type, pReturnDomain.FieldType), clsStatic.g_cProjectName, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
                     }
                 }
             }
@@ -525,7 +525,7 @@ namespace AISDataHandler
                     }
                     else
                     {
-                        System.Windows.Forms.MessageBox.Show("The field and the domain have different field types: Field = {0}, Domain = {1}", clsStatic.g_cProjectName, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
+                        System.Windows.Forms.MessageBox.Show(string.Format("The field and the domain have different field types: Field = {0}, Domain = {1}", pField.Type, pReturnDomain.FieldType), clsStatic.g_cProjectName, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
                     }
                 }
             }
@@ -678,7 +678,7 @@ namespace AISDataHandler
                     }
                     else
                     {
-                        System.Windows.Forms.MessageBox.Show("The field and the domain have different field types: Field = {0}, Domain = {1}", clsStatic.g_cProjectName, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
+                        System.Windows.Forms.MessageBox.Show(string.Format("The field and the domain have different field types: Field = {0}, Domain = {1}", pField.Type, pReturnDomain.FieldType), clsStatic.g_cProjectName, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
                     }
                 }
             }
@@ -733,9 +733,11 @@ namespace AISDataHandler
                     IFeatureClass pCurrentFeatureClass = pTempFeatLayer.FeatureClass;
                     IDataset pDataset = (IDataset)pCurrentFeatureClass;
                     // Only top-level feature layers of the focus map are checked, so a feature
-                    // layer inside a group layer is not found. The match uses the layer's display
+                    // layer inside a group layer is not found. A layer whose data source is broken
+                    // has no feature class and is passed over. The match uses the layer's display
                     // name and an exact, case-sensitive path string.
-                    if (pDataset.Workspace.PathName == sWorkspace &&
+                    if (pDataset != null &&
+                        pDataset.Workspace.PathName == sWorkspace &&
                         pTempFeatLayer.Name == sInputFC)
                     {
                         pFeatureLayer = pTempFeatLayer;
@@ -815,11 +817,15 @@ namespace AISDataHandler
                 }
 
                 reader.Close();
-                connection.Close();
             }
             catch (OleDbException ex)
             {
                 clsStatic.ShowErrorMessage(ex.ToString());
+            }
+            finally
+            {
+                // Closing the connection also ends a reader left open by a failure.
+                connection.Close();
             }
 
             return pListReturnValues;
@@ -1157,6 +1163,8 @@ namespace AISDataHandler
                         // row gives an empty string.
                         sUnits = "(" + pRow.get_Value(pRow.Fields.FindField("Unit")).ToString() + ")";
                     }
+                    // The cursor is released once its row is read, so it holds no lock on the table.
+                    if (System.Runtime.InteropServices.Marshal.IsComObject(pCursor)) System.Runtime.InteropServices.Marshal.ReleaseComObject(pCursor);
                 }
             }
             return sUnits;
@@ -1181,6 +1189,8 @@ namespace AISDataHandler
                     {
                         sUnits = "(" + pRow.get_Value(pRow.Fields.FindField("Unit")).ToString() + ")";
                     }
+                    // The cursor is released once its row is read, so it holds no lock on the table.
+                    if (System.Runtime.InteropServices.Marshal.IsComObject(pCursor)) System.Runtime.InteropServices.Marshal.ReleaseComObject(pCursor);
                 }
             }
             return sUnits;

@@ -125,6 +125,7 @@ namespace AISDataHandler
             {
                 pQuery.QueryBroadcastStatusItems = frmStatus.StatusValues;
             }
+            frmStatus.Dispose();
             // Storing the item back keeps the list in step whether LayerQuery is a class or a
             // struct.
             m_aQueries[cmbQueryLayers.SelectedIndex] = pQuery;
@@ -220,6 +221,7 @@ namespace AISDataHandler
                 frmResults.AnalysisInputs = pAnalyze;
 
                 frmResults.ShowDialog();
+                frmResults.Dispose();
 
             }
             catch (System.Exception ex) { clsStatic.ShowErrorMessage(ex.ToString()); }
@@ -284,7 +286,9 @@ namespace AISDataHandler
                 pDensity.Field = pLayer.DensityField;
                 pDensity.DensityEnvelope = null;
                 pDensity.DensityMask = null;
-                pDensity.SelectedSR = m_pDensitySR;
+                // The analysis projects its output only into the reference that the raster is
+                // labelled with below, so the chosen one is passed only when its option is checked.
+                if (optAnalysisSR.Checked) { pDensity.SelectedSR = m_pDensitySR; }
 
                 if (optMapAOI.Checked)
                 {
@@ -659,6 +663,7 @@ namespace AISDataHandler
             {
                 txtDestination.Text = pFolderDialog.SelectedPath;
             }
+            pFolderDialog.Dispose();
 
 
         }
@@ -783,6 +788,7 @@ namespace AISDataHandler
             {
                 pQuery.QueryVoyageCargoItems = frmStatus.StatusValues;
             }
+            frmStatus.Dispose();
             m_aQueries[cmbQueryLayers.SelectedIndex] = pQuery;
 
             lblQueryCargo.Visible = !DisplayOptionsLabel(pQuery.QueryVoyageCargoItems);
@@ -798,6 +804,7 @@ namespace AISDataHandler
             {
                 pQuery.QueryVesselTypeItems = frmStatus.StatusValues;
             }
+            frmStatus.Dispose();
             m_aQueries[cmbQueryLayers.SelectedIndex] = pQuery;
 
             lblQueryVessel.Visible = !DisplayOptionsLabel(pQuery.QueryVesselTypeItems);
@@ -825,6 +832,7 @@ namespace AISDataHandler
             {
                 pQuery.QueryCountryCodeItems = frmStatus.StatusValues;
             }
+            frmStatus.Dispose();
             m_aQueries[cmbQueryLayers.SelectedIndex] = pQuery;
 
             lblQueryCountry.Visible = !DisplayOptionsLabel(pQuery.QueryCountryCodeItems);

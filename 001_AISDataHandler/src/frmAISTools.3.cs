@@ -182,12 +182,15 @@ namespace AISDataHandler
         {
             // Allow the user to choose the output projection 
             ISpatialReferenceDialog pSR = new SpatialReferenceDialogClass();
-            // The dialog returns null when cancelled, so the text box is updated only for a chosen
-            // reference.
-            m_pDensitySR = pSR.DoModalCreate(false, false, false, 0);
+            // The dialog returns null when cancelled, so the stored reference and the text box
+            // are updated only for a chosen reference.
+            ISpatialReference pChosenSR = pSR.DoModalCreate(false, false, false, 0);
 
-            if (m_pDensitySR != null)
-            { SetTextSRName(txtSR, m_pDensitySR); }
+            if (pChosenSR != null)
+            {
+                m_pDensitySR = pChosenSR;
+                SetTextSRName(txtSR, m_pDensitySR);
+            }
         }
 
         // Take the Spatial Reference and update the text box
@@ -257,6 +260,7 @@ namespace AISDataHandler
                 ImageComboBox thisCombo = (ImageComboBox)m_pAggData1[idx];
                 thisCombo.SelectedIndexChanged -= new EventHandler(newCombo_SelectedIndexChanged);
                 pnlAggTables.Controls.Remove(thisCombo);
+                thisCombo.Dispose();
                 m_pAggData1.RemoveAt(idx);
             }
 
@@ -326,6 +330,7 @@ namespace AISDataHandler
                 ImageComboBox thisCombo = (ImageComboBox)m_pAggData2[idx];
                 thisCombo.SelectedIndexChanged -= new EventHandler(newCombo_SelectedIndexChanged);
                 pnlAggTables.Controls.Remove(thisCombo);
+                thisCombo.Dispose();
                 m_pAggData2.RemoveAt(idx);
             }
 

@@ -84,6 +84,7 @@ namespace AISDataHandler
             {
                 txtDestination.Text = pFBD.SelectedPath;
             }
+            pFBD.Dispose();
         }
 
         private void btnClearQuery_Click(System.Object sender, System.EventArgs e)

@@ -89,9 +89,9 @@ namespace AISDataHandler
             {
                 IMap pMap = ArcMap.Document.FocusMap;
 
-                // A null UID returns layers of every type, and true makes the enumeration go down
-                // into group layers.
-                IEnumLayer pEnumLayer = pMap.get_Layers(null, true);
+                // A null UID returns layers of every type. The enumeration stays at the top level:
+                // the children of a group layer are added by the composite branch below.
+                IEnumLayer pEnumLayer = pMap.get_Layers(null, false);
                 ILayer pLayer = pEnumLayer.Next();
 
                 cmbAgg1.Items.Clear();
@@ -773,6 +773,7 @@ namespace AISDataHandler
             pForm.StatusValues = LQuery.CleanCountryCodes;
             if (pForm.ShowDialog() == DialogResult.OK)
                 LQuery.CleanCountryCodes = pForm.StatusValues;
+            pForm.Dispose();
 
             // Storing the entry back at the same index keeps the change whether LayerClean is a
             // class or a struct.

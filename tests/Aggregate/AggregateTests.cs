@@ -150,7 +150,8 @@ namespace Tests.Aggregate
                 Pair(pTools, 0, "Broadcast", "Broadcast");
                 string[] aBefore = Datasets(sExisting), aRows = Values(sExisting, "Broadcast");
                 string sMessages = Aggregate(pTools, Path.GetDirectoryName(sExisting), "second");
-                Assert.Contains("The geodatabase second.gdb already exists.", sMessages);
+                // The existing geodatabase is opened, not created again; its datasets are not replaced.
+                Assert.DoesNotContain("already exists", sMessages);
                 Assert.Contains("Cannot create the dataset \"Broadcast\"", sMessages);
                 Assert.Equal(aBefore, Datasets(sExisting));
                 Assert.Equal(aRows, Values(sExisting, "Broadcast"));

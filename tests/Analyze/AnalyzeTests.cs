@@ -50,19 +50,24 @@ namespace Tests.Analyze
                 foreach (CheckBox c in cmbStatistics.Parent.Controls.OfType<CheckBox>()) c.Checked = c.Enabled;
             }
             frmAnalyzeResults pResults = null;
-            bool bPageShown = false;
+            TD.SandDock.TabControl pTabs = null;
             using (Timer pTimer = new Timer { Interval = 10 })
             {
                 pTimer.Tick += (o, e) =>
                 {
                     pResults = pResults ?? Application.OpenForms.OfType<frmAnalyzeResults>().FirstOrDefault();
-                    bPageShown |= pResults != null && pResults.Visible && Field<TD.SandDock.TabControl>(pResults, "tabResults").SelectedTab.Visible;
+                    // Once a page shows, the pages are taken off the window, which is disposed when it closes.
+                    if (pTabs == null && pResults != null && pResults.Visible && Field<TD.SandDock.TabControl>(pResults, "tabResults").SelectedTab.Visible)
+                    {
+                        pTabs = Field<TD.SandDock.TabControl>(pResults, "tabResults");
+                        pResults.Controls.Remove(pTabs);
+                    }
                 };
                 pTimer.Start();
                 Assert.Equal("Analysis Results \n", Dialogs(() => Click(pTools, "btnAnalyze")));
             }
-            Assert.True(bPageShown);
-            return Field<TD.SandDock.TabControl>(pResults, "tabResults").TabPages.Cast<TabPage>().ToArray();
+            Assert.NotNull(pTabs);
+            return pTabs.TabPages.Cast<TabPage>().ToArray();
         }
 
         /// <summary>
@@ -228,6 +233,35 @@ namespace Tests.Analyze
                 frmAISTools pTools = OpenTools(pHost);
                 Click(pTools, "optGraph");
                 Assert.Contains("Vessel Lengths (Vessel Length (m)) sample.gdb\\Vessel: 50-99=1 100-149=1 200-299=1", Graphs(Analyze(pTools, "Vessel")[0]));
+                pTools.Close();
+            }
+        }
+
+        /// <summary>
+        /// Point 7 has no speed and its voyage 4 no cargo: the speed bars stay those of points 1-6 and the voyage
+        /// without a cargo is a share of its own. Over an area without points every graph is drawn without bars.
+        /// </summary>
+        [Fact]
+        public void GraphsLeaveOutAMissingSpeedShowAMissingCodeAndDrawEmptySubsets()
+        {
+            string sData = CopyData();
+            File.AppendAllText(Path.Combine(sData, "Broadcast.txt"), "7\tPOINT (2000 2000)\t366000003\t2012-01-02 00:00:00\t<Null>\t0\t0\t0\t0\t4\n");
+            File.AppendAllText(Path.Combine(sData, "Voyage.txt"), "4\t4\tSTOCKTON\t<Null>\t90\t2012-01-04 00:00:00\t2012-01-02 00:00:00\t2012-01-02 01:00:00\t366000003\n");
+            using (MxApplication pHost = OpenHost(sData))
+            {
+                frmAISTools pTools = OpenTools(pHost);
+                Click(pTools, "optGraph");
+                string[] aGraphs = Graphs(Analyze(pTools, "Broadcast")[0]);
+                Assert.Contains("SOG (Speed Over Ground (knots)) sample.gdb\\Broadcast: < 1=2 5-9=1 10-14=3", aGraphs);
+                Assert.Contains("Cargo Type Distribution (Cargo Type Distribution) sample.gdb\\Broadcast: Tanker=33.33 =33.33 Cargo=33.33", aGraphs);
+
+                EnvelopeClass pAway = new EnvelopeClass();
+                pAway.PutCoords(5000, 5000, 6000, 6000);
+                ((IMxDocument)pHost.Document).ActiveView.Extent = pAway;
+                Click(pTools, "optMapAOI");
+                Pego[] aEmpty = Analyze(pTools, "Broadcast")[0].Controls.OfType<Pego>().ToArray();
+                Assert.Equal(7, aEmpty.Length);
+                Assert.All(aEmpty, g => Assert.Equal(0, g.PeData.Points));
                 pTools.Close();
             }
         }

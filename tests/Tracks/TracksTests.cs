@@ -138,28 +138,44 @@ namespace Tests.Tracks
             }
         }
 
+        /// <summary>
+        /// On a machine with a decimal comma the distance is typed as 1999,5. An output left by an earlier smoothing run
+        /// stays as it was and out of the map when smoothing is refused.
+        /// </summary>
         [Fact]
         public void A12_FilterThinsPointsByDistanceAndSmoothingIsRefusedWithoutTheTopLicence()
         {
             string sGdb = CopyData("tracks.gdb");
-            using (MxApplication pHost = OpenHost(sGdb))
+            string sEarlier = Path.Combine(sGdb, "Broadcast2011_Tracks_Filter.txt");
+            CultureInfo pCulture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
             {
-                frmAISTools pTools = OpenTools(pHost);
-                Set(pTools, "cmbFilterLayer", "Broadcast");
-                Set(pTools, "chkFilterDistance", null);
-                Set(pTools, "txtFilterDist", "2000");
-                Set(pTools, "cmbFilterLayer", "Broadcast2011_Tracks");
-                Set(pTools, "chkSmoothLines", null);
-                Assert.Equal("AIS Data Handler 1.0 You need an ArcInfo license to access this operation.\n", Dialogs(() => Click(pTools, "btnFilter")));
-                Assert.False(File.Exists(Path.Combine(sGdb, "Broadcast2011_Tracks_Filter.txt")));
+                using (MxApplication pHost = OpenHost(sGdb))
+                {
+                    frmAISTools pTools = OpenTools(pHost);
+                    File.Copy(Path.Combine(sGdb, "Broadcast2011_Tracks.txt"), sEarlier);
+                    Set(pTools, "cmbFilterLayer", "Broadcast");
+                    Set(pTools, "chkFilterDistance", null);
+                    Set(pTools, "txtFilterDist", "1999,5");
+                    Set(pTools, "cmbFilterLayer", "Broadcast2011_Tracks");
+                    Set(pTools, "chkSmoothLines", null);
+                    Assert.Equal("AIS Data Handler 1.0 You need an ArcInfo license to access this operation.\n", Dialogs(() => Click(pTools, "btnFilter")));
+                    Assert.Equal(File.ReadAllText(Path.Combine(sGdb, "Broadcast2011_Tracks.txt")), File.ReadAllText(sEarlier));
+                    Assert.DoesNotContain("Broadcast2011_Tracks_Filter", Layers(pHost));
 
-                // Along each vessel's line every other point is 1000 m from the last one kept; the next, at 2000 m, is kept.
-                Assert.Equal("Broadcast_Filter", Layers(pHost)[0]);
-                // The refused smoothing puts its input layer back into the map.
-                Assert.Contains("Broadcast2011_Tracks", Layers(pHost));
-                Assert.Equal("1,3,5,6,8,10,12", Oids(sGdb, "Broadcast_Filter"));
-                Assert.Equal("2,4,7,9,11,13", Oids(sGdb, "Broadcast_Filter_Deleted"));
-                pTools.Close();
+                    // Along each vessel's line every other point is 1000 m from the last one kept; the next, at 2000 m, is kept.
+                    Assert.Equal("Broadcast_Filter", Layers(pHost)[0]);
+                    // The refused smoothing puts its input layer back into the map.
+                    Assert.Contains("Broadcast2011_Tracks", Layers(pHost));
+                    Assert.Equal("1,3,5,6,8,10,12", Oids(sGdb, "Broadcast_Filter"));
+                    Assert.Equal("2,4,7,9,11,13", Oids(sGdb, "Broadcast_Filter_Deleted"));
+                    pTools.Close();
+                }
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = pCulture;
             }
         }
 

@@ -30,7 +30,7 @@ VOYAGES = [[1, 1, 71, '2009-01-01 00:00:00', '2009-01-02 00:00:00', '2009-01-02 
     ({'CleanMMSI': 'T', 'CountryCodes': '211,366'}, {3}),
     ({'CleanStatus': 'T'}, {4}),
     ({'CleanSOG': 'T', 'SOGLowerThresh': 0, 'SOGUpperThresh': 30}, {5}),
-    ({'CleanBaseStationDistance': 'T', 'UserDistance': 100, 'UserPositionX': '0,05', 'UserPositionY': 0}, {6}),
+    ({'CleanBaseStationDistance': 'T', 'UserDistance': 100, 'UserPositionX': '0.05', 'UserPositionY': 0}, {6}),
     ({'RemoveDuplicates': 'T'}, {7}),
     ({'RemoveNoStaticRecords': 'T'}, {8}),
     ({'CleanCargotype': 'T', 'NACargo': 'T', 'FutureCargo': 'T'}, {9}),

@@ -14,6 +14,6 @@ def test_thins_by_distance_per_vessel(tmp_path):
     gdb = make_gdb(tmp_path, Tracks=(FC, FIELDS, rows))
     ws = str(gdb) + '\\'
     run_script('filter_fortrackgen.py', tmp_path, InputFC=ws + 'Tracks', OutputCleanedFeature=ws + 'Tracks_F',
-               OutputDeletedFeature=ws + 'Tracks_F_Deleted', FilterDistance='T', MaximumDistance='1,0')
+               OutputDeletedFeature=ws + 'Tracks_F_Deleted', FilterDistance='T', MaximumDistance='1.0')
     assert oids(gdb, 'Tracks_F') == {1, 2, 5}
     assert oids(gdb, 'Tracks_F_Deleted') == {3, 4}

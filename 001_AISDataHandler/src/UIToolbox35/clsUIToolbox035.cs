@@ -47,6 +47,8 @@ namespace UIToolbox35
             // ImageList must be set before any item is drawn; it is read here, outside the try.
             Size imgSize = imageList.ImageSize;
             Rectangle bounds = ea.Bounds;
+            // One brush for this draw, disposed once the item is drawn.
+            SolidBrush pBrush = new SolidBrush(ea.ForeColor);
 
             try //Somtimes the ImageComboBoxItems are not created.
             {
@@ -60,24 +62,25 @@ namespace UIToolbox35
 
                     // Text starts 2 pixels past the image, e.g. at 18 for a 16-pixel-wide image.
                     ea.Graphics.DrawString(currItem.Text, ea.Font,
-                        new SolidBrush(ea.ForeColor),
+                        pBrush,
                         bounds.Left + imgSize.Width + 2, bounds.Top);
                 }
                 else          // otherwise draw the item text as usual
                 {
                     ea.Graphics.DrawString(currItem.Text, ea.Font,
-                        new SolidBrush(ea.ForeColor), bounds.Left, bounds.Top);
+                        pBrush, bounds.Left, bounds.Top);
                 }
             }
             catch
             {
                 if (ea.Index != -1)// otherwise draw the item text as usual
                     ea.Graphics.DrawString(this.Items[ea.Index].ToString(), ea.Font,
-                        new SolidBrush(ea.ForeColor), bounds.Left, bounds.Top);
+                        pBrush, bounds.Left, bounds.Top);
                 else
                     ea.Graphics.DrawString(this.Text, ea.Font,
-                        new SolidBrush(ea.ForeColor), bounds.Left, bounds.Top);
+                        pBrush, bounds.Left, bounds.Top);
             }
+            pBrush.Dispose();
             base.OnDrawItem(ea);
         }
     }
