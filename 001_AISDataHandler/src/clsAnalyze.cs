@@ -942,8 +942,7 @@ namespace AISDataHandler
         /// </summary>
         private Color RandomColor()
         {
-            Random RandomObj = m_pRandom;
-            Color Randomcolor = Color.FromArgb(255, RandomObj.Next(0, 255), RandomObj.Next(0, 255), RandomObj.Next(0, 255));
+            Color Randomcolor = Color.FromArgb(255, m_pRandom.Next(0, 255), m_pRandom.Next(0, 255), m_pRandom.Next(0, 255));
             return Randomcolor;
         }
         private GraphInformation GraphDraught(ITable pTable, string sSubsetName, string sFieldName)
