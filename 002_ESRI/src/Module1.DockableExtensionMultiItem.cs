@@ -68,7 +68,7 @@ internal unsafe partial class Module1
       DockableHandle* window = (DockableHandle*)((byte*)pThis + 196);
       // The window handle is at offset 196, the loader at 200 and the dispatch wrapper at 204; the
       // dispatch is only created once loading yields a window.
-      SetWindowTarget(window, cbb((LoaderHandle*)((byte*)pThis + 200)).Load<DockableWindow>(hookPtr));
+      SetWindowTarget(window, GetRefImplType((LoaderHandle*)((byte*)pThis + 200)).Load<DockableWindow>(hookPtr));
       if (GetDockableWindowTarget(window) != null)
       {
         SetDispatchTarget((DispatchHandle*)((byte*)pThis + 204), new AddInDispatch(GetDockableWindowTarget(window)));
@@ -127,7 +127,7 @@ internal unsafe partial class Module1
     {
       return HResultPointer;
     }
-    *name = SysAllocString(dml((std.FwText*)((byte*)pThis + 72)));
+    *name = SysAllocString(GetWideText((std.FwText*)((byte*)pThis + 72)));
     return 0;
   }
 
@@ -137,7 +137,7 @@ internal unsafe partial class Module1
     {
       return HResultPointer;
     }
-    *caption = SysAllocString(dml((std.FwText*)((byte*)pThis + 44)));
+    *caption = SysAllocString(GetWideText((std.FwText*)((byte*)pThis + 44)));
     return 0;
   }
 
@@ -169,8 +169,8 @@ internal unsafe partial class Module1
     }
     // This interface sits 4 bytes into the wrapper; the helpers expect the outer wrapper pointer.
     CCWDockableWindow* window = (CCWDockableWindow*)((byte*)pThis - 4);
-    esriDockFlags position = dko(window, dml((std.FwText*)((byte*)pThis + 132)));
-    *dockFlags = dkn(window, dml((std.FwText*)((byte*)pThis + 104))) | position;
+    esriDockFlags position = GetDockPosition(window, GetWideText((std.FwText*)((byte*)pThis + 132)));
+    *dockFlags = GetDockState(window, GetWideText((std.FwText*)((byte*)pThis + 104))) | position;
     return 0;
   }
 
@@ -209,7 +209,7 @@ internal unsafe partial class Module1
     {
       return HResultPointer;
     }
-    *pName = SysAllocString(dml((std.FwText*)((byte*)pThis + 44)));
+    *pName = SysAllocString(GetWideText((std.FwText*)((byte*)pThis + 44)));
     return 0;
   }
 
@@ -228,7 +228,7 @@ internal unsafe partial class Module1
     {
       try
       {
-        SetExtensionTarget(extension, cbb((LoaderHandle*)((byte*)pThis + 136)).Load<Extension>(hook));
+        SetExtensionTarget(extension, GetRefImplType((LoaderHandle*)((byte*)pThis + 136)).Load<Extension>(hook));
         if (GetExtensionTarget(extension) != null)
         {
           SetDispatchTarget((DispatchHandle*)((byte*)pThis + 140), new AddInDispatch(GetExtensionTarget(extension)));
@@ -285,7 +285,7 @@ internal unsafe partial class Module1
     {
       return HResultPointer;
     }
-    *pName = SysAllocString(dml((std.FwText*)((byte*)pThis + 96)));
+    *pName = SysAllocString(GetWideText((std.FwText*)((byte*)pThis + 96)));
     return 0;
   }
 
@@ -295,7 +295,7 @@ internal unsafe partial class Module1
     {
       return HResultPointer;
     }
-    *pDesc = SysAllocString(dml((std.FwText*)((byte*)pThis + 68)));
+    *pDesc = SysAllocString(GetWideText((std.FwText*)((byte*)pThis + 68)));
     return 0;
   }
 
@@ -392,7 +392,7 @@ internal unsafe partial class Module1
       try
       {
         IntPtr hookPtr = new IntPtr(pHook);
-        cmm((MultiItemHandle*)((byte*)pThis + 196), cbb((LoaderHandle*)((byte*)pThis + 200)).Load<MultiItem>(hookPtr));
+        SetMultiItemTarget((MultiItemHandle*)((byte*)pThis + 196), GetRefImplType((LoaderHandle*)((byte*)pThis + 200)).Load<MultiItem>(hookPtr));
       }
       catch (Exception)
       {

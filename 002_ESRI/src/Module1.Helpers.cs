@@ -9,40 +9,29 @@ using ESRI.ArcGIS.Framework;
 internal unsafe partial class Module1
 {
     #region Handles and loaders
-    internal static RefImplType cbb(LoaderHandle* e)
-    {
-        return GetRefImplType(e);
-    }
-
     [DebuggerStepThrough]
-    internal static ButtonHandle* cbd(ButtonHandle* e, Button val)
+    internal static ButtonHandle* SetButtonTarget(ButtonHandle* e, Button val)
     {
         SetSlotTarget(e, val);
         return e;
     }
 
-    [DebuggerStepThrough]
-    internal static MultiItemHandle* cmm(MultiItemHandle* e, MultiItem val)
-    {
-        return SetMultiItemTarget(e, val);
-    }
-
     /// <summary>
     /// A button, tool or combo box that failed to load is reported with the item's name (offset 8).
     /// </summary>
-    internal static void cdd(ButtonData* e, Exception error)
+    internal static void TraceButtonLoadError(ButtonData* e, Exception error)
     {
-        Trace.TraceError("Add-in {0} failed to load: {1}", new string(dml((FwText*)((byte*)e + 8))), error);
+        Trace.TraceError("Add-in {0} failed to load: {1}", new string(GetWideText((FwText*)((byte*)e + 8))), error);
     }
 
-    internal static void cde(ToolData* e, Exception error)
+    internal static void TraceToolLoadError(ToolData* e, Exception error)
     {
-        cdd((ButtonData*)e, error);
+        TraceButtonLoadError((ButtonData*)e, error);
     }
 
-    internal static void cdf(ComboBoxData* e, Exception error)
+    internal static void TraceComboBoxLoadError(ComboBoxData* e, Exception error)
     {
-        cdd((ButtonData*)e, error);
+        TraceButtonLoadError((ButtonData*)e, error);
     }
     #endregion
 
@@ -51,26 +40,21 @@ internal unsafe partial class Module1
     /// A text is a native wide string of 28 bytes: characters at 4 (inline while the capacity at 24
     /// is below 8, else a pointer to them), length at 20.
     /// </summary>
-    internal static char* dml(FwText* e)
+    internal static char* GetWideText(FwText* e)
     {
         byte* pText = (byte*)e;
         return *(int*)(pText + 24) < 8 ? (char*)(pText + 4) : (char*)*(int*)(pText + 4);
     }
 
-    internal static char* GetWideText(FwText* e)
-    {
-        return dml(e);
-    }
-
     internal static char* GetTextCStr(FwText* e)
     {
-        return dml(e);
+        return GetWideText(e);
     }
 
     /// <summary>
     /// The dock state of a dockable window from its placement text.
     /// </summary>
-    internal static esriDockFlags dkn(CCWDockableWindow* e, char* state)
+    internal static esriDockFlags GetDockState(CCWDockableWindow* e, char* state)
     {
         switch (new string(state).ToLowerInvariant())
         {
@@ -86,7 +70,7 @@ internal unsafe partial class Module1
     /// <summary>
     /// The dock position of a dockable window from its placement text; none for an unknown text.
     /// </summary>
-    internal static esriDockFlags dko(CCWDockableWindow* e, char* position)
+    internal static esriDockFlags GetDockPosition(CCWDockableWindow* e, char* position)
     {
         switch (new string(position).ToLowerInvariant())
         {
@@ -169,13 +153,13 @@ internal unsafe partial class Module1
     /// <summary>
     /// The module's own natives: interface queries, wrapper destructors and the buffer copy.
     /// </summary>
-    internal static extern int ccx(ComItemPointer* e, IUnknown* p);
-    internal static extern int ccy(ComItemSlot* e, IUnknown* p);
-    internal static extern int cej(CommandItemPointer* e, IUnknown* p);
-    internal static extern int cfo(void* pThis, ATL._ATL_INTMAP_ENTRY* pEntries, _GUID* iid, void** ppvObject);
+    internal static extern int QueryComItemPointer(ComItemPointer* e, IUnknown* p);
+    internal static extern int QueryComItemSlot(ComItemSlot* e, IUnknown* p);
+    internal static extern int QueryCommandItemPointer(CommandItemPointer* e, IUnknown* p);
+    internal static extern int AtlInternalQueryInterface(void* pThis, ATL._ATL_INTMAP_ENTRY* pEntries, _GUID* iid, void** ppvObject);
     internal static extern int QueryComboBoxHook(ComboBoxHookPointer* e, IUnknown* unknown);
     internal static extern int CreateTaInstance(TaComPointer* e, _GUID* clsid, IUnknown* pOuter, uint dwClsContext);
-    internal static extern void bvx(std.NativeBuffer* pThis, std.NativeBuffer* other);
+    internal static extern void CopyNativeBuffer(std.NativeBuffer* pThis, std.NativeBuffer* other);
     internal static extern void DestroyButtonCcw(CCWButton* e);
     internal static extern void DestroyToolCcw(CCWTool* e);
     internal static extern void DestroyComboBoxCcw(CCWComboBox* e);

@@ -70,7 +70,7 @@ internal partial class Module1
     internal static unsafe ComItemPointer* InitComItemPointer(ComItemPointer* e, IUnknown* p)
     {
         *(int*) e = 0;
-        int hr = ccx(e, p);
+        int hr = QueryComItemPointer(e, p);
         // Only the E_NOINTERFACE result is tolerated, leaving the slot null; every other failure
         // HRESULT is raised as a COM error.
         if ((hr < 0) && (hr != -2147467262))
@@ -85,7 +85,7 @@ internal partial class Module1
     internal static unsafe ComItemSlot* InitComItemSlot(ComItemSlot* e, IUnknown* p)
     {
         *(int*) e = 0;
-        int hr = ccy(e, p);
+        int hr = QueryComItemSlot(e, p);
         if ((hr < 0) && (hr != -2147467262))
             _com_issue_error(hr);
         return e;
@@ -188,18 +188,18 @@ internal partial class Module1
                     global::System.IntPtr application = new global::System.IntPtr(*(int*) ((int) e + 252));
                     // Load is called through reflection, so a failure in the add-in constructor
                     // arrives wrapped in TargetInvocationException.
-                    cbd((ButtonHandle*) targetSlot, cbb((LoaderHandle*) loaderSlot).Load<Button>(application));
+                    SetButtonTarget((ButtonHandle*) targetSlot, GetRefImplType((LoaderHandle*) loaderSlot).Load<Button>(application));
                 }
                 catch (global::System.Reflection.TargetInvocationException invocationError)
                 {
                     // Reports the inner exception so the add-in's own error is recorded instead of
                     // the reflection wrapper.
-                    cdd(e, invocationError.InnerException);
+                    TraceButtonLoadError(e, invocationError.InnerException);
                     return false;
                 }
                 catch (global::System.Exception error)
                 {
-                    cdd(e, error);
+                    TraceButtonLoadError(e, error);
                     return false;
                 }
             }
@@ -227,16 +227,16 @@ internal partial class Module1
                 try
                 {
                     global::System.IntPtr application = new global::System.IntPtr(*(int*) ((int) e + 252));
-                    SetToolTarget((NullHandle*) targetSlot, cbb((LoaderHandle*) loaderSlot).Load<Tool>(application));
+                    SetToolTarget((NullHandle*) targetSlot, GetRefImplType((LoaderHandle*) loaderSlot).Load<Tool>(application));
                 }
                 catch (global::System.Reflection.TargetInvocationException invocationError)
                 {
-                    cde(e, invocationError.InnerException);
+                    TraceToolLoadError(e, invocationError.InnerException);
                     return false;
                 }
                 catch (global::System.Exception error)
                 {
-                    cde(e, error);
+                    TraceToolLoadError(e, error);
                     return false;
                 }
             }
@@ -263,16 +263,16 @@ internal partial class Module1
                 try
                 {
                     global::System.IntPtr application = new global::System.IntPtr(*(int*) ((int) e + 252));
-                    SetComboBoxTarget((ComboBoxHandle*) targetSlot, cbb((LoaderHandle*) loaderSlot).Load<ComboBox>(application));
+                    SetComboBoxTarget((ComboBoxHandle*) targetSlot, GetRefImplType((LoaderHandle*) loaderSlot).Load<ComboBox>(application));
                 }
                 catch (global::System.Reflection.TargetInvocationException invocationError)
                 {
-                    cdf(e, invocationError.InnerException);
+                    TraceComboBoxLoadError(e, invocationError.InnerException);
                     return false;
                 }
                 catch (global::System.Exception error)
                 {
-                    cdf(e, error);
+                    TraceComboBoxLoadError(e, error);
                     return false;
                 }
             }
@@ -288,7 +288,7 @@ internal partial class Module1
     internal static unsafe CommandItemPointer* InitCommandItemHresult(CommandItemPointer* e, IUnknown* p)
     {
         *(int*) e = 0;
-        int hr = cej(e, p);
+        int hr = QueryCommandItemPointer(e, p);
         if ((hr < 0) && (hr != -2147467262))
             _com_issue_error(hr);
         return e;
@@ -617,7 +617,7 @@ internal partial class Module1
 
     internal static unsafe int QueryInterfaceEntries(void* pThis, ATL._ATL_INTMAP_ENTRY* pEntries, _GUID* iid, void** ppvObject)
     {
-        return cfo(pThis, pEntries, iid, ppvObject);
+        return AtlInternalQueryInterface(pThis, pEntries, iid, ppvObject);
     }
 
     internal static unsafe void SetObjectRootHandle(ATL.CComObjectRootBase* e, void* handle)
@@ -723,7 +723,7 @@ internal partial class Module1
     {
         if (caption == null)
             return -2147467261;
-        *caption = SysAllocString(dml((FwText*) ((int) pThis + 140)));
+        *caption = SysAllocString(GetWideText((FwText*) ((int) pThis + 140)));
         return 0;
     }
 
@@ -731,7 +731,7 @@ internal partial class Module1
     {
         if (message == null)
             return -2147467261;
-        *message = SysAllocString(dml((FwText*) ((int) pThis + 168)));
+        *message = SysAllocString(GetWideText((FwText*) ((int) pThis + 168)));
         return 0;
     }
 
@@ -739,7 +739,7 @@ internal partial class Module1
     {
         if (name == null)
             return -2147467261;
-        *name = SysAllocString(dml((FwText*) ((int) pThis + 112)));
+        *name = SysAllocString(GetWideText((FwText*) ((int) pThis + 112)));
         return 0;
     }
 
@@ -770,7 +770,7 @@ internal partial class Module1
     {
         if (Heading == null)
             return -2147467261;
-        *Heading = SysAllocString(dml((FwText*) ((int) pThis + 44)));
+        *Heading = SysAllocString(GetWideText((FwText*) ((int) pThis + 44)));
         return 0;
     }
 
@@ -778,7 +778,7 @@ internal partial class Module1
     {
         if (tip == null)
             return -2147467261;
-        *tip = SysAllocString(dml((FwText*) ((int) pThis + 72)));
+        *tip = SysAllocString(GetWideText((FwText*) ((int) pThis + 72)));
         return 0;
     }
 
@@ -866,7 +866,7 @@ internal partial class Module1
     {
         if (name == null)
             return -2147467261;
-        *name = SysAllocString(dml((FwText*) ((int) pThis + 8)));
+        *name = SysAllocString(GetWideText((FwText*) ((int) pThis + 8)));
         return 0;
     }
 
@@ -874,7 +874,7 @@ internal partial class Module1
     {
         if (caption == null)
             return -2147467261;
-        *caption = SysAllocString(dml((FwText*) ((int) pThis + 36)));
+        *caption = SysAllocString(GetWideText((FwText*) ((int) pThis + 36)));
         return 0;
     }
 
@@ -882,7 +882,7 @@ internal partial class Module1
     {
         if (tooltip == null)
             return -2147467261;
-        *tooltip = SysAllocString(dml((FwText*) ((int) pThis + 120)));
+        *tooltip = SysAllocString(GetWideText((FwText*) ((int) pThis + 120)));
         return 0;
     }
 
@@ -890,7 +890,7 @@ internal partial class Module1
     {
         if (message == null)
             return -2147467261;
-        *message = SysAllocString(dml((FwText*) ((int) pThis + 92)));
+        *message = SysAllocString(GetWideText((FwText*) ((int) pThis + 92)));
         return 0;
     }
 
@@ -916,7 +916,7 @@ internal partial class Module1
     {
         if (categoryName == null)
             return -2147467261;
-        *categoryName = SysAllocString(dml((FwText*) ((int) pThis + 64)));
+        *categoryName = SysAllocString(GetWideText((FwText*) ((int) pThis + 64)));
         return 0;
     }
 
@@ -924,7 +924,7 @@ internal partial class Module1
     {
         if (Heading == null)
             return -2147467261;
-        *Heading = SysAllocString(dml((FwText*) ((int) pThis + 188)));
+        *Heading = SysAllocString(GetWideText((FwText*) ((int) pThis + 188)));
         return 0;
     }
 
@@ -932,7 +932,7 @@ internal partial class Module1
     {
         if (tip == null)
             return -2147467261;
-        *tip = SysAllocString(dml((FwText*) ((int) pThis + 216)));
+        *tip = SysAllocString(GetWideText((FwText*) ((int) pThis + 216)));
         return 0;
     }
 
@@ -966,7 +966,7 @@ internal partial class Module1
     {
         if (name == null)
             return -2147467261;
-        *name = SysAllocString(dml((FwText*) ((int) pThis + 8)));
+        *name = SysAllocString(GetWideText((FwText*) ((int) pThis + 8)));
         return 0;
     }
 
@@ -974,7 +974,7 @@ internal partial class Module1
     {
         if (caption == null)
             return -2147467261;
-        *caption = SysAllocString(dml((FwText*) ((int) pThis + 36)));
+        *caption = SysAllocString(GetWideText((FwText*) ((int) pThis + 36)));
         return 0;
     }
 
@@ -982,7 +982,7 @@ internal partial class Module1
     {
         if (tooltip == null)
             return -2147467261;
-        *tooltip = SysAllocString(dml((FwText*) ((int) pThis + 120)));
+        *tooltip = SysAllocString(GetWideText((FwText*) ((int) pThis + 120)));
         return 0;
     }
 
@@ -990,7 +990,7 @@ internal partial class Module1
     {
         if (message == null)
             return -2147467261;
-        *message = SysAllocString(dml((FwText*) ((int) pThis + 92)));
+        *message = SysAllocString(GetWideText((FwText*) ((int) pThis + 92)));
         return 0;
     }
 
@@ -1016,7 +1016,7 @@ internal partial class Module1
     {
         if (categoryName == null)
             return -2147467261;
-        *categoryName = SysAllocString(dml((FwText*) ((int) pThis + 64)));
+        *categoryName = SysAllocString(GetWideText((FwText*) ((int) pThis + 64)));
         return 0;
     }
 
@@ -1024,7 +1024,7 @@ internal partial class Module1
     {
         if (Heading == null)
             return -2147467261;
-        *Heading = SysAllocString(dml((FwText*) ((int) pThis + 188)));
+        *Heading = SysAllocString(GetWideText((FwText*) ((int) pThis + 188)));
         return 0;
     }
 
@@ -1032,7 +1032,7 @@ internal partial class Module1
     {
         if (tip == null)
             return -2147467261;
-        *tip = SysAllocString(dml((FwText*) ((int) pThis + 216)));
+        *tip = SysAllocString(GetWideText((FwText*) ((int) pThis + 216)));
         return 0;
     }
 
@@ -1065,7 +1065,7 @@ internal partial class Module1
     {
         if (pCaption == null)
             return -2147467261;
-        *pCaption = SysAllocString(dml((FwText*) ((int) pThis + 4)));
+        *pCaption = SysAllocString(GetWideText((FwText*) ((int) pThis + 4)));
         return 0;
     }
 
@@ -1073,7 +1073,7 @@ internal partial class Module1
     {
         if (pName == null)
             return -2147467261;
-        *pName = SysAllocString(dml((FwText*) ((int) pThis + 32)));
+        *pName = SysAllocString(GetWideText((FwText*) ((int) pThis + 32)));
         return 0;
     }
 
@@ -1089,7 +1089,7 @@ internal partial class Module1
     {
         if (pCaption == null)
             return -2147467261;
-        *pCaption = SysAllocString(dml((FwText*) ((int) pThis + 4)));
+        *pCaption = SysAllocString(GetWideText((FwText*) ((int) pThis + 4)));
         return 0;
     }
 
@@ -1097,7 +1097,7 @@ internal partial class Module1
     {
         if (pName == null)
             return -2147467261;
-        *pName = SysAllocString(dml((FwText*) ((int) pThis + 32)));
+        *pName = SysAllocString(GetWideText((FwText*) ((int) pThis + 32)));
         return 0;
     }
 

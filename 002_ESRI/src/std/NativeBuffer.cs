@@ -5,7 +5,7 @@ namespace std
     public static void CopyAssign(NativeBuffer* pThis, NativeBuffer* other)
     {
       // Copying is handed to a native helper instead of a field-by-field copy.
-      Module1.bvx(pThis, other);
+      Module1.CopyNativeBuffer(pThis, other);
     }
   }
 }
