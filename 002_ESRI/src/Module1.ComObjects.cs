@@ -191,20 +191,18 @@ internal partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool EqualsNodeIterator(NodeIteratorSx* self, NodeIteratorSx* _Right)
+    internal static unsafe bool NodeIteratorDiffers(NodeIteratorSx* self, NodeIteratorSx* _Right)
     {
-        // This returns true when the positions differ, the opposite of what its name says;
-        // NodeIteratorEquals is the true equality test.
         return *(int*)self != *(int*)_Right;
     }
 
-    internal static unsafe SyHandle* ResetSy(SyHandle* self)
+    internal static unsafe AddInManagerPointer* ResetAddInManagerPointer(AddInManagerPointer* self)
     {
         *(int*)self = 0;
         return self;
     }
 
-    internal static unsafe IAddInManager* GetSyInterface(SyHandle* self)
+    internal static unsafe IAddInManager* GetAddInManager(AddInManagerPointer* self)
     {
         IAddInManager* pointer = *(IAddInManager**)self;
         if (pointer == null)
@@ -214,12 +212,13 @@ internal partial class Module1
         return pointer;
     }
 
-    internal static unsafe TaComPointer* InitComObjectTa(TaComPointer* self, _GUID* clsid, IUnknown* pOuter, uint dwClsContext)
+    internal static unsafe ApplicationAdminPointer* InitApplicationAdminPointer(ApplicationAdminPointer* self, _GUID* clsid, IUnknown* pOuter, uint dwClsContext)
     {
         *(int*)self = 0;
-        int hr = CreateTaInstance(self, clsid, pOuter, dwClsContext);
+        int hr = CreateApplicationAdminInstance(self, clsid, pOuter, dwClsContext);
         // E_NOINTERFACE is tolerated and leaves the pointer null, so callers must test with
-        // IsTaNull or IsTaNotNull before use. Any other failure raises a COM error.
+        // IsApplicationAdminNull or IsApplicationAdminNotNull before use. Any other failure raises a
+        // COM error.
         if (hr < 0 && hr != -2147467262)
         {
             _com_issue_error(hr);
@@ -227,7 +226,7 @@ internal partial class Module1
         return self;
     }
 
-    internal static unsafe IApplicationAdmin* GetTaInterface(TaComPointer* self)
+    internal static unsafe IApplicationAdmin* GetApplicationAdmin(ApplicationAdminPointer* self)
     {
         IApplicationAdmin* pointer = *(IApplicationAdmin**)self;
         if (pointer == null)
@@ -237,13 +236,13 @@ internal partial class Module1
         return pointer;
     }
 
-    internal static unsafe TbComPointer* ResetTb(TbComPointer* self)
+    internal static unsafe AddInFoldersPointer* ResetAddInFoldersPointer(AddInFoldersPointer* self)
     {
         *(int*)self = 0;
         return self;
     }
 
-    internal static unsafe IEnumAddInFolders* GetTbFolderEnumerator(TbComPointer* self)
+    internal static unsafe IEnumAddInFolders* GetAddInFolders(AddInFoldersPointer* self)
     {
         IEnumAddInFolders* pointer = *(IEnumAddInFolders**)self;
         if (pointer == null)
@@ -398,7 +397,7 @@ internal partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool CheckTaEmpty(int @null, TaComPointer* pointer)
+    internal static unsafe bool IsApplicationAdminSet(int @null, ApplicationAdminPointer* pointer)
     {
         // Any nonzero argument raises E_POINTER, so this comparison only allows testing against a
         // literal null.
@@ -423,7 +422,7 @@ internal partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool IsTaNotNull(TaComPointer* self, int @null)
+    internal static unsafe bool IsApplicationAdminNotNull(ApplicationAdminPointer* self, int @null)
     {
         if (@null != 0)
         {
@@ -433,7 +432,7 @@ internal partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool IsTaNull(TaComPointer* self, int @null)
+    internal static unsafe bool IsApplicationAdminNull(ApplicationAdminPointer* self, int @null)
     {
         if (@null != 0)
         {
@@ -677,7 +676,7 @@ internal partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool IsGzSet(DispatchSlot* self)
+    internal static unsafe bool IsDispatchSlotSet(DispatchSlot* self)
     {
         return *(int*)self != 0;
     }
@@ -686,7 +685,7 @@ internal partial class Module1
     {
         *(int*)self = 0;
         int hr = QueryComboBoxHook(self, unknown);
-        // As with the Ta pointer, E_NOINTERFACE leaves the hook null without throwing; check
+        // As with the application admin pointer, E_NOINTERFACE leaves the hook null without throwing; check
         // IsComboBoxHookSet before GetComboBoxHook.
         if (hr < 0 && hr != -2147467262)
         {

@@ -158,7 +158,7 @@ internal unsafe partial class Module1
     internal static extern int QueryCommandItemPointer(CommandItemPointer* e, IUnknown* p);
     internal static extern int AtlInternalQueryInterface(void* pThis, ATL._ATL_INTMAP_ENTRY* pEntries, _GUID* iid, void** ppvObject);
     internal static extern int QueryComboBoxHook(ComboBoxHookPointer* e, IUnknown* unknown);
-    internal static extern int CreateTaInstance(TaComPointer* e, _GUID* clsid, IUnknown* pOuter, uint dwClsContext);
+    internal static extern int CreateApplicationAdminInstance(ApplicationAdminPointer* e, _GUID* clsid, IUnknown* pOuter, uint dwClsContext);
     internal static extern void CopyNativeBuffer(std.NativeBuffer* pThis, std.NativeBuffer* other);
     internal static extern void DestroyButtonCcw(CCWButton* e);
     internal static extern void DestroyToolCcw(CCWTool* e);

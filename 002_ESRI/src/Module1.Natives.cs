@@ -8,17 +8,17 @@ internal partial class Module1
     [System.Runtime.CompilerServices.FixedAddressValueType]
     internal static int ProgressIndex;
     [System.Runtime.CompilerServices.FixedAddressValueType]
-    internal static b.Progress.State CurrentState;
+    internal static CrtImplementationDetails.Progress.State CurrentState;
     [System.Runtime.CompilerServices.FixedAddressValueType]
     internal static bool IsInitialized;
     [System.Runtime.CompilerServices.FixedAddressValueType]
-    internal static b.Progress.State PendingState;
+    internal static CrtImplementationDetails.Progress.State PendingState;
     [System.Runtime.CompilerServices.FixedAddressValueType]
     internal static int StepCount;
     [System.Runtime.CompilerServices.FixedAddressValueType]
-    internal static b.Progress.State PreviousState;
+    internal static CrtImplementationDetails.Progress.State PreviousState;
     [System.Runtime.CompilerServices.FixedAddressValueType]
-    internal static b.Progress.State FinalState;
+    internal static CrtImplementationDetails.Progress.State FinalState;
     /// <summary>
     /// The collector neither tracks nor frees what this pointer refers to.
     /// </summary>
@@ -113,13 +113,13 @@ internal partial class Module1
     public static extern unsafe std.locale.facet* ReleaseFacet(std.locale.facet* p0);
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public static extern unsafe std.ak* ConstructNarrowString(std.ak* p0, std.ak* p1);
+    public static extern unsafe std.NarrowString* ConstructNarrowString(std.NarrowString* p0, std.NarrowString* p1);
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public static extern unsafe void DestroyNarrowString(std.ak* p0);
+    public static extern unsafe void DestroyNarrowString(std.NarrowString* p0);
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public static extern unsafe sbyte* NarrowStringData(std.ak* p0);
+    public static extern unsafe sbyte* NarrowStringData(std.NarrowString* p0);
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public static extern unsafe void* Allocate(uint p0);
@@ -161,7 +161,7 @@ internal partial class Module1
     public static extern unsafe FwText* AssignText(FwText* p0, char* p1);
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public static extern unsafe std.gu* CopyBuffer(std.gu* p0, std.gu* p1);
+    public static extern unsafe std.Buffer* CopyBuffer(std.Buffer* p0, std.Buffer* p1);
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public static extern unsafe char* TextData(FwText* p0);
@@ -315,7 +315,7 @@ internal partial class Module1
     }
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public static extern unsafe std.ak* ConstructNarrowString(std.ak* p0, sbyte* p1);
+    public static extern unsafe std.NarrowString* ConstructNarrowString(std.NarrowString* p0, sbyte* p1);
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public static extern unsafe FwText* ConstructText(FwText* p0);

@@ -26,7 +26,7 @@ internal struct LoaderHandle { }
 internal struct MultiItemHandle { }
 internal struct NullHandle { }
 internal struct StreamHandle { }
-internal struct SyHandle { }
+internal struct AddInManagerPointer { }
 internal struct CommandSlot { }
 internal struct ComItemSlot { }
 internal struct DispatchSlot { }
@@ -46,8 +46,8 @@ internal struct CommandBarsPointer { }
 internal struct CommandItemPointer { }
 internal struct CommandPointer { }
 internal struct DocumentPointer { }
-internal struct TaComPointer { }
-internal struct TbComPointer { }
+internal struct ApplicationAdminPointer { }
+internal struct AddInFoldersPointer { }
 internal struct ComRefCountedEn { }
 internal struct ComRefCountedXx { }
 internal struct ComRefHeader { }
@@ -131,8 +131,8 @@ namespace std
     internal struct _Nonscalar_ptr_iterator_tag { }
     internal struct _Undefined_move_tag { }
     internal struct random_access_iterator_tag { }
-    internal struct ak { }
-    internal struct gu { }
+    internal struct NarrowString { }
+    internal struct Buffer { }
     internal struct exception { }
     internal struct locale { internal struct facet { } }
 }
@@ -209,7 +209,7 @@ namespace Gdiplus
     internal struct StringFormat { }
 }
 
-namespace b
+namespace CrtImplementationDetails
 {
     /// <summary>
     /// The module's start-up progress; State is its native enumeration.
