@@ -330,7 +330,7 @@ internal unsafe partial class Module1
         return (Tool)handle.Target;
     }
 
-    internal static void DisposeVector24(std.Vector24* vector)
+    internal static void DisposeItemEntryVector(std.ItemEntryVector* vector)
     {
         int first = *(int*)((byte*)vector + 4);
         if (first != 0)
@@ -342,19 +342,19 @@ internal unsafe partial class Module1
         *(int*)((byte*)vector + 12) = 0;
     }
 
-    internal static uint GetVector24Count(std.Vector24* vector)
+    internal static uint GetItemEntryVectorCount(std.ItemEntryVector* vector)
     {
         // This uses the same layout as the GUID vector but with 24-byte entries. A 72-byte span
         // from first to last holds 3 entries.
         return (uint)((*(int*)((byte*)vector + 8) - *(int*)((byte*)vector + 4)) / 24);
     }
 
-    internal static ItemList.GuidEntry* GetVector24Item(std.Vector24* vector, uint position)
+    internal static ItemList.GuidEntry* GetItemEntryVectorItem(std.ItemEntryVector* vector, uint position)
     {
         return (ItemList.GuidEntry*)(*(int*)((byte*)vector + 4) + (int)(position * 24u));
     }
 
-    internal static void DisposeVector24Alt(std.Vector24Alt* vector)
+    internal static void DisposeSubItemEntryVector(std.SubItemEntryVector* vector)
     {
         int first = *(int*)((byte*)vector + 4);
         if (first != 0)
@@ -366,12 +366,12 @@ internal unsafe partial class Module1
         *(int*)((byte*)vector + 12) = 0;
     }
 
-    internal static uint GetVector24AltCount(std.Vector24Alt* vector)
+    internal static uint GetSubItemEntryVectorCount(std.SubItemEntryVector* vector)
     {
         return (uint)((*(int*)((byte*)vector + 8) - *(int*)((byte*)vector + 4)) / 24);
     }
 
-    internal static SubItemList.GuidEntry* GetVector24AltItem(std.Vector24Alt* vector, uint position)
+    internal static SubItemList.GuidEntry* GetSubItemEntryVectorItem(std.SubItemEntryVector* vector, uint position)
     {
         return (SubItemList.GuidEntry*)(*(int*)((byte*)vector + 4) + (int)(position * 24u));
     }
@@ -409,14 +409,14 @@ internal unsafe partial class Module1
             return false;
         }
         // 268435455 is 4294967295 divided by the 16-byte GUID size, rounded down, so the byte size
-        // of a full block still fits a 32-bit range. GetGuidVectorMaxSize and GetAllocatorIMaxSize
+        // of a full block still fits a 32-bit range. GetGuidVectorMaxSize and GetGuidAllocatorMaxSize
         // return this same limit.
         if (capacity > 268435455u)
         {
             ThrowGuidVectorTooLong();
         }
         // The vector's own address is passed as the allocator argument.
-        _GUID* block = AllocateGuidBlock((std.CppValueOne*)vector, capacity);
+        _GUID* block = AllocateGuidBlock((std.GuidAllocator*)vector, capacity);
         *(int*)((byte*)vector + 4) = (int)block;
         *(int*)((byte*)vector + 8) = (int)block;
         *(int*)((byte*)vector + 12) = (int)block + (int)capacity * 16;
@@ -435,7 +435,7 @@ internal unsafe partial class Module1
         *(int*)((byte*)vector + 12) = 0;
     }
 
-    internal static std.AllocatorK* ConstructAllocatorK(std.AllocatorK* allocator, std.CppValueOne* source)
+    internal static std.AllocatorK* ConstructAllocatorK(std.AllocatorK* allocator, std.GuidAllocator* source)
     {
         return allocator;
     }
@@ -444,12 +444,12 @@ internal unsafe partial class Module1
     {
     }
 
-    internal static std.CppValueOne* GetAllocatorI(std.CppValueOne* allocator)
+    internal static std.GuidAllocator* GetGuidAllocator(std.GuidAllocator* allocator)
     {
         return allocator;
     }
 
-    internal static std.CppValueOne* AssignAllocatorI(std.CppValueOne* allocator, std.CppValueOne* source)
+    internal static std.GuidAllocator* AssignGuidAllocator(std.GuidAllocator* allocator, std.GuidAllocator* source)
     {
         return allocator;
     }
@@ -474,7 +474,7 @@ internal unsafe partial class Module1
     {
     }
 
-    internal static uint GetVector24SizeChecked(std.Vector24* vector)
+    internal static uint GetItemEntryVectorSizeChecked(std.ItemEntryVector* vector)
     {
         int first = *(int*)((byte*)vector + 4);
         if (first == 0)
@@ -486,13 +486,13 @@ internal unsafe partial class Module1
         return (uint)((*(int*)((byte*)vector + 12) - first) / 24);
     }
 
-    internal static std.IteratorS* GetVector24LastIterator(std.Vector24* vector, std.IteratorS* iterator)
+    internal static std.ItemEntryVectorIterator* GetItemEntryVectorLastIterator(std.ItemEntryVector* vector, std.ItemEntryVectorIterator* iterator)
     {
         *(int*)iterator = *(int*)((byte*)vector + 8);
         return iterator;
     }
 
-    internal static void FreeVector24Storage(std.Vector24* vector)
+    internal static void FreeItemEntryVectorStorage(std.ItemEntryVector* vector)
     {
         int first = *(int*)((byte*)vector + 4);
         if (first != 0)
@@ -508,7 +508,7 @@ internal unsafe partial class Module1
     {
     }
 
-    internal static uint GetVector24AltSizeChecked(std.Vector24Alt* vector)
+    internal static uint GetSubItemEntryVectorSizeChecked(std.SubItemEntryVector* vector)
     {
         int first = *(int*)((byte*)vector + 4);
         if (first == 0)
@@ -518,13 +518,13 @@ internal unsafe partial class Module1
         return (uint)((*(int*)((byte*)vector + 12) - first) / 24);
     }
 
-    internal static std.IteratorU* GetVector24AltLastIterator(std.Vector24Alt* vector, std.IteratorU* iterator)
+    internal static std.SubItemEntryVectorIterator* GetSubItemEntryVectorLastIterator(std.SubItemEntryVector* vector, std.SubItemEntryVectorIterator* iterator)
     {
         *(int*)iterator = *(int*)((byte*)vector + 8);
         return iterator;
     }
 
-    internal static void FreeVector24AltStorage(std.Vector24Alt* vector)
+    internal static void FreeSubItemEntryVectorStorage(std.SubItemEntryVector* vector)
     {
         int first = *(int*)((byte*)vector + 4);
         if (first != 0)
@@ -559,12 +559,12 @@ internal unsafe partial class Module1
     {
     }
 
-    internal static std.AllocatorO* ConstructAllocatorO(std.AllocatorO* allocator, std.CppValueOne* source)
+    internal static std.AllocatorO* ConstructAllocatorO(std.AllocatorO* allocator, std.GuidAllocator* source)
     {
         return allocator;
     }
 
-    internal static void DeallocateGuidBlock(std.CppValueOne* allocator, _GUID* block, uint count)
+    internal static void DeallocateGuidBlock(std.GuidAllocator* allocator, _GUID* block, uint count)
     {
         // count is not used, and the whole block is deleted by its start address.
         delete((void*)block);
@@ -576,44 +576,44 @@ internal unsafe partial class Module1
         return iterator;
     }
 
-    internal static int DifferenceIteratorOp(std.IteratorOp* iterator, std.IteratorOp* other)
+    internal static int DifferenceGuidIterator(std.GuidIterator* iterator, std.GuidIterator* other)
     {
         // This is the element distance between two GUID positions, and it is negative when
         // iterator lies before other. Example: 0x1040 minus 0x1000 is 64 bytes, which is 4 GUIDs.
         return (*(int*)iterator - *(int*)other) >> 4;
     }
 
-    internal static std.IteratorS* GetVector24FirstIterator(std.Vector24* vector, std.IteratorS* iterator)
+    internal static std.ItemEntryVectorIterator* GetItemEntryVectorFirstIterator(std.ItemEntryVector* vector, std.ItemEntryVectorIterator* iterator)
     {
         *(int*)iterator = *(int*)((byte*)vector + 4);
         return iterator;
     }
 
-    internal static void RangeFillVector24(std.Vector24* vector, ItemList.GuidEntry* first, ItemList.GuidEntry* last)
+    internal static void RangeFillItemEntryVector(std.ItemEntryVector* vector, ItemList.GuidEntry* first, ItemList.GuidEntry* last)
     {
     }
 
-    internal static void DeallocateGuidEntryBlockA(std.CppValueTwo* allocator, ItemList.GuidEntry* block, uint count)
+    internal static void DeallocateItemEntryBlock(std.ItemEntryAllocator* allocator, ItemList.GuidEntry* block, uint count)
     {
         delete((void*)block);
     }
 
-    internal static std.IteratorU* GetVector24AltFirstIterator(std.Vector24Alt* vector, std.IteratorU* iterator)
+    internal static std.SubItemEntryVectorIterator* GetSubItemEntryVectorFirstIterator(std.SubItemEntryVector* vector, std.SubItemEntryVectorIterator* iterator)
     {
         *(int*)iterator = *(int*)((byte*)vector + 4);
         return iterator;
     }
 
-    internal static void RangeFillVector24Alt(std.Vector24Alt* vector, SubItemList.GuidEntry* first, SubItemList.GuidEntry* last)
+    internal static void RangeFillSubItemEntryVector(std.SubItemEntryVector* vector, SubItemList.GuidEntry* first, SubItemList.GuidEntry* last)
     {
     }
 
-    internal static void DeallocateGuidEntryBlockB(std.CppValueThree* allocator, SubItemList.GuidEntry* block, uint count)
+    internal static void DeallocateSubItemEntryBlock(std.SubItemEntryAllocator* allocator, SubItemList.GuidEntry* block, uint count)
     {
         delete((void*)block);
     }
 
-    internal static uint GetAllocatorIMaxSize(std.CppValueOne* allocator)
+    internal static uint GetGuidAllocatorMaxSize(std.GuidAllocator* allocator)
     {
         return 268435455u;
     }
@@ -624,105 +624,105 @@ internal unsafe partial class Module1
         return iterator;
     }
 
-    internal static std.IteratorOp* ConstructIteratorOp(std.IteratorOp* iterator, _GUID* pointer)
+    internal static std.GuidIterator* ConstructGuidIterator(std.GuidIterator* iterator, _GUID* pointer)
     {
         *(int*)iterator = (int)pointer;
         return iterator;
     }
 
-    internal static std.IteratorS* ConstructIteratorS(std.IteratorS* iterator, ItemList.GuidEntry* pointer)
+    internal static std.ItemEntryVectorIterator* ConstructItemEntryVectorIterator(std.ItemEntryVectorIterator* iterator, ItemList.GuidEntry* pointer)
     {
         *(int*)iterator = (int)pointer;
         return iterator;
     }
 
-    internal static int DifferenceIteratorOq(std.IteratorOq* iterator, std.IteratorOq* other)
+    internal static int DifferenceItemEntryIterator(std.ItemEntryIterator* iterator, std.ItemEntryIterator* other)
     {
         return (*(int*)iterator - *(int*)other) / 24;
     }
 
-    internal static std.IteratorU* ConstructIteratorU(std.IteratorU* iterator, SubItemList.GuidEntry* pointer)
+    internal static std.SubItemEntryVectorIterator* ConstructSubItemEntryVectorIterator(std.SubItemEntryVectorIterator* iterator, SubItemList.GuidEntry* pointer)
     {
         *(int*)iterator = (int)pointer;
         return iterator;
     }
 
-    internal static int DifferenceIteratorOs(std.IteratorOs* iterator, std.IteratorOs* other)
+    internal static int DifferenceSubItemEntryIterator(std.SubItemEntryIterator* iterator, std.SubItemEntryIterator* other)
     {
         return (*(int*)iterator - *(int*)other) / 24;
     }
 
-    internal static uint GetVector24MaxSize(std.Vector24* vector)
+    internal static uint GetItemEntryVectorMaxSize(std.ItemEntryVector* vector)
     {
         return 178956970u;
     }
 
-    internal static uint GetVector24AltMaxSize(std.Vector24Alt* vector)
+    internal static uint GetSubItemEntryVectorMaxSize(std.SubItemEntryVector* vector)
     {
         return 178956970u;
     }
 
-    internal static std.IteratorOp* OffsetIteratorOp(std.IteratorOp* iterator, int offset)
+    internal static std.GuidIterator* OffsetGuidIterator(std.GuidIterator* iterator, int offset)
     {
         *(int*)iterator += offset * 16;
         return iterator;
     }
 
-    internal static std.IteratorS* OffsetIteratorS(std.IteratorS* iterator, int offset)
+    internal static std.ItemEntryVectorIterator* OffsetItemEntryVectorIterator(std.ItemEntryVectorIterator* iterator, int offset)
     {
         *(int*)iterator += offset * 24;
         return iterator;
     }
 
-    internal static std.IteratorOq* ConstructIteratorOq(std.IteratorOq* iterator, ItemList.GuidEntry* pointer)
+    internal static std.ItemEntryIterator* ConstructItemEntryIterator(std.ItemEntryIterator* iterator, ItemList.GuidEntry* pointer)
     {
         *(int*)iterator = (int)pointer;
         return iterator;
     }
 
-    internal static std.IteratorU* OffsetIteratorU(std.IteratorU* iterator, int offset)
+    internal static std.SubItemEntryVectorIterator* OffsetSubItemEntryVectorIterator(std.SubItemEntryVectorIterator* iterator, int offset)
     {
         *(int*)iterator += offset * 24;
         return iterator;
     }
 
-    internal static std.IteratorOs* ConstructIteratorOs(std.IteratorOs* iterator, SubItemList.GuidEntry* pointer)
+    internal static std.SubItemEntryIterator* ConstructSubItemEntryIterator(std.SubItemEntryIterator* iterator, SubItemList.GuidEntry* pointer)
     {
         *(int*)iterator = (int)pointer;
         return iterator;
     }
 
-    internal static uint GetAllocatorXMaxSize(std.CppValueTwo* allocator)
+    internal static uint GetItemEntryAllocatorMaxSize(std.ItemEntryAllocator* allocator)
     {
         return 178956970u;
     }
 
-    internal static uint GetAllocatorZMaxSize(std.CppValueThree* allocator)
+    internal static uint GetSubItemEntryAllocatorMaxSize(std.SubItemEntryAllocator* allocator)
     {
         return 178956970u;
     }
 
-    internal static std.IteratorOq* OffsetIteratorOq(std.IteratorOq* iterator, int offset)
+    internal static std.ItemEntryIterator* OffsetItemEntryIterator(std.ItemEntryIterator* iterator, int offset)
     {
         *(int*)iterator += offset * 24;
         return iterator;
     }
 
-    internal static std.IteratorOs* OffsetIteratorOs(std.IteratorOs* iterator, int offset)
+    internal static std.SubItemEntryIterator* OffsetSubItemEntryIterator(std.SubItemEntryIterator* iterator, int offset)
     {
         *(int*)iterator += offset * 24;
         return iterator;
     }
 
-    internal static void DestroyGuidRange(_GUID* first, _GUID* last, std.CppValueOne* allocator)
+    internal static void DestroyGuidRange(_GUID* first, _GUID* last, std.GuidAllocator* allocator)
     {
     }
 
-    internal static void DestroyGuidEntryRangeA(ItemList.GuidEntry* first, ItemList.GuidEntry* last, std.CppValueTwo* allocator)
+    internal static void DestroyItemEntryRange(ItemList.GuidEntry* first, ItemList.GuidEntry* last, std.ItemEntryAllocator* allocator)
     {
     }
 
-    internal static void DestroyGuidEntryRangeB(SubItemList.GuidEntry* first, SubItemList.GuidEntry* last, std.CppValueThree* allocator)
+    internal static void DestroySubItemEntryRange(SubItemList.GuidEntry* first, SubItemList.GuidEntry* last, std.SubItemEntryAllocator* allocator)
     {
     }
 
@@ -884,7 +884,7 @@ internal unsafe partial class Module1
         return 0;
     }
 
-    internal static std.Vector24* ResetVector24(std.Vector24* vector)
+    internal static std.ItemEntryVector* ResetItemEntryVector(std.ItemEntryVector* vector)
     {
         *(int*)((byte*)vector + 4) = 0;
         *(int*)((byte*)vector + 8) = 0;
@@ -892,7 +892,7 @@ internal unsafe partial class Module1
         return vector;
     }
 
-    internal static std.Vector24Alt* ResetVector24Alt(std.Vector24Alt* vector)
+    internal static std.SubItemEntryVector* ResetSubItemEntryVector(std.SubItemEntryVector* vector)
     {
         *(int*)((byte*)vector + 4) = 0;
         *(int*)((byte*)vector + 8) = 0;
@@ -900,7 +900,7 @@ internal unsafe partial class Module1
         return vector;
     }
 
-    internal static bool ReserveVector24(std.Vector24* vector, uint capacity)
+    internal static bool ReserveItemEntryVector(std.ItemEntryVector* vector, uint capacity)
     {
         *(int*)((byte*)vector + 4) = 0;
         *(int*)((byte*)vector + 8) = 0;
@@ -914,31 +914,31 @@ internal unsafe partial class Module1
         // vectors.
         if (capacity > 178956970u)
         {
-            ThrowVector24TooLong();
+            ThrowItemEntryVectorTooLong();
         }
-        ItemList.GuidEntry* block = AllocateGuidEntryBlockA((std.CppValueTwo*)vector, capacity);
+        ItemList.GuidEntry* block = AllocateItemEntryBlock((std.ItemEntryAllocator*)vector, capacity);
         *(int*)((byte*)vector + 4) = (int)block;
         *(int*)((byte*)vector + 8) = (int)block;
         *(int*)((byte*)vector + 12) = (int)block + (int)capacity * 24;
         return true;
     }
 
-    internal static std.AllocatorQ* ConstructAllocatorQ(std.AllocatorQ* allocator, std.CppValueTwo* source)
+    internal static std.AllocatorQ* ConstructAllocatorQ(std.AllocatorQ* allocator, std.ItemEntryAllocator* source)
     {
         return allocator;
     }
 
-    internal static std.CppValueTwo* GetAllocatorX(std.CppValueTwo* allocator)
+    internal static std.ItemEntryAllocator* GetItemEntryAllocator(std.ItemEntryAllocator* allocator)
     {
         return allocator;
     }
 
-    internal static std.CppValueTwo* AssignAllocatorX(std.CppValueTwo* allocator, std.CppValueTwo* source)
+    internal static std.ItemEntryAllocator* AssignItemEntryAllocator(std.ItemEntryAllocator* allocator, std.ItemEntryAllocator* source)
     {
         return allocator;
     }
 
-    internal static bool ReserveVector24Alt(std.Vector24Alt* vector, uint capacity)
+    internal static bool ReserveSubItemEntryVector(std.SubItemEntryVector* vector, uint capacity)
     {
         *(int*)((byte*)vector + 4) = 0;
         *(int*)((byte*)vector + 8) = 0;
@@ -949,36 +949,36 @@ internal unsafe partial class Module1
         }
         if (capacity > 178956970u)
         {
-            ThrowVector24AltTooLong();
+            ThrowSubItemEntryVectorTooLong();
         }
-        SubItemList.GuidEntry* block = AllocateGuidEntryBlockB((std.CppValueThree*)vector, capacity);
+        SubItemList.GuidEntry* block = AllocateSubItemEntryBlock((std.SubItemEntryAllocator*)vector, capacity);
         *(int*)((byte*)vector + 4) = (int)block;
         *(int*)((byte*)vector + 8) = (int)block;
         *(int*)((byte*)vector + 12) = (int)block + (int)capacity * 24;
         return true;
     }
 
-    internal static std.AllocatorR* ConstructAllocatorR(std.AllocatorR* allocator, std.CppValueThree* source)
+    internal static std.AllocatorR* ConstructAllocatorR(std.AllocatorR* allocator, std.SubItemEntryAllocator* source)
     {
         return allocator;
     }
 
-    internal static std.CppValueThree* GetAllocatorZ(std.CppValueThree* allocator)
+    internal static std.SubItemEntryAllocator* GetSubItemEntryAllocator(std.SubItemEntryAllocator* allocator)
     {
         return allocator;
     }
 
-    internal static std.CppValueThree* AssignAllocatorZ(std.CppValueThree* allocator, std.CppValueThree* source)
+    internal static std.SubItemEntryAllocator* AssignSubItemEntryAllocator(std.SubItemEntryAllocator* allocator, std.SubItemEntryAllocator* source)
     {
         return allocator;
     }
 
-    internal static std.AllocatorT* ConstructAllocatorT(std.AllocatorT* allocator, std.CppValueTwo* source)
+    internal static std.AllocatorT* ConstructAllocatorT(std.AllocatorT* allocator, std.ItemEntryAllocator* source)
     {
         return allocator;
     }
 
-    internal static std.AllocatorW* ConstructAllocatorW(std.AllocatorW* allocator, std.CppValueThree* source)
+    internal static std.AllocatorW* ConstructAllocatorW(std.AllocatorW* allocator, std.SubItemEntryAllocator* source)
     {
         return allocator;
     }
@@ -988,67 +988,67 @@ internal unsafe partial class Module1
         return default(std._Nonscalar_ptr_iterator_tag);
     }
 
-    internal static std._Nonscalar_ptr_iterator_tag MakeGuidEntryIteratorTagA(ItemList.GuidEntry** first, ItemList.GuidEntry** last)
+    internal static std._Nonscalar_ptr_iterator_tag MakeItemEntryIteratorTag(ItemList.GuidEntry** first, ItemList.GuidEntry** last)
     {
         return default(std._Nonscalar_ptr_iterator_tag);
     }
 
-    internal static std._Nonscalar_ptr_iterator_tag MakeGuidEntryIteratorTagB(SubItemList.GuidEntry** first, SubItemList.GuidEntry** last)
+    internal static std._Nonscalar_ptr_iterator_tag MakeSubItemEntryIteratorTag(SubItemList.GuidEntry** first, SubItemList.GuidEntry** last)
     {
         return default(std._Nonscalar_ptr_iterator_tag);
     }
 
-    internal static void DestroyGuidRangeTagged(_GUID* first, _GUID* last, std.CppValueOne* allocator, std._Nonscalar_ptr_iterator_tag tag)
+    internal static void DestroyGuidRangeTagged(_GUID* first, _GUID* last, std.GuidAllocator* allocator, std._Nonscalar_ptr_iterator_tag tag)
     {
     }
 
-    internal static std.random_access_iterator_tag* GetRandomAccessTagA(std.random_access_iterator_tag* tag, _GUID** first, _GUID** last)
-    {
-        return tag;
-    }
-
-    internal static std._Undefined_move_tag MakeUndefinedMoveTagA(_GUID** pointer)
-    {
-        return default(std._Undefined_move_tag);
-    }
-
-    internal static void DestroyGuidEntryRangeTaggedA(ItemList.GuidEntry* first, ItemList.GuidEntry* last, std.CppValueTwo* allocator, std._Nonscalar_ptr_iterator_tag tag)
-    {
-    }
-
-    internal static std.random_access_iterator_tag* GetRandomAccessTagB(std.random_access_iterator_tag* tag, ItemList.GuidEntry** first, ItemList.GuidEntry** last)
+    internal static std.random_access_iterator_tag* GetGuidRandomAccessTag(std.random_access_iterator_tag* tag, _GUID** first, _GUID** last)
     {
         return tag;
     }
 
-    internal static std._Undefined_move_tag MakeUndefinedMoveTagB(ItemList.GuidEntry** pointer)
+    internal static std._Undefined_move_tag MakeGuidUndefinedMoveTag(_GUID** pointer)
     {
         return default(std._Undefined_move_tag);
     }
 
-    internal static void DestroyGuidEntryRangeTaggedB(SubItemList.GuidEntry* first, SubItemList.GuidEntry* last, std.CppValueThree* allocator, std._Nonscalar_ptr_iterator_tag tag)
+    internal static void DestroyItemEntryRangeTagged(ItemList.GuidEntry* first, ItemList.GuidEntry* last, std.ItemEntryAllocator* allocator, std._Nonscalar_ptr_iterator_tag tag)
     {
     }
 
-    internal static std.random_access_iterator_tag* GetRandomAccessTagC(std.random_access_iterator_tag* tag, SubItemList.GuidEntry** first, SubItemList.GuidEntry** last)
+    internal static std.random_access_iterator_tag* GetItemEntryRandomAccessTag(std.random_access_iterator_tag* tag, ItemList.GuidEntry** first, ItemList.GuidEntry** last)
     {
         return tag;
     }
 
-    internal static std._Undefined_move_tag MakeUndefinedMoveTagC(SubItemList.GuidEntry** pointer)
+    internal static std._Undefined_move_tag MakeItemEntryUndefinedMoveTag(ItemList.GuidEntry** pointer)
     {
         return default(std._Undefined_move_tag);
     }
 
-    internal static void ConstructGuidEntryA(std.CppValueTwo* allocator, ItemList.GuidEntry* pointer)
+    internal static void DestroySubItemEntryRangeTagged(SubItemList.GuidEntry* first, SubItemList.GuidEntry* last, std.SubItemEntryAllocator* allocator, std._Nonscalar_ptr_iterator_tag tag)
     {
     }
 
-    internal static void ConstructGuidEntryB(std.CppValueThree* allocator, SubItemList.GuidEntry* pointer)
+    internal static std.random_access_iterator_tag* GetSubItemEntryRandomAccessTag(std.random_access_iterator_tag* tag, SubItemList.GuidEntry** first, SubItemList.GuidEntry** last)
+    {
+        return tag;
+    }
+
+    internal static std._Undefined_move_tag MakeSubItemEntryUndefinedMoveTag(SubItemList.GuidEntry** pointer)
+    {
+        return default(std._Undefined_move_tag);
+    }
+
+    internal static void ConstructItemEntry(std.ItemEntryAllocator* allocator, ItemList.GuidEntry* pointer)
     {
     }
 
-    internal static void ConstructGuidSlot(std.CppValueOne* allocator, _GUID* pointer)
+    internal static void ConstructSubItemEntry(std.SubItemEntryAllocator* allocator, SubItemList.GuidEntry* pointer)
+    {
+    }
+
+    internal static void ConstructGuidSlot(std.GuidAllocator* allocator, _GUID* pointer)
     {
     }
 

@@ -108,17 +108,17 @@ internal unsafe partial class Module1
         return DeleteObject(hObject.ToPointer());
     }
 
-    internal static _GUID* AllocateGuidBlock(std.CppValueOne* allocator, uint count)
+    internal static _GUID* AllocateGuidBlock(std.GuidAllocator* allocator, uint count)
     {
         return (_GUID*)@new(count * 16);
     }
 
-    internal static ItemList.GuidEntry* AllocateGuidEntryBlockA(std.CppValueTwo* allocator, uint count)
+    internal static ItemList.GuidEntry* AllocateItemEntryBlock(std.ItemEntryAllocator* allocator, uint count)
     {
         return (ItemList.GuidEntry*)@new(count * 24);
     }
 
-    internal static SubItemList.GuidEntry* AllocateGuidEntryBlockB(std.CppValueThree* allocator, uint count)
+    internal static SubItemList.GuidEntry* AllocateSubItemEntryBlock(std.SubItemEntryAllocator* allocator, uint count)
     {
         return (SubItemList.GuidEntry*)@new(count * 24);
     }
@@ -138,12 +138,12 @@ internal unsafe partial class Module1
         ThrowVectorLengthError();
     }
 
-    internal static void ThrowVector24TooLong()
+    internal static void ThrowItemEntryVectorTooLong()
     {
         ThrowVectorLengthError();
     }
 
-    internal static void ThrowVector24AltTooLong()
+    internal static void ThrowSubItemEntryVectorTooLong()
     {
         ThrowVectorLengthError();
     }

@@ -111,23 +111,23 @@ namespace std
     /// </summary>
     internal struct FwText { }
     internal struct GuidVector { }
-    internal struct Vector24 { }
-    internal struct Vector24Alt { }
+    internal struct ItemEntryVector { }
+    internal struct SubItemEntryVector { }
     internal struct PointerIterator { }
-    internal struct IteratorOp { }
-    internal struct IteratorOq { }
-    internal struct IteratorOs { }
-    internal struct IteratorS { }
-    internal struct IteratorU { }
+    internal struct GuidIterator { }
+    internal struct ItemEntryIterator { }
+    internal struct SubItemEntryIterator { }
+    internal struct ItemEntryVectorIterator { }
+    internal struct SubItemEntryVectorIterator { }
     internal struct AllocatorK { }
     internal struct AllocatorO { }
     internal struct AllocatorQ { }
     internal struct AllocatorR { }
     internal struct AllocatorT { }
     internal struct AllocatorW { }
-    internal struct CppValueOne { }
-    internal struct CppValueTwo { }
-    internal struct CppValueThree { }
+    internal struct GuidAllocator { }
+    internal struct ItemEntryAllocator { }
+    internal struct SubItemEntryAllocator { }
     internal struct _Nonscalar_ptr_iterator_tag { }
     internal struct _Undefined_move_tag { }
     internal struct random_access_iterator_tag { }
