@@ -149,7 +149,7 @@ internal partial class Module1
         {
             // A null interface raises E_POINTER through _com_issue_error instead of returning
             // null, so callers never get a null back.
-            _com_issue_error(-2147467261);
+            _com_issue_error(HResultPointer);
         }
         return pointer;
     }
@@ -207,7 +207,7 @@ internal partial class Module1
         IAddInManager* pointer = *(IAddInManager**)self;
         if (pointer == null)
         {
-            _com_issue_error(-2147467261);
+            _com_issue_error(HResultPointer);
         }
         return pointer;
     }
@@ -231,7 +231,7 @@ internal partial class Module1
         IApplicationAdmin* pointer = *(IApplicationAdmin**)self;
         if (pointer == null)
         {
-            _com_issue_error(-2147467261);
+            _com_issue_error(HResultPointer);
         }
         return pointer;
     }
@@ -247,7 +247,7 @@ internal partial class Module1
         IEnumAddInFolders* pointer = *(IEnumAddInFolders**)self;
         if (pointer == null)
         {
-            _com_issue_error(-2147467261);
+            _com_issue_error(HResultPointer);
         }
         return pointer;
     }
@@ -403,7 +403,7 @@ internal partial class Module1
         // literal null.
         if (@null != 0)
         {
-            _com_issue_error(-2147467261);
+            _com_issue_error(HResultPointer);
         }
         return *(int*)pointer != 0;
     }
@@ -426,7 +426,7 @@ internal partial class Module1
     {
         if (@null != 0)
         {
-            _com_issue_error(-2147467261);
+            _com_issue_error(HResultPointer);
         }
         return *(int*)self != 0;
     }
@@ -436,7 +436,7 @@ internal partial class Module1
     {
         if (@null != 0)
         {
-            _com_issue_error(-2147467261);
+            _com_issue_error(HResultPointer);
         }
         return *(int*)self == 0;
     }
@@ -664,7 +664,7 @@ internal partial class Module1
         IComboBoxHook* pointer = *(IComboBoxHook**)self;
         if (pointer == null)
         {
-            _com_issue_error(-2147467261);
+            _com_issue_error(HResultPointer);
         }
         return pointer;
     }
@@ -786,7 +786,7 @@ internal partial class Module1
         // is never invoked in that case.
         if (complete == null)
         {
-            return -2147467261;
+            return HResultPointer;
         }
         short result = 0;
         GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)((byte*)self - 12)));
@@ -814,7 +814,7 @@ internal partial class Module1
     {
         if (handled == null)
         {
-            return -2147467261;
+            return HResultPointer;
         }
         short result = 0;
         GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)((byte*)self - 12)));
@@ -882,7 +882,7 @@ internal partial class Module1
     {
         if (editable == null)
         {
-            return -2147467261;
+            return HResultPointer;
         }
         *editable = *(short*)((byte*)self + 36);
         return 0;
@@ -892,7 +892,7 @@ internal partial class Module1
     {
         if (width == null)
         {
-            return -2147467261;
+            return HResultPointer;
         }
         *width = SysAllocString(GetTextCStr((FwText*)((byte*)self + 40)));
         return 0;
@@ -902,7 +902,7 @@ internal partial class Module1
     {
         if (stringForWidth == null)
         {
-            return -2147467261;
+            return HResultPointer;
         }
         *stringForWidth = SysAllocString(GetTextCStr((FwText*)((byte*)self + 68)));
         return 0;
@@ -912,7 +912,7 @@ internal partial class Module1
     {
         if (rowsHigh == null)
         {
-            return -2147467261;
+            return HResultPointer;
         }
         *rowsHigh = *(int*)((byte*)self + 96);
         return 0;
@@ -922,7 +922,7 @@ internal partial class Module1
     {
         if (hintText == null)
         {
-            return -2147467261;
+            return HResultPointer;
         }
         *hintText = SysAllocString(GetTextCStr((FwText*)((byte*)self + 100)));
         return 0;
@@ -932,7 +932,7 @@ internal partial class Module1
     {
         if (showCaption == null)
         {
-            return -2147467261;
+            return HResultPointer;
         }
         *showCaption = *(short*)((byte*)self + 128);
         return 0;

@@ -56,7 +56,7 @@ internal unsafe partial class Module1
         {
             // An empty slot raises a COM error with E_POINTER instead of returning null.
             // GetStreamPointer differs and returns whatever the slot holds.
-            _com_issue_error(unchecked((int)0x80004003));
+            _com_issue_error(HResultPointer);
         }
         return (IXMLNode*)node;
     }
@@ -121,7 +121,7 @@ internal unsafe partial class Module1
         int node = *(int*)slot;
         if (node == 0)
         {
-            _com_issue_error(unchecked((int)0x80004003));
+            _com_issue_error(HResultPointer);
         }
         return (IEnumNode*)node;
     }
@@ -130,9 +130,8 @@ internal unsafe partial class Module1
     {
         if (checkedState == null)
         {
-            // 0x80004003 is E_POINTER. A null out-pointer is rejected before anything is read or
-            // written.
-            return unchecked((int)0x80004003);
+            // A null out-pointer is rejected before anything is read or written.
+            return HResultPointer;
         }
         // The target is read and discarded, which throws if offset 256 holds no handle. The
         // reported state is always 0 whatever the target is.
@@ -145,7 +144,7 @@ internal unsafe partial class Module1
     {
         if (name == null)
         {
-            return unchecked((int)0x80004003);
+            return HResultPointer;
         }
         *name = SysAllocString(GetWideText((std.FwText*)((byte*)data + 8)));
         return 0;
@@ -155,7 +154,7 @@ internal unsafe partial class Module1
     {
         if (caption == null)
         {
-            return unchecked((int)0x80004003);
+            return HResultPointer;
         }
         *caption = SysAllocString(GetWideText((std.FwText*)((byte*)data + 36)));
         return 0;
@@ -165,7 +164,7 @@ internal unsafe partial class Module1
     {
         if (tooltip == null)
         {
-            return unchecked((int)0x80004003);
+            return HResultPointer;
         }
         *tooltip = SysAllocString(GetWideText((std.FwText*)((byte*)data + 120)));
         return 0;
@@ -175,7 +174,7 @@ internal unsafe partial class Module1
     {
         if (message == null)
         {
-            return unchecked((int)0x80004003);
+            return HResultPointer;
         }
         *message = SysAllocString(GetWideText((std.FwText*)((byte*)data + 92)));
         return 0;
@@ -183,21 +182,21 @@ internal unsafe partial class Module1
 
     internal static int GetHelpFile(ComboBoxData* data, char** helpFile)
     {
-        // 0x80004001 is E_NOTIMPL. No help file is reported and helpFile is never written.
-        return unchecked((int)0x80004001);
+        // No help file is reported and helpFile is never written.
+        return HResultNotImpl;
     }
 
     internal static int GetHelpId(ComboBoxData* data, int* helpId)
     {
         // E_NOTIMPL again, and helpId is left untouched.
-        return unchecked((int)0x80004001);
+        return HResultNotImpl;
     }
 
     internal static int GetBitmapHandle(ComboBoxData* data, uint* bitmap)
     {
         if (bitmap == null)
         {
-            return unchecked((int)0x80004003);
+            return HResultPointer;
         }
         *bitmap = *(uint*)((byte*)data + 176);
         return 0;
@@ -207,7 +206,7 @@ internal unsafe partial class Module1
     {
         if (categoryName == null)
         {
-            return unchecked((int)0x80004003);
+            return HResultPointer;
         }
         *categoryName = SysAllocString(GetWideText((std.FwText*)((byte*)data + 64)));
         return 0;
@@ -217,7 +216,7 @@ internal unsafe partial class Module1
     {
         if (heading == null)
         {
-            return unchecked((int)0x80004003);
+            return HResultPointer;
         }
         *heading = SysAllocString(GetWideText((std.FwText*)((byte*)data + 188)));
         return 0;
@@ -227,7 +226,7 @@ internal unsafe partial class Module1
     {
         if (tip == null)
         {
-            return unchecked((int)0x80004003);
+            return HResultPointer;
         }
         *tip = SysAllocString(GetWideText((std.FwText*)((byte*)data + 216)));
         return 0;
@@ -237,7 +236,7 @@ internal unsafe partial class Module1
     {
         if (bitmap == null)
         {
-            return unchecked((int)0x80004003);
+            return HResultPointer;
         }
         *bitmap = *(uint*)((byte*)data + 184);
         return 0;

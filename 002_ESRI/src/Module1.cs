@@ -147,7 +147,7 @@ internal partial class Module1
     {
         uint pointer = (uint) *(int*) e;
         if (pointer == 0)
-            _com_issue_error(-2147467261);
+            _com_issue_error(HResultPointer);
         return (IDocument*) pointer;
     }
 
@@ -161,7 +161,7 @@ internal partial class Module1
     {
         uint pointer = (uint) *(int*) e;
         if (pointer == 0)
-            _com_issue_error(-2147467261);
+            _com_issue_error(HResultPointer);
         return (ICommandBars*) pointer;
     }
 
@@ -310,7 +310,7 @@ internal partial class Module1
     {
         uint pointer = (uint) *(int*) e;
         if (pointer == 0)
-            _com_issue_error(-2147467261);
+            _com_issue_error(HResultPointer);
         return (IUnknown*) pointer;
     }
 
@@ -318,7 +318,7 @@ internal partial class Module1
     internal static unsafe bool IsNullUnknown(UnknownSlot* e, int nullValue)
     {
         if (nullValue != 0)
-            _com_issue_error(-2147467261);
+            _com_issue_error(HResultPointer);
         return (byte) ((((byte) ((*(int*) e == 0) ? 1 : 0)) == 0) ? 1 : 0) != 0;
     }
 
@@ -326,7 +326,7 @@ internal partial class Module1
     internal static unsafe bool IsNullCommandSlot(CommandSlot* e, int nullValue)
     {
         if (nullValue != 0)
-            _com_issue_error(-2147467261);
+            _com_issue_error(HResultPointer);
         return (byte) ((((byte) ((*(int*) e == 0) ? 1 : 0)) == 0) ? 1 : 0) != 0;
     }
 
@@ -345,7 +345,7 @@ internal partial class Module1
     internal static unsafe bool IsNullUnknownSlot(UnknownSlot* e, int nullValue)
     {
         if (nullValue != 0)
-            _com_issue_error(-2147467261);
+            _com_issue_error(HResultPointer);
         return (byte) ((*(int*) e == 0) ? 1 : 0) != 0;
     }
 
@@ -353,7 +353,7 @@ internal partial class Module1
     internal static unsafe bool IsNullCommandBarSlot(CommandSlot* e, int nullValue)
     {
         if (nullValue != 0)
-            _com_issue_error(-2147467261);
+            _com_issue_error(HResultPointer);
         return (byte) ((*(int*) e == 0) ? 1 : 0) != 0;
     }
 
@@ -503,7 +503,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe int InitCriticalSectionSafe(ATL.CComCriticalSection* e)
     {
-        int h2 = -2147467259;
+        int h2 = HResultFail;
         try
         {
             InitializeCriticalSection((_RTL_CRITICAL_SECTION*) e);
@@ -648,7 +648,7 @@ internal partial class Module1
     internal static unsafe int GetToolPaletteColumns(CCWToolPalette* pThis, int* columns)
     {
         if (columns == null)
-            return -2147467261;
+            return HResultPointer;
         *columns = *(int*) ((int) pThis + 36);
         return 0;
     }
@@ -660,7 +660,7 @@ internal partial class Module1
     internal static unsafe int GetToolPaletteIsMenu(CCWToolPalette* pThis, short* isMenu)
     {
         if (isMenu == null)
-            return -2147467261;
+            return HResultPointer;
         int p = -1;
         if (*(byte*) ((int) pThis + 40) == 0)
             p = ~p;
@@ -674,7 +674,7 @@ internal partial class Module1
     internal static unsafe int GetToolPaletteTearOff(CCWToolPalette* pThis, short* tearOff)
     {
         if (tearOff == null)
-            return -2147467261;
+            return HResultPointer;
         int p = -1;
         if (*(byte*) ((int) pThis + 41) == 0)
             p = ~p;
@@ -689,7 +689,7 @@ internal partial class Module1
     internal static unsafe int GetToolPaletteCount(CCWToolPalette* pThis, int* count)
     {
         if (count == null)
-            return -2147467261;
+            return HResultPointer;
         *count = *(int*) ((int) pThis + 44 + 8) - *(int*) ((int) pThis + 44 + 4) >> 4;
         return 0;
     }
@@ -722,7 +722,7 @@ internal partial class Module1
     internal static unsafe int GetMultiItemCaption(CCWMultiItem* pThis, char** caption)
     {
         if (caption == null)
-            return -2147467261;
+            return HResultPointer;
         *caption = SysAllocString(GetWideText((FwText*) ((int) pThis + 140)));
         return 0;
     }
@@ -730,7 +730,7 @@ internal partial class Module1
     internal static unsafe int GetMultiItemMessage(CCWMultiItem* pThis, char** message)
     {
         if (message == null)
-            return -2147467261;
+            return HResultPointer;
         *message = SysAllocString(GetWideText((FwText*) ((int) pThis + 168)));
         return 0;
     }
@@ -738,7 +738,7 @@ internal partial class Module1
     internal static unsafe int GetMultiItemName(CCWMultiItem* pThis, char** name)
     {
         if (name == null)
-            return -2147467261;
+            return HResultPointer;
         *name = SysAllocString(GetWideText((FwText*) ((int) pThis + 112)));
         return 0;
     }
@@ -748,28 +748,28 @@ internal partial class Module1
     /// </summary>
     internal static unsafe int GetMultiItemHelpFile(CCWMultiItem* pThis, char** helpFile)
     {
-        return -2147467263;
+        return HResultNotImpl;
     }
 
     internal static unsafe int GetMultiItemHelpId(CCWMultiItem* pThis, int* helpID)
     {
-        return -2147467263;
+        return HResultNotImpl;
     }
 
     internal static unsafe int GetMultiItemHelpFileAt(CCWMultiItem* pThis, int index, char** helpFile)
     {
-        return -2147467263;
+        return HResultNotImpl;
     }
 
     internal static unsafe int GetMultiItemIdAt(CCWMultiItem* pThis, int index, int* ID)
     {
-        return -2147467263;
+        return HResultNotImpl;
     }
 
     internal static unsafe int GetMultiItemHeading(CCWMultiItem* pThis, char** Heading)
     {
         if (Heading == null)
-            return -2147467261;
+            return HResultPointer;
         *Heading = SysAllocString(GetWideText((FwText*) ((int) pThis + 44)));
         return 0;
     }
@@ -777,7 +777,7 @@ internal partial class Module1
     internal static unsafe int GetMultiItemTip(CCWMultiItem* pThis, char** tip)
     {
         if (tip == null)
-            return -2147467261;
+            return HResultPointer;
         *tip = SysAllocString(GetWideText((FwText*) ((int) pThis + 72)));
         return 0;
     }
@@ -785,7 +785,7 @@ internal partial class Module1
     internal static unsafe int GetMultiItemBitmap(CCWMultiItem* pThis, uint* bitmap)
     {
         if (bitmap == null)
-            return -2147467261;
+            return HResultPointer;
         *(int*) bitmap = *(int*) ((int) pThis + 40);
         return 0;
     }
@@ -850,7 +850,7 @@ internal partial class Module1
     internal static unsafe int GetButtonChecked(ButtonData* pThis, short* isChecked)
     {
         if (isChecked == null)
-            return -2147467261;
+            return HResultPointer;
         short state = 0;
         global::System.Runtime.InteropServices.GCHandle target = (global::System.Runtime.InteropServices.GCHandle) new global::System.IntPtr(*(int*) ((int) pThis + 256));
         if (target.Target != null)
@@ -865,7 +865,7 @@ internal partial class Module1
     internal static unsafe int GetButtonName(ButtonData* pThis, char** name)
     {
         if (name == null)
-            return -2147467261;
+            return HResultPointer;
         *name = SysAllocString(GetWideText((FwText*) ((int) pThis + 8)));
         return 0;
     }
@@ -873,7 +873,7 @@ internal partial class Module1
     internal static unsafe int GetButtonCaption(ButtonData* pThis, char** caption)
     {
         if (caption == null)
-            return -2147467261;
+            return HResultPointer;
         *caption = SysAllocString(GetWideText((FwText*) ((int) pThis + 36)));
         return 0;
     }
@@ -881,7 +881,7 @@ internal partial class Module1
     internal static unsafe int GetButtonTooltip(ButtonData* pThis, char** tooltip)
     {
         if (tooltip == null)
-            return -2147467261;
+            return HResultPointer;
         *tooltip = SysAllocString(GetWideText((FwText*) ((int) pThis + 120)));
         return 0;
     }
@@ -889,25 +889,25 @@ internal partial class Module1
     internal static unsafe int GetButtonMessage(ButtonData* pThis, char** message)
     {
         if (message == null)
-            return -2147467261;
+            return HResultPointer;
         *message = SysAllocString(GetWideText((FwText*) ((int) pThis + 92)));
         return 0;
     }
 
     internal static unsafe int GetButtonHelpFile(ButtonData* pThis, char** helpFile)
     {
-        return -2147467263;
+        return HResultNotImpl;
     }
 
     internal static unsafe int GetButtonHelpId(ButtonData* pThis, int* helpID)
     {
-        return -2147467263;
+        return HResultNotImpl;
     }
 
     internal static unsafe int GetButtonBitmap(ButtonData* pThis, uint* bitmap)
     {
         if (bitmap == null)
-            return -2147467261;
+            return HResultPointer;
         *(int*) bitmap = *(int*) ((int) pThis + 176);
         return 0;
     }
@@ -915,7 +915,7 @@ internal partial class Module1
     internal static unsafe int GetButtonCategory(ButtonData* pThis, char** categoryName)
     {
         if (categoryName == null)
-            return -2147467261;
+            return HResultPointer;
         *categoryName = SysAllocString(GetWideText((FwText*) ((int) pThis + 64)));
         return 0;
     }
@@ -923,7 +923,7 @@ internal partial class Module1
     internal static unsafe int GetButtonHeading(ButtonData* pThis, char** Heading)
     {
         if (Heading == null)
-            return -2147467261;
+            return HResultPointer;
         *Heading = SysAllocString(GetWideText((FwText*) ((int) pThis + 188)));
         return 0;
     }
@@ -931,7 +931,7 @@ internal partial class Module1
     internal static unsafe int GetButtonTip(ButtonData* pThis, char** tip)
     {
         if (tip == null)
-            return -2147467261;
+            return HResultPointer;
         *tip = SysAllocString(GetWideText((FwText*) ((int) pThis + 216)));
         return 0;
     }
@@ -939,7 +939,7 @@ internal partial class Module1
     internal static unsafe int GetButtonBitmapId(ButtonData* pThis, uint* bitmap)
     {
         if (bitmap == null)
-            return -2147467261;
+            return HResultPointer;
         *(int*) bitmap = *(int*) ((int) pThis + 184);
         return 0;
     }
@@ -957,7 +957,7 @@ internal partial class Module1
     internal static unsafe int GetToolChecked(ToolData* pThis, short* isChecked)
     {
         if (isChecked == null)
-            return -2147467261;
+            return HResultPointer;
         *isChecked = (short) 0;
         return 0;
     }
@@ -965,7 +965,7 @@ internal partial class Module1
     internal static unsafe int GetToolName(ToolData* pThis, char** name)
     {
         if (name == null)
-            return -2147467261;
+            return HResultPointer;
         *name = SysAllocString(GetWideText((FwText*) ((int) pThis + 8)));
         return 0;
     }
@@ -973,7 +973,7 @@ internal partial class Module1
     internal static unsafe int GetToolCaption(ToolData* pThis, char** caption)
     {
         if (caption == null)
-            return -2147467261;
+            return HResultPointer;
         *caption = SysAllocString(GetWideText((FwText*) ((int) pThis + 36)));
         return 0;
     }
@@ -981,7 +981,7 @@ internal partial class Module1
     internal static unsafe int GetToolTooltip(ToolData* pThis, char** tooltip)
     {
         if (tooltip == null)
-            return -2147467261;
+            return HResultPointer;
         *tooltip = SysAllocString(GetWideText((FwText*) ((int) pThis + 120)));
         return 0;
     }
@@ -989,25 +989,25 @@ internal partial class Module1
     internal static unsafe int GetToolMessage(ToolData* pThis, char** message)
     {
         if (message == null)
-            return -2147467261;
+            return HResultPointer;
         *message = SysAllocString(GetWideText((FwText*) ((int) pThis + 92)));
         return 0;
     }
 
     internal static unsafe int GetToolHelpFile(ToolData* pThis, char** helpFile)
     {
-        return -2147467263;
+        return HResultNotImpl;
     }
 
     internal static unsafe int GetToolHelpId(ToolData* pThis, int* helpID)
     {
-        return -2147467263;
+        return HResultNotImpl;
     }
 
     internal static unsafe int GetToolBitmap(ToolData* pThis, uint* bitmap)
     {
         if (bitmap == null)
-            return -2147467261;
+            return HResultPointer;
         *(int*) bitmap = *(int*) ((int) pThis + 176);
         return 0;
     }
@@ -1015,7 +1015,7 @@ internal partial class Module1
     internal static unsafe int GetToolCategory(ToolData* pThis, char** categoryName)
     {
         if (categoryName == null)
-            return -2147467261;
+            return HResultPointer;
         *categoryName = SysAllocString(GetWideText((FwText*) ((int) pThis + 64)));
         return 0;
     }
@@ -1023,7 +1023,7 @@ internal partial class Module1
     internal static unsafe int GetToolHeading(ToolData* pThis, char** Heading)
     {
         if (Heading == null)
-            return -2147467261;
+            return HResultPointer;
         *Heading = SysAllocString(GetWideText((FwText*) ((int) pThis + 188)));
         return 0;
     }
@@ -1031,7 +1031,7 @@ internal partial class Module1
     internal static unsafe int GetToolTip(ToolData* pThis, char** tip)
     {
         if (tip == null)
-            return -2147467261;
+            return HResultPointer;
         *tip = SysAllocString(GetWideText((FwText*) ((int) pThis + 216)));
         return 0;
     }
@@ -1039,7 +1039,7 @@ internal partial class Module1
     internal static unsafe int GetToolBitmapId(ToolData* pThis, uint* bitmap)
     {
         if (bitmap == null)
-            return -2147467261;
+            return HResultPointer;
         *(int*) bitmap = *(int*) ((int) pThis + 184);
         return 0;
     }
@@ -1056,7 +1056,7 @@ internal partial class Module1
     internal static unsafe int GetItemCount(ItemList* pThis, int* pNumItems)
     {
         if (pNumItems == null)
-            return -2147467261;
+            return HResultPointer;
         *pNumItems = (*(int*) ((int) pThis + 60 + 8) - *(int*) ((int) pThis + 60 + 4)) / 24;
         return 0;
     }
@@ -1064,7 +1064,7 @@ internal partial class Module1
     internal static unsafe int GetItemCaption(ItemList* pThis, char** pCaption)
     {
         if (pCaption == null)
-            return -2147467261;
+            return HResultPointer;
         *pCaption = SysAllocString(GetWideText((FwText*) ((int) pThis + 4)));
         return 0;
     }
@@ -1072,7 +1072,7 @@ internal partial class Module1
     internal static unsafe int GetItemName(ItemList* pThis, char** pName)
     {
         if (pName == null)
-            return -2147467261;
+            return HResultPointer;
         *pName = SysAllocString(GetWideText((FwText*) ((int) pThis + 32)));
         return 0;
     }
@@ -1080,7 +1080,7 @@ internal partial class Module1
     internal static unsafe int GetSubItemCount(SubItemList* pThis, int* pNumItems)
     {
         if (pNumItems == null)
-            return -2147467261;
+            return HResultPointer;
         *pNumItems = (*(int*) ((int) pThis + 60 + 8) - *(int*) ((int) pThis + 60 + 4)) / 24;
         return 0;
     }
@@ -1088,7 +1088,7 @@ internal partial class Module1
     internal static unsafe int GetSubItemCaption(SubItemList* pThis, char** pCaption)
     {
         if (pCaption == null)
-            return -2147467261;
+            return HResultPointer;
         *pCaption = SysAllocString(GetWideText((FwText*) ((int) pThis + 4)));
         return 0;
     }
@@ -1096,7 +1096,7 @@ internal partial class Module1
     internal static unsafe int GetSubItemName(SubItemList* pThis, char** pName)
     {
         if (pName == null)
-            return -2147467261;
+            return HResultPointer;
         *pName = SysAllocString(GetWideText((FwText*) ((int) pThis + 32)));
         return 0;
     }
