@@ -125,12 +125,7 @@ internal partial class Module1
     [return: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool HasCommandItemPointer(CommandItemPointer* e)
     {
-        int present;
-        if (*(int*) e == 0)
-            present = 0;
-        else
-            present = 1;
-        return (byte) present != 0;
+        return *(int*) e != 0;
     }
 
     internal static unsafe DocumentPointer* ClearDocumentPointer(DocumentPointer* e)
@@ -315,19 +310,19 @@ internal partial class Module1
     }
 
     [return: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)]
-    internal static unsafe bool IsNullUnknown(UnknownSlot* e, int nullValue)
+    internal static unsafe bool IsUnknownSet(UnknownSlot* e, int nullValue)
     {
         if (nullValue != 0)
             _com_issue_error(HResultPointer);
-        return (byte) ((((byte) ((*(int*) e == 0) ? 1 : 0)) == 0) ? 1 : 0) != 0;
+        return *(int*) e != 0;
     }
 
     [return: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)]
-    internal static unsafe bool IsNullCommandSlot(CommandSlot* e, int nullValue)
+    internal static unsafe bool IsCommandSlotSet(CommandSlot* e, int nullValue)
     {
         if (nullValue != 0)
             _com_issue_error(HResultPointer);
-        return (byte) ((((byte) ((*(int*) e == 0) ? 1 : 0)) == 0) ? 1 : 0) != 0;
+        return *(int*) e != 0;
     }
 
     internal static unsafe CommandPointer* ClearCommandPointer(CommandPointer* e)
@@ -346,7 +341,7 @@ internal partial class Module1
     {
         if (nullValue != 0)
             _com_issue_error(HResultPointer);
-        return (byte) ((*(int*) e == 0) ? 1 : 0) != 0;
+        return *(int*) e == 0;
     }
 
     [return: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)]
@@ -354,7 +349,7 @@ internal partial class Module1
     {
         if (nullValue != 0)
             _com_issue_error(HResultPointer);
-        return (byte) ((*(int*) e == 0) ? 1 : 0) != 0;
+        return *(int*) e == 0;
     }
 
     /// <summary>
@@ -364,8 +359,8 @@ internal partial class Module1
     [global::System.Runtime.CompilerServices.SpecialName]
     internal static unsafe ButtonHandle* CopyButtonHandle(ButtonHandle* e, ButtonHandle* val)
     {
-        global::System.IntPtr h2 = new global::System.IntPtr(*(int*) val);
-        global::System.Runtime.InteropServices.GCHandle source = (global::System.Runtime.InteropServices.GCHandle) h2;
+        global::System.IntPtr sourceValue = new global::System.IntPtr(*(int*) val);
+        global::System.Runtime.InteropServices.GCHandle source = (global::System.Runtime.InteropServices.GCHandle) sourceValue;
         global::System.IntPtr copy = (global::System.IntPtr) global::System.Runtime.InteropServices.GCHandle.Alloc(source.Target);
         *(int*) e = (int) copy.ToPointer();
         return e;
@@ -374,8 +369,8 @@ internal partial class Module1
     [global::System.Runtime.CompilerServices.SpecialName]
     internal static unsafe NullHandle* CopyToolHandle(NullHandle* e, NullHandle* val)
     {
-        global::System.IntPtr h2 = new global::System.IntPtr(*(int*) val);
-        global::System.Runtime.InteropServices.GCHandle source = (global::System.Runtime.InteropServices.GCHandle) h2;
+        global::System.IntPtr sourceValue = new global::System.IntPtr(*(int*) val);
+        global::System.Runtime.InteropServices.GCHandle source = (global::System.Runtime.InteropServices.GCHandle) sourceValue;
         global::System.IntPtr copy = (global::System.IntPtr) global::System.Runtime.InteropServices.GCHandle.Alloc(source.Target);
         *(int*) e = (int) copy.ToPointer();
         return e;
@@ -384,8 +379,8 @@ internal partial class Module1
     [global::System.Runtime.CompilerServices.SpecialName]
     internal static unsafe ComboBoxHandle* CopyComboBoxHandle(ComboBoxHandle* e, ComboBoxHandle* val)
     {
-        global::System.IntPtr h2 = new global::System.IntPtr(*(int*) val);
-        global::System.Runtime.InteropServices.GCHandle source = (global::System.Runtime.InteropServices.GCHandle) h2;
+        global::System.IntPtr sourceValue = new global::System.IntPtr(*(int*) val);
+        global::System.Runtime.InteropServices.GCHandle source = (global::System.Runtime.InteropServices.GCHandle) sourceValue;
         global::System.IntPtr copy = (global::System.IntPtr) global::System.Runtime.InteropServices.GCHandle.Alloc(source.Target);
         *(int*) e = (int) copy.ToPointer();
         return e;
@@ -474,14 +469,14 @@ internal partial class Module1
     /// </summary>
     internal static unsafe uint BstrLength(_bstr_t.Data_t* e)
     {
-        uint h = (uint) *(int*) e;
-        uint h2;
+        uint text = (uint) *(int*) e;
+        uint length;
 
-        if (h != 0)
-            h2 = SysStringLen((char*) h);
+        if (text != 0)
+            length = SysStringLen((char*) text);
         else
-            h2 = 0;
-        return h2;
+            length = 0;
+        return length;
     }
 
     /// <summary>
@@ -503,17 +498,17 @@ internal partial class Module1
     /// </summary>
     internal static unsafe int InitCriticalSectionSafe(ATL.CComCriticalSection* e)
     {
-        int h2 = HResultFail;
+        int hr = HResultFail;
         try
         {
             InitializeCriticalSection((_RTL_CRITICAL_SECTION*) e);
-            h2 = 0;
+            hr = 0;
         }
         catch when (-1073741801 == global::System.Runtime.InteropServices.Marshal.GetExceptionCode())
         {
-            h2 = -2147024882;
+            hr = -2147024882;
         }
-        return h2;
+        return hr;
     }
 
     /// <summary>
@@ -535,10 +530,10 @@ internal partial class Module1
     /// </summary>
     internal static unsafe int InitSafeCriticalSection(ATL.CComSafeDeleteCriticalSection* e)
     {
-        int h2 = InitCriticalSectionSafe((ATL.CComCriticalSection*) e);
-        if (h2 >= 0)
+        int hr = InitCriticalSectionSafe((ATL.CComCriticalSection*) e);
+        if (hr >= 0)
             *(sbyte*) ((int) e + 24) = 1;
-        return h2;
+        return hr;
     }
 
     internal static unsafe int InitFakeCriticalSection(ATL.CComFakeCriticalSection* e)
