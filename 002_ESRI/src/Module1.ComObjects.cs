@@ -481,16 +481,6 @@ internal partial class Module1
         return (void*)node;
     }
 
-    internal static unsafe uint IncrementRefCount2(int* count)
-    {
-        return (uint)InterlockedIncrement(count);
-    }
-
-    internal static unsafe uint DecrementRefCount2(int* count)
-    {
-        return (uint)InterlockedDecrement(count);
-    }
-
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool ShowAddInManager(HWND__* parent)
     {

@@ -355,11 +355,6 @@ internal unsafe partial class Module1
     return pThis;
   }
 
-  internal static Extension GetExtensionTarget2(ExtensionHandle* pThis)
-  {
-    return (Extension)SlotTarget(pThis);
-  }
-
   internal static bool IsZeroValue(int nullValue, NativeInt* p)
   {
     // A nonzero comparison value is not supported and is raised as E_POINTER.
@@ -458,11 +453,6 @@ internal unsafe partial class Module1
   }
 
   internal static MultiItem GetMultiItemTarget(MultiItemHandle* pThis)
-  {
-    return (MultiItem)SlotTarget(pThis);
-  }
-
-  internal static MultiItem GetMultiItemTarget2(MultiItemHandle* pThis)
   {
     return (MultiItem)SlotTarget(pThis);
   }

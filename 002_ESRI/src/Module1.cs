@@ -398,7 +398,7 @@ internal partial class Module1
     internal static unsafe int InlineIsEqualGUID(_GUID* rguid1, _GUID* rguid2)
     {
         int e;
-        if (((((*(int*) rguid1) == (*(int*) rguid2)) && ((*(int*) ((int) rguid1 + (int) 4)) == (*(int*) ((int) rguid2 + (int) 4)))) && ((*(int*) ((int) rguid1 + (int) 8)) == (*(int*) ((int) rguid2 + (int) 8)))) && ((*(int*) ((int) rguid1 + (int) 12)) == (*(int*) ((int) rguid2 + (int) 12))))
+        if (((((*(int*) rguid1) == (*(int*) rguid2)) && ((*(int*) ((int) rguid1 + 4)) == (*(int*) ((int) rguid2 + 4)))) && ((*(int*) ((int) rguid1 + 8)) == (*(int*) ((int) rguid2 + 8)))) && ((*(int*) ((int) rguid1 + 12)) == (*(int*) ((int) rguid2 + 12))))
             e = 1;
         else
             e = 0;
@@ -408,9 +408,9 @@ internal partial class Module1
     internal static unsafe int IsEqualGUID(_GUID* rguid1, _GUID* rguid2)
     {
         int e;
-        if ((((*(int*) rguid1) == (*(int*) rguid2)) && ((*(int*) ((int) rguid1 + (int) 4)) == (*(int*) ((int) rguid2 + (int) 4)))) && ((*(int*) ((int) rguid1 + (int) 8)) == (*(int*) ((int) rguid2 + (int) 8))))
+        if ((((*(int*) rguid1) == (*(int*) rguid2)) && ((*(int*) ((int) rguid1 + 4)) == (*(int*) ((int) rguid2 + 4)))) && ((*(int*) ((int) rguid1 + 8)) == (*(int*) ((int) rguid2 + 8))))
         {
-            if ((*(int*) ((int) rguid1 + (int) 12)) == (*(int*) ((int) rguid2 + (int) 12)))
+            if ((*(int*) ((int) rguid1 + 12)) == (*(int*) ((int) rguid2 + 12)))
                 e = 1;
             else
                 e = 0;
@@ -557,9 +557,9 @@ internal partial class Module1
     /// </summary>
     internal static unsafe int IsUnknownGuid(_GUID* rguid1)
     {
-        if ((((*(int*) rguid1) == 0) && ((*(int*) ((int) rguid1 + (int) 4)) == 0)) && ((*(int*) ((int) rguid1 + (int) 8)) == 192))
+        if ((((*(int*) rguid1) == 0) && ((*(int*) ((int) rguid1 + 4)) == 0)) && ((*(int*) ((int) rguid1 + 8)) == 192))
         {
-            if ((*(int*) ((int) rguid1 + (int) 12)) == 1174405120)
+            if ((*(int*) ((int) rguid1 + 12)) == 1174405120)
                 return 1;
         }
         return 0;
@@ -794,7 +794,7 @@ internal partial class Module1
         ATL.CComAutoDeleteCriticalSection* h;
         ATL.CComAutoDeleteCriticalSection* p = (ATL.CComAutoDeleteCriticalSection*) ((int) e + 4);
 
-        h = (ATL.CComAutoDeleteCriticalSection*) ((int) p + (int) 24);
+        h = (ATL.CComAutoDeleteCriticalSection*) ((int) p + 24);
         if (*(byte*) h != 0)
         {
             *(sbyte*) h = 0;
@@ -953,7 +953,7 @@ internal partial class Module1
     {
         if (isChecked == null)
             return HResultPointer;
-        *isChecked = (short) 0;
+        *isChecked = 0;
         return 0;
     }
 
