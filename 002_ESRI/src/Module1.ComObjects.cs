@@ -108,11 +108,11 @@ internal partial class Module1
     {
     }
 
-    internal static unsafe void FinalizeOzGuidEntry(ItemList.GuidEntry* _Ptr)
+    internal static unsafe void FinalizeItemEntry(ItemList.GuidEntry* _Ptr)
     {
     }
 
-    internal static unsafe void FinalizePaGuidEntry(SubItemList.GuidEntry* _Ptr)
+    internal static unsafe void FinalizeSubItemEntry(SubItemList.GuidEntry* _Ptr)
     {
     }
 
