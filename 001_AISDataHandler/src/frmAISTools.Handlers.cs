@@ -22,7 +22,7 @@ using ESRI.ArcGIS.esriSystem;
 
 using Gigasoft.ProEssentials;
 
-using SandDock;
+using TD.SandDock;
 
 using UIToolbox35;
 using UIToolbox35.OutlookBar;

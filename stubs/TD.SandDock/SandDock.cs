@@ -1,16 +1,6 @@
 // Stands in for the SandDock tabbed containers: a plain tab control and its tab pages.
 using System.Windows.Forms;
 
-namespace SandDock
-{
-    /// <summary>
-    /// Keeps the namespace the add-in imports; the types are in TD.SandDock.
-    /// </summary>
-    internal static class SandDockNamespace
-    {
-    }
-}
-
 namespace TD.SandDock
 {
     /// <summary>
