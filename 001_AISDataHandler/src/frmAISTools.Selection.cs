@@ -810,7 +810,7 @@ namespace AISDataHandler
         private void chkVoyageTracks_CheckedChanged(object sender, EventArgs e)
         {
             // At 21 pixels only the checkbox row stays visible.
-            pnlCreateVoyageTracks.Height = chkVoyageTracks.Checked ? 240 : 21;
+            pnlCreateVoyageTracks.Height = chkVoyageTracks.Checked ? 240 : m_cClosedHeight;
             pnlCreateVoyageTracks.Invalidate();
         }
 
