@@ -26,7 +26,6 @@ using TD.SandDock;
 
 using UIToolbox35;
 using UIToolbox35.OutlookBar;
-using StringBuilder = System.Text.StringBuilder;
 
 namespace AISDataHandler
 {
