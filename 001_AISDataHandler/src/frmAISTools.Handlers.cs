@@ -490,14 +490,14 @@ namespace AISDataHandler
                             }
                             else
                             {
-                                ITable pXX1 = clsStatic.GetTable(pWorkspace1, pNew1.Text);
-                                ITable pXX2 = clsStatic.GetTable(pWorkspace2, pNew2.Text);
+                                ITable pTable1 = clsStatic.GetTable(pWorkspace1, pNew1.Text);
+                                ITable pTable2 = clsStatic.GetTable(pWorkspace2, pNew2.Text);
 
 
 
-                                if (pXX1 != null && pXX2 != null)
+                                if (pTable1 != null && pTable2 != null)
                                 {
-                                    if (ValidateFields(pXX1, pXX2))
+                                    if (ValidateFields(pTable1, pTable2))
                                     {
                                         string sOutT = "";
                                         if (pNew1.Text.Contains("Vessel") || pNew2.Text.Contains("Vessel"))
@@ -507,13 +507,13 @@ namespace AISDataHandler
                                         else if (pNew1.Text.Contains("BaseStations") || pNew2.Text.Contains("BaseStations"))
                                         { sOutT = "BaseStations"; }
                                         
-                                        ITable pNewTable = clsStatic.CreateTable(pNewWorkspace, sOutT, pXX1.Fields);
+                                        ITable pNewTable = clsStatic.CreateTable(pNewWorkspace, sOutT, pTable1.Fields);
 
-                                        pAppend.inputs = pXX1;
+                                        pAppend.inputs = pTable1;
                                         pAppend.target = pNewTable;
                                         gp.Execute(pAppend, null);
 
-                                        pAppend.inputs = pXX2;                                        
+                                        pAppend.inputs = pTable2;                                        
                                         gp.Execute(pAppend, null);
                                          
                                         pNewTableList.Add(pNewTable);
