@@ -41,7 +41,7 @@ namespace AISDataHandler
 
                 bool isBroadCast = false;
                 bool isVoyage = false;
-                bool isVoyage2 = false;
+                bool isVoyageTable = false;
                 bool isVessel = false;
 
                 //update the query layer
@@ -70,7 +70,7 @@ namespace AISDataHandler
                     if (tLayer != null)
                     {
                         if (clsStatic.IsLayerType(tLayer.Fields, clsStatic.GetVoyageFields()))
-                        { isVoyage2 = true; }
+                        { isVoyageTable = true; }
                         else if (clsStatic.IsLayerType(tLayer.Fields, clsStatic.GetVesselFields()))
                         { isVessel = true; }
                         ITableDefinition pTableDef = (ITableDefinition)tLayer;
@@ -80,7 +80,7 @@ namespace AISDataHandler
 
                 // based on the type of data that we're working with, show or hide the apporpriate code fields/
                 pnlQueryStatus.Visible = isBroadCast;
-                pnlQueryCargo.Visible = (isVoyage2 || isVoyage);
+                pnlQueryCargo.Visible = (isVoyageTable || isVoyage);
                 pnlQueryVesselType.Visible = isVessel;
                 ResizeQueryOptions();
 
@@ -419,7 +419,7 @@ namespace AISDataHandler
 
             bool isBroadCast = false;
             bool isVoyage = false;
-            bool isVoyage2 = false;
+            bool isVoyageTable = false;
             bool isVessel = false;
 
             //update the statistics layer
@@ -438,7 +438,7 @@ namespace AISDataHandler
                 ITable tLayer = (ITable)clsStatic.GetTableFromMap(selectedLayer.Workspace, selectedLayer.Layername);
                 if (tLayer != null)
                 {
-                    isVoyage2 = clsStatic.IsLayerType(tLayer.Fields, clsStatic.GetVoyageFields());
+                    isVoyageTable = clsStatic.IsLayerType(tLayer.Fields, clsStatic.GetVoyageFields());
                     isVessel = clsStatic.IsLayerType(tLayer.Fields, clsStatic.GetVesselFields());
                 }
             }
@@ -447,8 +447,8 @@ namespace AISDataHandler
             EnableCheckbox(chkCountPoints, isBroadCast && optTabular.Checked);
             EnableCheckbox(chkAvgSpeed, isBroadCast);
             EnableCheckbox(chkListStatus, isBroadCast);
-            EnableCheckbox(chkAvgDraught, isVoyage || isVoyage2 || isBroadCast);
-            EnableCheckbox(chkListCargo, isVoyage || isVoyage2 || isBroadCast);
+            EnableCheckbox(chkAvgDraught, isVoyage || isVoyageTable || isBroadCast);
+            EnableCheckbox(chkListCargo, isVoyage || isVoyageTable || isBroadCast);
             EnableCheckbox(chkAvgLength, isVessel || isBroadCast);
             EnableCheckbox(chkAvgWidth, isVessel || isBroadCast);
             EnableCheckbox(chkListType, isVessel || isBroadCast);
@@ -456,7 +456,7 @@ namespace AISDataHandler
             // output.
             EnableCheckbox(chkCountVoyageTrack, isVoyage && optTabular.Checked);
             EnableCheckbox(chkSumDistance, isVoyage && optTabular.Checked);
-            EnableCheckbox(chkSumTransitTime, isBroadCast || isVoyage2);
+            EnableCheckbox(chkSumTransitTime, isBroadCast || isVoyageTable);
 
             chkAvgDraught.Checked = selectedLayer.AverageDraught;
             chkAvgLength.Checked = selectedLayer.AverageLength;
@@ -503,7 +503,7 @@ namespace AISDataHandler
                 // if we're displaying data or not
                 bool isBroadCast = false;
                 bool isVoyage = false;
-                bool isVoyage2 = false;
+                bool isVoyageTable = false;
                 bool isVessel = false;
 
                 //update the cleaning layer
@@ -519,7 +519,7 @@ namespace AISDataHandler
                     ITable tLayer = (ITable)clsStatic.GetTableFromMap(selectedLayer.Workspace, selectedLayer.Layername);
                     if (tLayer != null)
                     {
-                        isVoyage2 = clsStatic.IsLayerType(tLayer.Fields, clsStatic.GetVoyageFields());
+                        isVoyageTable = clsStatic.IsLayerType(tLayer.Fields, clsStatic.GetVoyageFields());
                         isVessel = clsStatic.IsLayerType(tLayer.Fields, clsStatic.GetVesselFields());
                     }
                 }
@@ -534,8 +534,8 @@ namespace AISDataHandler
                 // saved with the layer.
                 pnlBaseDist.Visible = false;
 
-                pnlCleanVoyageTimes.Visible = isVoyage || isVoyage2;
-                pnlCleanCargo.Visible = isVoyage || isVoyage2;
+                pnlCleanVoyageTimes.Visible = isVoyage || isVoyageTable;
+                pnlCleanCargo.Visible = isVoyage || isVoyageTable;
 
                 pnlCleanVesselName.Visible = isVessel;
                 pnlCleanVesselIMO.Visible = isVessel;
