@@ -215,7 +215,7 @@ namespace AISDataHandler
             Caption(pDensity, 8, 285, "Output name:");
 
             cmbVoyageTrack = Datasets(pTracks, 8, 24, 296, cmbVoyageTrack_SelectedIndexChanged, "Broadcast layer:");
-            pnlCreateVoyageTracks = Place(pTracks, new Panel(), 8, 56, 296, 21, "");
+            pnlCreateVoyageTracks = Place(pTracks, new Panel(), 8, 56, 296, m_cClosedHeight, "");
             pnlCreateVoyageTracks.BorderStyle = BorderStyle.FixedSingle;
             chkVoyageTracks = Check(pnlCreateVoyageTracks, 4, 2, "Create voyage tracks", chkVoyageTracks_CheckedChanged);
             optStandard = Option(pnlCreateVoyageTracks, 10, 24, "Standard tracks", true, optStandard_CheckedChanged);
