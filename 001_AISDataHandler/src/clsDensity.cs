@@ -337,7 +337,7 @@ namespace AISDataHandler
             pGP.AddOutputsToMap = false;
             ESRI.ArcGIS.DataManagementTools.CalculateStatistics pCalcStat = new ESRI.ArcGIS.DataManagementTools.CalculateStatistics();
             pCalcStat.in_raster_dataset = pRDS;
-            _ = (IGeoProcessorResult)pGP.Execute(pCalcStat, null);
+            pGP.Execute(pCalcStat, null);
         }
         /// <summary>
         /// Applies each setting only when given (non-null, or cell size above zero); the rest keep

@@ -541,7 +541,7 @@ namespace AISDataHandler
 
                     // The new geodatabase is opened again here because the domain and relationship
                     // helpers take an IWorkspace.
-                    IWorkspace pNewWorkspace2 = (IWorkspace)wsFactory.OpenFromFile(sDest + "\\" + sName + ".gdb", 0);
+                    IWorkspace pNewWorkspace2 = wsFactory.OpenFromFile(sDest + "\\" + sName + ".gdb", 0);
                     foreach (ITable pTable in pNewTableList)
                     {
                         clsStatic.RegisterWithGeodatabase(pTable, "OID");

@@ -257,7 +257,7 @@ namespace AISDataHandler
             // remove all controls
             for (int idx = m_pAggData1.Count - 1; idx >= 0; idx--)
             {
-                ImageComboBox thisCombo = (ImageComboBox)m_pAggData1[idx];
+                ImageComboBox thisCombo = m_pAggData1[idx];
                 thisCombo.SelectedIndexChanged -= new EventHandler(newCombo_SelectedIndexChanged);
                 pnlAggTables.Controls.Remove(thisCombo);
                 thisCombo.Dispose();
@@ -327,7 +327,7 @@ namespace AISDataHandler
             // remove all controls
             for (int idx = m_pAggData2.Count - 1; idx >= 0; idx--)
             {
-                ImageComboBox thisCombo = (ImageComboBox)m_pAggData2[idx];
+                ImageComboBox thisCombo = m_pAggData2[idx];
                 thisCombo.SelectedIndexChanged -= new EventHandler(newCombo_SelectedIndexChanged);
                 pnlAggTables.Controls.Remove(thisCombo);
                 thisCombo.Dispose();
