@@ -858,8 +858,7 @@ namespace AISDataHandler
         static public IRasterDataset OpenRasterDataset(string sPath, string sFile)
         {
             Type factoryType = typeof(ESRI.ArcGIS.DataSourcesGDB.FileGDBWorkspaceFactoryClass);
-            object obj = Activator.CreateInstance(factoryType);
-            IWorkspaceFactory2 workspaceFactory2 = (IWorkspaceFactory2)obj;
+            IWorkspaceFactory2 workspaceFactory2 = (IWorkspaceFactory2)Activator.CreateInstance(factoryType);
             // Opening the workspace happens outside the try block, so a bad path throws to the
             // caller. Only a failure to open the dataset is shown and turned into null.
             IRasterWorkspaceEx rasterWorkspaceEx = (IRasterWorkspaceEx)workspaceFactory2.OpenFromFile(sPath, 0);
