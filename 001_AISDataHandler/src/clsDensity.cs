@@ -220,7 +220,7 @@ namespace AISDataHandler
                 {
                     pFCDescriptor.Create(pFC, null, null);
                 }
-                object pOutCellSize = 1;
+                object pScaleFactor = 1;
 #pragma warning disable IDE0066 // Convert switch statement to expression
                 // The key joins the two strings, e.g. "per square km" + "Meter" gives "per square
                 // kmMeter". Each value is the side of one area unit in map units: 1 km = 1000 m or
@@ -229,38 +229,38 @@ namespace AISDataHandler
                 switch (m_sDensityUnits + m_sMapUnits)
                 {
                     case "per square kmMeter":
-                        pOutCellSize = 1000;
+                        pScaleFactor = 1000;
                         break;
                     case "per square mileMeter":
-                        pOutCellSize = 1609.344;
+                        pScaleFactor = 1609.344;
                         break;
                     case "per square mileFoot_US":
                     case "per square mileFoot":
-                        pOutCellSize = 5280;
+                        pScaleFactor = 5280;
                         break;
                     case "per square kmFoot_US":
                     case "per square kmFoot":
-                        pOutCellSize = 3280.84;
+                        pScaleFactor = 3280.84;
                         break;
                     case "per square nmMeter":
-                        pOutCellSize = 1852;
+                        pScaleFactor = 1852;
                         break;
                     case "per square nmFoot_US":
                     case "per square nmFoot":
-                        pOutCellSize = 6076.12;
+                        pScaleFactor = 6076.12;
                         break;
                 }
 #pragma warning restore IDE0066 // Convert switch statement to expression
 
                 // Holds m_dRadius; the kernel and line density calls take it as the search radius.
-                object pPopField = m_dRadius;
+                object pRadius = m_dRadius;
                 IGeoDataset pGeoDataset = null;
                 // Kernel density runs on any shape type; the other path handles only polylines and
                 // points. For other shapes pGeoDataset stays null, the cast below yields null and
                 // setting its spatial reference throws into the catch.
                 if (m_sDensityType == "Kernel")
                 {
-                    pGeoDataset = pDensityOp.KernelDensity((IGeoDataset)pFCDescriptor, ref pPopField, ref pOutCellSize);
+                    pGeoDataset = pDensityOp.KernelDensity((IGeoDataset)pFCDescriptor, ref pRadius, ref pScaleFactor);
                 }
                 else
                 {
@@ -268,7 +268,7 @@ namespace AISDataHandler
                     esriGeometryType pGT = pFC.ShapeType;
                     if (pGT == esriGeometryType.esriGeometryPolyline) // line
                     {
-                        pGeoDataset = pDensityOp.LineDensity((IGeoDataset)pFCDescriptor, ref pPopField, ref pOutCellSize);
+                        pGeoDataset = pDensityOp.LineDensity((IGeoDataset)pFCDescriptor, ref pRadius, ref pScaleFactor);
                     }
                     else if (pGT == esriGeometryType.esriGeometryPoint) // point
                     {
@@ -281,7 +281,7 @@ namespace AISDataHandler
                         {
                             pRN.SetCircle(m_dRadius, ESRI.ArcGIS.GeoAnalyst.esriGeoAnalysisUnitsEnum.esriGeoAnalysisUnitsMap);
                         }
-                        pGeoDataset = pDensityOp.PointDensity((IGeoDataset)pFCDescriptor, pRN, ref pOutCellSize);
+                        pGeoDataset = pDensityOp.PointDensity((IGeoDataset)pFCDescriptor, pRN, ref pScaleFactor);
                     }
                 }
                 pRaster = (IRaster)pGeoDataset;
