@@ -1636,8 +1636,8 @@ namespace AISDataHandler
                         {
                             do
                             {
-                                IPolyline pLength = (IPolyline)pFeature.Shape;
-                                dSum += pLength.Length;
+                                IPolyline pPolyline = (IPolyline)pFeature.Shape;
+                                dSum += pPolyline.Length;
                                 pFeature = (IFeature)pSet.Next();
                             } while (pFeature != null);
                         }
@@ -1843,9 +1843,9 @@ namespace AISDataHandler
         /// is missing, is not coded, or has no matching code, the raw value comes back unchanged:
         /// code 70 would be shown as "70".
         /// </summary>
-        private string GetCodedValue(string myString, string sDomainName, IWorkspace pWorkspace)
+        private string GetCodedValue(string sCode, string sDomainName, IWorkspace pWorkspace)
         {
-            string sValue = myString;
+            string sValue = sCode;
 
             try
             {
@@ -1857,7 +1857,7 @@ namespace AISDataHandler
                     ICodedValueDomain pCodedValueDomain = (ICodedValueDomain)pDomain;
                     for (int i = 0; i < pCodedValueDomain.CodeCount; i++)
                     {
-                        if (pCodedValueDomain.get_Value(i).ToString() == myString)
+                        if (pCodedValueDomain.get_Value(i).ToString() == sCode)
                         {
                             sValue = pCodedValueDomain.get_Name(i);
                             break;
