@@ -521,14 +521,14 @@ namespace AISDataHandler
             }
         }
 
-        private bool RelationshipClassExists(IFeatureWorkspace sWorkspace, string sRelClassName)
+        private bool RelationshipClassExists(IFeatureWorkspace pWorkspace, string sRelClassName)
         {
             bool bIsThere = false;
             try
             {
                 // OpenRelationshipClass throws when no class has that name, so any exception here
                 // counts as "not there".
-                sWorkspace.OpenRelationshipClass(sRelClassName);
+                pWorkspace.OpenRelationshipClass(sRelClassName);
                 bIsThere = true;
             }
             catch
