@@ -1268,15 +1268,15 @@ namespace AISDataHandler
             if (pRow == null) return;
 
             //see if our field is present in this table
-            int pIndex = pRow.Fields.FindField(sFieldName);
-            if (pIndex >= 0)
+            int iIndex = pRow.Fields.FindField(sFieldName);
+            if (iIndex >= 0)
             {
                 //count the records and total the value to calculate the average
                 int iCount = 0;
                 int iTotal = 0;
                 do
                 {
-                    iTotal += (int)pRow.get_Value(pIndex);
+                    iTotal += (int)pRow.get_Value(iIndex);
                     iCount++;
                     pRow = pCursor.NextRow();
                 } while (pRow != null);
@@ -1300,8 +1300,8 @@ namespace AISDataHandler
                 if (pRow == null) return;
 
                 //see if our field is present in this table
-                int pIndex = pRow.Fields.FindField(sFieldName);
-                if (pIndex >= 0)
+                int iIndex = pRow.Fields.FindField(sFieldName);
+                if (iIndex >= 0)
                 {
                     //hash table of counts and row identifiers
                     Hashtable aCounts = new Hashtable();
@@ -1314,7 +1314,7 @@ namespace AISDataHandler
                         string sDescription;
 
                         //get the table value
-                        sTableValue = pRow.get_Value(pIndex).ToString();
+                        sTableValue = pRow.get_Value(iIndex).ToString();
 
                         //get the description from the coded value domain
 
@@ -1363,15 +1363,15 @@ namespace AISDataHandler
                 if (pRow == null) return;
 
                 //see if our field is present in this table
-                int pIndex = pRow.Fields.FindField(sFieldName);
-                if (pIndex >= 0)
+                int iIndex = pRow.Fields.FindField(sFieldName);
+                if (iIndex >= 0)
                 {
                     //count the records and total the value to calculate the average
                     int iCount = 0;
                     int iTotal = 0;
                     do
                     {
-                        iTotal += (int)pRow.get_Value(pIndex);
+                        iTotal += (int)pRow.get_Value(iIndex);
                         iCount++;
                         pRow = (IRow)pSet.Next();
                     } while (pRow != null);
@@ -1401,8 +1401,8 @@ namespace AISDataHandler
                 if (pRow == null) return;
 
                 //see if our field is present in this table
-                int pIndex = pRow.Fields.FindField(sFieldName);
-                if (pIndex >= 0)
+                int iIndex = pRow.Fields.FindField(sFieldName);
+                if (iIndex >= 0)
                 {
                     //hash table of counts and row identifiers
                     Hashtable aCounts = new Hashtable();
@@ -1415,7 +1415,7 @@ namespace AISDataHandler
                         string sDescription;
 
                         //get the table value
-                        sTableValue = pRow.get_Value(pIndex).ToString();
+                        sTableValue = pRow.get_Value(iIndex).ToString();
 
                         //get the description from the coded value domain
                         sDescription = GetCodedValue(sTableValue, sFieldName, pWorkspace);

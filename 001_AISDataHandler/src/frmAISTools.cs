@@ -124,9 +124,9 @@ namespace AISDataHandler
                     else if (pLayer is ICompositeLayer)
                     {
                         ICompositeLayer pCmp = (ICompositeLayer)pLayer;
-                        for (int pCmpIdx = 0; pCmpIdx < pCmp.Count; pCmpIdx++)
+                        for (int iLayer = 0; iLayer < pCmp.Count; iLayer++)
                         {
-                            ILayer pL = pCmp.get_Layer(pCmpIdx);
+                            ILayer pL = pCmp.get_Layer(iLayer);
                             if (pL is IFeatureLayer)
                             {
                                 IFeatureLayer pFL = (IFeatureLayer)pL;
