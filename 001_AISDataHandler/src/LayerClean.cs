@@ -586,7 +586,7 @@ namespace AISDataHandler
         /// The parameter is the output suffix, not a full name. Any exception, including one from
         /// the script run, is reported and turns into null, so the caller adds no layer.
         /// </summary>
-        private IFeatureLayer CleanFeatureClass(string sNewFCName)
+        private IFeatureLayer CleanFeatureClass(string sSuffix)
         {
             try
             {
@@ -620,13 +620,13 @@ namespace AISDataHandler
                 eSettings.AppendChild(eInpVesselTable);
 
                 XmlElement eCleanedFC = d.CreateElement("OutputCleanedFeature");
-                eCleanedFC.InnerText = sPath + "\\" + sFCName + "_" + sNewFCName;
+                eCleanedFC.InnerText = sPath + "\\" + sFCName + "_" + sSuffix;
                 eSettings.AppendChild(eCleanedFC);
 
                 XmlElement eDeletedFC = d.CreateElement("OutputDeletedFeature");
                 // Removed records go to a sibling object with "_Deleted" appended, for example
                 // "Ships_c1_Deleted". Only the cleaned object is checked for existence beforehand.
-                eDeletedFC.InnerText = sPath + "\\" + sFCName + "_" + sNewFCName + "_Deleted";
+                eDeletedFC.InnerText = sPath + "\\" + sFCName + "_" + sSuffix + "_Deleted";
                 eSettings.AppendChild(eDeletedFC);
 
                 XmlElement eVesselTable = d.CreateElement("BaseStationTable");
@@ -743,7 +743,7 @@ namespace AISDataHandler
                 oPython.RunPythonScript("Clean_FeatureClass.py", d, "FCSettings.xml");
 
                 // get the cleaned feature class
-                return clsStatic.GetFeatureLayer(sPath, sFCName + "_" + sNewFCName);
+                return clsStatic.GetFeatureLayer(sPath, sFCName + "_" + sSuffix);
             }
             catch (System.Exception ex)
             {
@@ -759,7 +759,7 @@ namespace AISDataHandler
         /// only feature classes. IMO, callsign, names, dimensions and inconsistent-record options
         /// are sent only here.
         /// </summary>
-        private ITable CleanTable(string sNewTableName)
+        private ITable CleanTable(string sSuffix)
         {
             try
             {
@@ -783,11 +783,11 @@ namespace AISDataHandler
                 eSettings.AppendChild(eInpFC);
 
                 XmlElement eCleanedFC = d.CreateElement("OutputCleanedTable");
-                eCleanedFC.InnerText = sPath + "\\" + sFCName + "_" + sNewTableName;
+                eCleanedFC.InnerText = sPath + "\\" + sFCName + "_" + sSuffix;
                 eSettings.AppendChild(eCleanedFC);
 
                 XmlElement eDeletedFC = d.CreateElement("OutputDeletedTable");
-                eDeletedFC.InnerText = sPath + "\\" + sFCName + "_" + sNewTableName + "_Deleted";
+                eDeletedFC.InnerText = sPath + "\\" + sFCName + "_" + sSuffix + "_Deleted";
                 eSettings.AppendChild(eDeletedFC);
 
                 XmlElement eCleanIMO = d.CreateElement("CleanIMO");
@@ -937,7 +937,7 @@ namespace AISDataHandler
                 oPython.RunPythonScript("Clean_Table.py", d, "TableSettings.xml");
 
                 // get the cleaned table
-                return clsStatic.GetTable(sPath, sFCName + "_" + sNewTableName);
+                return clsStatic.GetTable(sPath, sFCName + "_" + sSuffix);
             }
             catch (System.Exception ex)
             {
