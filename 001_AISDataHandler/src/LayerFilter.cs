@@ -149,7 +149,7 @@ namespace AISDataHandler
                 // smooth polylines
                 else if (m_bSmoothLines)
                 {
-                    IMxDocument pMxDocument = (IMxDocument)ArcMap.Document;
+                    IMxDocument pMxDocument = ArcMap.Document;
                     pFeatureLayer = clsStatic.GetLayerFromMap(sWorkspace, sLayername);
                     // first, remove the existing feature layer
                     if (pFeatureLayer != null)
