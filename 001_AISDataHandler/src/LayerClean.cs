@@ -521,14 +521,14 @@ namespace AISDataHandler
                 if (m_sLayertype == "FeatureClass")
                 {
                     // see if the fc already exists
-                    IFeatureLayer iFcLayer;
+                    IFeatureLayer pFcLayer;
                     // This name must match the one the script is told to write (layer + "_" +
                     // suffix). Otherwise the existence check and the later reload look for
                     // different objects. For example, layer "Ships" with suffix "c1" checks for
                     // "Ships_c1".
-                    iFcLayer = clsStatic.GetFeatureLayer(m_sWorkspace, m_sLayername + "_" + sSuffix);
+                    pFcLayer = clsStatic.GetFeatureLayer(m_sWorkspace, m_sLayername + "_" + sSuffix);
 
-                    if (iFcLayer != null)
+                    if (pFcLayer != null)
                     {
                         // FC of similar name exists
                         MessageBox.Show("The output featureclass already exists. Choose another output suffix", clsStatic.g_cProjectName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -537,38 +537,38 @@ namespace AISDataHandler
                         return bReturn;
                     }
 
-                    IFeatureLayer iNewFC;
+                    IFeatureLayer pNewFC;
 
-                    iNewFC = CleanFeatureClass(sSuffix);
+                    pNewFC = CleanFeatureClass(sSuffix);
 
-                    if (iNewFC != null)
+                    if (pNewFC != null)
                     {
-                        ArcMap.Document.AddLayer(iNewFC);
+                        ArcMap.Document.AddLayer(pNewFC);
                     }
 
-                    iNewFC = null;
+                    pNewFC = null;
                 }
 
                 if (m_sLayertype == "Table")
                 {
                     // see if the table already exists
-                    ITable iTable;
+                    ITable pTable;
                  
-                    iTable = clsStatic.GetTable(m_sWorkspace, m_sLayername + "_" + sSuffix);
+                    pTable = clsStatic.GetTable(m_sWorkspace, m_sLayername + "_" + sSuffix);
 
-                    if (iTable != null)
+                    if (pTable != null)
                     {
                         // Table of similar name exists
                         MessageBox.Show("The output table already exists. Choose another output suffix.", clsStatic.g_cProjectName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         return bReturn;
                     }
 
-                    ITable iNewTable = CleanTable(sSuffix);
+                    ITable pNewTable = CleanTable(sSuffix);
 
                     // REFRESH THE DISPLAY
-                    if (iNewTable != null) { tc.AddTable(iNewTable); }
+                    if (pNewTable != null) { tc.AddTable(pNewTable); }
 
-                    iNewTable = null;
+                    pNewTable = null;
                 }
 
                 bReturn = true;
