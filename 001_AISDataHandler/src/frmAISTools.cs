@@ -124,9 +124,9 @@ namespace AISDataHandler
                     else if (pLayer is ICompositeLayer)
                     {
                         ICompositeLayer pCmp = (ICompositeLayer)pLayer;
-                        for (int pCmpIdx = 0; pCmpIdx < pCmp.Count; pCmpIdx++)
+                        for (int iLayer = 0; iLayer < pCmp.Count; iLayer++)
                         {
-                            ILayer pL = pCmp.get_Layer(pCmpIdx);
+                            ILayer pL = pCmp.get_Layer(iLayer);
                             if (pL is IFeatureLayer)
                             {
                                 IFeatureLayer pFL = (IFeatureLayer)pL;
@@ -521,14 +521,14 @@ namespace AISDataHandler
             }
         }
 
-        private bool RelationshipClassExists(IFeatureWorkspace sWorkspace, string sRelClassName)
+        private bool RelationshipClassExists(IFeatureWorkspace pWorkspace, string sRelClassName)
         {
             bool bIsThere = false;
             try
             {
                 // OpenRelationshipClass throws when no class has that name, so any exception here
                 // counts as "not there".
-                sWorkspace.OpenRelationshipClass(sRelClassName);
+                pWorkspace.OpenRelationshipClass(sRelClassName);
                 bIsThere = true;
             }
             catch

@@ -41,7 +41,7 @@ namespace AISDataHandler
 
                 bool isBroadCast = false;
                 bool isVoyage = false;
-                bool isVoyage2 = false;
+                bool isVoyageTable = false;
                 bool isVessel = false;
 
                 //update the query layer
@@ -70,7 +70,7 @@ namespace AISDataHandler
                     if (tLayer != null)
                     {
                         if (clsStatic.IsLayerType(tLayer.Fields, clsStatic.GetVoyageFields()))
-                        { isVoyage2 = true; }
+                        { isVoyageTable = true; }
                         else if (clsStatic.IsLayerType(tLayer.Fields, clsStatic.GetVesselFields()))
                         { isVessel = true; }
                         ITableDefinition pTableDef = (ITableDefinition)tLayer;
@@ -80,7 +80,7 @@ namespace AISDataHandler
 
                 // based on the type of data that we're working with, show or hide the apporpriate code fields/
                 pnlQueryStatus.Visible = isBroadCast;
-                pnlQueryCargo.Visible = (isVoyage2 || isVoyage);
+                pnlQueryCargo.Visible = (isVoyageTable || isVoyage);
                 pnlQueryVesselType.Visible = isVessel;
                 ResizeQueryOptions();
 
@@ -257,7 +257,7 @@ namespace AISDataHandler
             // remove all controls
             for (int idx = m_pAggData1.Count - 1; idx >= 0; idx--)
             {
-                ImageComboBox thisCombo = (ImageComboBox)m_pAggData1[idx];
+                ImageComboBox thisCombo = m_pAggData1[idx];
                 thisCombo.SelectedIndexChanged -= new EventHandler(newCombo_SelectedIndexChanged);
                 pnlAggTables.Controls.Remove(thisCombo);
                 thisCombo.Dispose();
@@ -327,7 +327,7 @@ namespace AISDataHandler
             // remove all controls
             for (int idx = m_pAggData2.Count - 1; idx >= 0; idx--)
             {
-                ImageComboBox thisCombo = (ImageComboBox)m_pAggData2[idx];
+                ImageComboBox thisCombo = m_pAggData2[idx];
                 thisCombo.SelectedIndexChanged -= new EventHandler(newCombo_SelectedIndexChanged);
                 pnlAggTables.Controls.Remove(thisCombo);
                 thisCombo.Dispose();
@@ -419,7 +419,7 @@ namespace AISDataHandler
 
             bool isBroadCast = false;
             bool isVoyage = false;
-            bool isVoyage2 = false;
+            bool isVoyageTable = false;
             bool isVessel = false;
 
             //update the statistics layer
@@ -438,7 +438,7 @@ namespace AISDataHandler
                 ITable tLayer = (ITable)clsStatic.GetTableFromMap(selectedLayer.Workspace, selectedLayer.Layername);
                 if (tLayer != null)
                 {
-                    isVoyage2 = clsStatic.IsLayerType(tLayer.Fields, clsStatic.GetVoyageFields());
+                    isVoyageTable = clsStatic.IsLayerType(tLayer.Fields, clsStatic.GetVoyageFields());
                     isVessel = clsStatic.IsLayerType(tLayer.Fields, clsStatic.GetVesselFields());
                 }
             }
@@ -447,8 +447,8 @@ namespace AISDataHandler
             EnableCheckbox(chkCountPoints, isBroadCast && optTabular.Checked);
             EnableCheckbox(chkAvgSpeed, isBroadCast);
             EnableCheckbox(chkListStatus, isBroadCast);
-            EnableCheckbox(chkAvgDraught, isVoyage || isVoyage2 || isBroadCast);
-            EnableCheckbox(chkListCargo, isVoyage || isVoyage2 || isBroadCast);
+            EnableCheckbox(chkAvgDraught, isVoyage || isVoyageTable || isBroadCast);
+            EnableCheckbox(chkListCargo, isVoyage || isVoyageTable || isBroadCast);
             EnableCheckbox(chkAvgLength, isVessel || isBroadCast);
             EnableCheckbox(chkAvgWidth, isVessel || isBroadCast);
             EnableCheckbox(chkListType, isVessel || isBroadCast);
@@ -456,7 +456,7 @@ namespace AISDataHandler
             // output.
             EnableCheckbox(chkCountVoyageTrack, isVoyage && optTabular.Checked);
             EnableCheckbox(chkSumDistance, isVoyage && optTabular.Checked);
-            EnableCheckbox(chkSumTransitTime, isBroadCast || isVoyage2);
+            EnableCheckbox(chkSumTransitTime, isBroadCast || isVoyageTable);
 
             chkAvgDraught.Checked = selectedLayer.AverageDraught;
             chkAvgLength.Checked = selectedLayer.AverageLength;
@@ -503,7 +503,7 @@ namespace AISDataHandler
                 // if we're displaying data or not
                 bool isBroadCast = false;
                 bool isVoyage = false;
-                bool isVoyage2 = false;
+                bool isVoyageTable = false;
                 bool isVessel = false;
 
                 //update the cleaning layer
@@ -519,7 +519,7 @@ namespace AISDataHandler
                     ITable tLayer = (ITable)clsStatic.GetTableFromMap(selectedLayer.Workspace, selectedLayer.Layername);
                     if (tLayer != null)
                     {
-                        isVoyage2 = clsStatic.IsLayerType(tLayer.Fields, clsStatic.GetVoyageFields());
+                        isVoyageTable = clsStatic.IsLayerType(tLayer.Fields, clsStatic.GetVoyageFields());
                         isVessel = clsStatic.IsLayerType(tLayer.Fields, clsStatic.GetVesselFields());
                     }
                 }
@@ -534,8 +534,8 @@ namespace AISDataHandler
                 // saved with the layer.
                 pnlBaseDist.Visible = false;
 
-                pnlCleanVoyageTimes.Visible = isVoyage || isVoyage2;
-                pnlCleanCargo.Visible = isVoyage || isVoyage2;
+                pnlCleanVoyageTimes.Visible = isVoyage || isVoyageTable;
+                pnlCleanCargo.Visible = isVoyage || isVoyageTable;
 
                 pnlCleanVesselName.Visible = isVessel;
                 pnlCleanVesselIMO.Visible = isVessel;
@@ -810,7 +810,7 @@ namespace AISDataHandler
         private void chkVoyageTracks_CheckedChanged(object sender, EventArgs e)
         {
             // At 21 pixels only the checkbox row stays visible.
-            pnlCreateVoyageTracks.Height = chkVoyageTracks.Checked ? 240 : 21;
+            pnlCreateVoyageTracks.Height = chkVoyageTracks.Checked ? 240 : m_cClosedHeight;
             pnlCreateVoyageTracks.Invalidate();
         }
 
