@@ -895,9 +895,9 @@ namespace AISDataHandler
 
                 // Width and length limits are written as plain integers. Min and max are not
                 // compared here, so an inverted pair reaches the script as given.
-                XmlElement eMinWight = d.CreateElement("MinWidth");
-                eMinWight.InnerText = m_iMinWidth.ToString();
-                eSettings.AppendChild(eMinWight);
+                XmlElement eMinWidth = d.CreateElement("MinWidth");
+                eMinWidth.InnerText = m_iMinWidth.ToString();
+                eSettings.AppendChild(eMinWidth);
 
                 XmlElement eMaxWidth = d.CreateElement("MaxWidth");
                 eMaxWidth.InnerText = m_iMaxWidth.ToString();

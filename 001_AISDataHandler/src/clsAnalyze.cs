@@ -42,11 +42,11 @@ namespace AISDataHandler
         private const string m_cVesselTypeBroadcast = "Vessel_Type_Broadcast";
         private const string m_cVoyageDraughtTable = "Voyage_Draft_Table";
         private const string m_cVoyageDraughtBroadcast = "Voyage_Draft_Broadcast";
-        private const string m_cVoyageDraghtTracks = "Voyage_Draft_Tracks";
+        private const string m_cVoyageDraughtTracks = "Voyage_Draft_Tracks";
         private const string m_cVoyageCargoTable = "Voyage_Cargo_Table";
         private const string m_cVoyageCargoBroadcast = "Voyage_Cargo_Broadcast";
         private const string m_cVoyageCargoTracks = "Voyage_Cargo_Tracks";
-        private const string m_cBroacastStatus = "Broadcast_Status";
+        private const string m_cBroadcastStatus = "Broadcast_Status";
         private const string m_cBroadcastSpeed = "Broadcast_Speed";
         #endregion
 
@@ -690,15 +690,15 @@ namespace AISDataHandler
 
                 if (pRow == null) return pInformation;
 
-                int iLengthIndex = pRow.Fields.FindField(sFieldName);
-                if (iLengthIndex >= 0)
+                int iWidthIndex = pRow.Fields.FindField(sFieldName);
+                if (iWidthIndex >= 0)
                 {
                     do
                     {
                         // The field value is unboxed as Int32, so the field must hold integers.
                         // Any other stored type, or a null value, throws and ends this subset
                         // through the catch.
-                        int iCurLength = (int)pRow.get_Value(iLengthIndex);
+                        int iCurWidth = (int)pRow.get_Value(iWidthIndex);
 
                         // A bin whose high value is 0 is open-ended and takes every value at or
                         // above its low value. Any other bin takes low to high inclusive. The
@@ -710,11 +710,11 @@ namespace AISDataHandler
                             Point pBin = aBins[i];
                             if (pBin.Y == 0)
                             {
-                                if (iCurLength < pBin.X) continue;
+                                if (iCurWidth < pBin.X) continue;
                             }
                             else
                             {
-                                if (iCurLength < pBin.X || iCurLength > pBin.Y) continue;
+                                if (iCurWidth < pBin.X || iCurWidth > pBin.Y) continue;
                             }
                             pInformation.Values[i]++;
                             break;
@@ -766,23 +766,23 @@ namespace AISDataHandler
 
                 if (pRow == null) return pInformation;
 
-                int iLengthIndex = pRow.Fields.FindField(sFieldName);
-                if (iLengthIndex >= 0)
+                int iWidthIndex = pRow.Fields.FindField(sFieldName);
+                if (iWidthIndex >= 0)
                 {
                     do
                     {
-                        int iCurLength = (int)pRow.get_Value(iLengthIndex);
+                        int iCurWidth = (int)pRow.get_Value(iWidthIndex);
 
                         for (int i = 0; i < aBins.Count; i++)
                         {
                             Point pBin = aBins[i];
                             if (pBin.Y == 0)
                             {
-                                if (iCurLength < pBin.X) continue;
+                                if (iCurWidth < pBin.X) continue;
                             }
                             else
                             {
-                                if (iCurLength < pBin.X || iCurLength > pBin.Y) continue;
+                                if (iCurWidth < pBin.X || iCurWidth > pBin.Y) continue;
                             }
                             pInformation.Values[i]++;
                             break;
@@ -838,25 +838,25 @@ namespace AISDataHandler
                     return null;
                 }
 
-                int iLengthIndex = pRow.Fields.FindField(sFieldName);
-                if (iLengthIndex >= 0)
+                int iSpeedIndex = pRow.Fields.FindField(sFieldName);
+                if (iSpeedIndex >= 0)
                 {
                     do
                     {
-                        if (!(pRow.get_Value(iLengthIndex) is DBNull))
+                        if (!(pRow.get_Value(iSpeedIndex) is DBNull))
                         {
-                            int iCurLength = (int)pRow.get_Value(iLengthIndex);
+                            int iCurSpeed = (int)pRow.get_Value(iSpeedIndex);
 
                             for (int i = 0; i < aBins.Count; i++)
                             {
                                 Point pBin = aBins[i];
                                 if (pBin.Y == 0)
                                 {
-                                    if (iCurLength < pBin.X) continue;
+                                    if (iCurSpeed < pBin.X) continue;
                                 }
                                 else
                                 {
-                                    if (iCurLength < pBin.X || iCurLength > pBin.Y) continue;
+                                    if (iCurSpeed < pBin.X || iCurSpeed > pBin.Y) continue;
                                 }
                                 pInformation.Values[i]++;
                                 break;
@@ -963,23 +963,23 @@ namespace AISDataHandler
 
                 if (pRow == null) return pInformation;
 
-                int iLengthIndex = pRow.Fields.FindField(sFieldName);
-                if (iLengthIndex >= 0)
+                int iDraughtIndex = pRow.Fields.FindField(sFieldName);
+                if (iDraughtIndex >= 0)
                 {
                     do
                     {
-                        int iCurLength = (int)pRow.get_Value(iLengthIndex);
+                        int iCurDraught = (int)pRow.get_Value(iDraughtIndex);
 
                         for (int i = 0; i < aBins.Count; i++)
                         {
                             Point pBin = aBins[i];
                             if (pBin.Y == 0)
                             {
-                                if (iCurLength < pBin.X) continue;
+                                if (iCurDraught < pBin.X) continue;
                             }
                             else
                             {
-                                if (iCurLength < pBin.X || iCurLength > pBin.Y) continue;
+                                if (iCurDraught < pBin.X || iCurDraught > pBin.Y) continue;
                             }
                             pInformation.Values[i]++;
                             break;
@@ -1028,23 +1028,23 @@ namespace AISDataHandler
 
                 if (pRow == null) return pInformation;
 
-                int iLengthIndex = pRow.Fields.FindField(sFieldName);
-                if (iLengthIndex >= 0)
+                int iDraughtIndex = pRow.Fields.FindField(sFieldName);
+                if (iDraughtIndex >= 0)
                 {
                     do
                     {
-                        int iCurLength = (int)pRow.get_Value(iLengthIndex);
+                        int iCurDraught = (int)pRow.get_Value(iDraughtIndex);
 
                         for (int i = 0; i < aBins.Count; i++)
                         {
                             Point pBin = aBins[i];
                             if (pBin.Y == 0)
                             {
-                                if (iCurLength < pBin.X) continue;
+                                if (iCurDraught < pBin.X) continue;
                             }
                             else
                             {
-                                if (iCurLength < pBin.X || iCurLength > pBin.Y) continue;
+                                if (iCurDraught < pBin.X || iCurDraught > pBin.Y) continue;
                             }
                             pInformation.Values[i]++;
                             break;
@@ -1676,12 +1676,12 @@ namespace AISDataHandler
                     //graph the list of statuses
                     if (pStatistics.ListStatus)
                     {
-                        if (!m_aAllGraphData.ContainsKey(m_cBroacastStatus))
+                        if (!m_aAllGraphData.ContainsKey(m_cBroadcastStatus))
                         {
-                            m_aAllGraphData.Add(m_cBroacastStatus, new GraphObject());
+                            m_aAllGraphData.Add(m_cBroadcastStatus, new GraphObject());
                         }
                         GraphObject pGraphObject;
-                        pGraphObject = (GraphObject)m_aAllGraphData[m_cBroacastStatus];
+                        pGraphObject = (GraphObject)m_aAllGraphData[m_cBroadcastStatus];
 
                         //add to hashtable of generated graph info
                         pGraphObject.ActiveTabPage = pTabPage;
