@@ -296,9 +296,9 @@ namespace AISDataHandler
                 else if (optLayerAOI.Checked)
                 {
                     LayerOperation op = m_aAOILayers[cmbAOILayers.SelectedIndex];
-                    IFeatureLayer pFC_Layer_2 = clsStatic.GetLayerFromMap(op.Workspace, op.Layername);
-                    pDensity.DensityEnvelope = pFC_Layer_2.AreaOfInterest;
-                    pDensity.DensityMask = (IGeoDataset)pFC_Layer_2;
+                    IFeatureLayer pAOILayer = clsStatic.GetLayerFromMap(op.Workspace, op.Layername);
+                    pDensity.DensityEnvelope = pAOILayer.AreaOfInterest;
+                    pDensity.DensityMask = (IGeoDataset)pAOILayer;
                 }
                 else if (optUserAOI.Checked)
                 {
