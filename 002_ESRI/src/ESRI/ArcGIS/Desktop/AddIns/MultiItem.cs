@@ -158,15 +158,15 @@ namespace ESRI.ArcGIS.Desktop.AddIns
         /// </summary>
         protected int IndexOf(Item item)
         {
-            ReadOnlyCollection<Item> coll1 = _items;
-            if (coll1 != null)
+            ReadOnlyCollection<Item> items = _items;
+            if (items != null)
             {
-                return coll1.IndexOf(item);
+                return items.IndexOf(item);
             }
-            ItemCollection coll2 = _itemsOnPopup;
-            if (coll2 != null)
+            ItemCollection itemsOnPopup = _itemsOnPopup;
+            if (itemsOnPopup != null)
             {
-                return coll2.IndexOf(item);
+                return itemsOnPopup.IndexOf(item);
             }
             return -1;
         }
@@ -372,9 +372,9 @@ namespace ESRI.ArcGIS.Desktop.AddIns
             {
                 // Copied to a local so a handler removed on another thread between the check and
                 // the call cannot cause a null invocation.
-                EventHandler<HandledEventArgs> nativeClick = this._onClick;
-                if (nativeClick != null)
-                    nativeClick(this, args);
+                EventHandler<HandledEventArgs> handler = this._onClick;
+                if (handler != null)
+                    handler(this, args);
             }
 
             /// <summary>
