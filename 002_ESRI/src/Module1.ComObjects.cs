@@ -675,8 +675,8 @@ internal partial class Module1
     {
         *(int*)self = 0;
         int hr = QueryComboBoxHook(self, unknown);
-        // As with the application admin pointer, E_NOINTERFACE leaves the hook null without throwing; check
-        // IsComboBoxHookSet before GetComboBoxHook.
+        // As with the application admin pointer, E_NOINTERFACE leaves the hook null without
+        // throwing; check IsComboBoxHookSet before GetComboBoxHook.
         if (hr < 0 && hr != -2147467262)
         {
             _com_issue_error(hr);
